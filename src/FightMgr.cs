@@ -1,0 +1,741 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class FightMgr : MonoBehaviour{
+    /// <summary>
+    /// 云吞吞技能
+    /// </summary>
+    IEnumerator YunTuTun(){
+        // The whole skill is skipped while a relife is in progress. In that case the effect object
+        // is not hidden and the skill timer is not restarted.
+        if(!IsRelifing){        
+            
+            teShuObj.GetComponent<Animator>().Play("TeShuAnimation2");
+
+            Vector2 pos=Vector2.zero;
+            //自己以及兄弟全部云吞吞
+            for(int i=0;i<SmallBallList.Count;i++){
+                // Each ball gets its own target. A random big ball is picked when any exist,
+                // otherwise the fallback position from GetBigBallPos(1) is used. Destroyed entries
+                // can still be in the list, so a null pick also falls back.
+                if(BigBallList.Count==0){
+                    pos=GetBigBallPos(1);
+                }else{
+                    var rd=Random.Range(0,BigBallList.Count);
+                    if(BigBallList[rd]==null){
+                        pos=GetBigBallPos(1);
+                    }else{
+                        pos=BigBallList[rd].transform.position;
+                    }
+                }
+                SmallBallList[i].GetComponent<SmallBallMgr>().GoToTeShu(null,1,pos);
+                SmallBallList[i].GetComponent<SmallBallMgr>().IsYunTunTuBuff=true;
+                // The 0.1 s delay between balls staggers the launches. With 20 balls the first
+                // loop alone takes about 2 s.
+                yield return new WaitForSeconds(0.1f);
+            }
+
+            Vector2 pos2=Vector2.zero;
+            //状态球兄弟全部云吞吞
+            for(int i=0;i<theBrotherList.Count;i++){
+                if(BigBallList.Count==0){
+                    pos2=GetBigBallPos(1);
+                }else{
+                    var rd=Random.Range(0,BigBallList.Count);
+                    if(BigBallList[rd]==null){
+                        pos2=GetBigBallPos(1);
+                    }else{
+                        pos2=BigBallList[rd].transform.position;
+                    }
+                }
+                // Brother balls may already be destroyed or lack SmallBallMgr, so they are checked
+                // before use. The delay still applies for a skipped entry.
+                if(theBrotherList[i]!=null && theBrotherList[i].GetComponent<SmallBallMgr>()!=null){
+                    theBrotherList[i].GetComponent<SmallBallMgr>().GoToTeShu(null,1,pos2);
+                    theBrotherList[i].GetComponent<SmallBallMgr>().IsYunTunTuBuff=true;
+                }
+                yield return new WaitForSeconds(0.1f);
+            }
+
+            // Only this call is null-checked. The lines after the wait use teShuObj directly.
+            if(teShuObj!=null){
+                teShuObj.GetComponent<Animator>().Play("TeShuAnimation4");
+            }
+            // The wait lets the closing animation play before the object is hidden and its
+            // collider and scale are reset for the next use.
+            yield return new WaitForSeconds(.6f);
+            teShuObj.SetActive(false);
+            teShuObj.GetComponent<CircleCollider2D>().enabled=true;
+            teShuObj.transform.localScale=new Vector2(1,1);
+
+            // RelifeTimes of -1 means the timer always restarts. Otherwise it restarts only after
+            // the player level passes two thirds of the unlock level for that relife count, using
+            // integer division: an unlock level of 40 needs a level above 26.
+            if((int)SingleClass<Player>.Instance.RelifeTimes==-1){
+                GoYunTunTuTimer();
+            }else{
+                // RelifeTimes is used as an index, so it must be within the bounds of
+                // SuperBallUnlockLevel.
+                if((int)SingleClass<Player>.Instance.Level>(SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2)/3){
+                    GoYunTunTuTimer();
+                }
+            }
+
+        }
+    }
+
+    /// <summary>
+    /// 让ui中的云吞吞倒計時
+    /// </summary>
+    void ChangeYunTunTuTimeUi(){
+        var ScrollContentTm=PanelHuaKuaiScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content;
+        var firstChildTm=ScrollContentTm.GetChild(0);
+        var JNImageTm=firstChildTm.Find("ImageTeShu");
+        var JNImageTimerTm=JNImageTm.Find("TextTeShuTimer");
+
+        // Seconds are turned into m:ss, so 125 shows as "2:05". Minutes are not padded and are not
+        // capped at 59.
+        int minute=YunTunTuTime/60;
+        int second=YunTunTuTime%60;
+        string secondStr=second.ToString();
+        if(secondStr.Length==1){
+            secondStr="0"+secondStr;
+        }
+        JNImageTimerTm.GetComponent<Text>().text=minute.ToString()+":"+secondStr;
+    }
+
+    /// <summary>
+    /// 如果無盡之書界面可見，就檢查其金幣按鈕的圖片
+    /// </summary>
+    void CheckVideoIsOk(){
+        // The sprite only switches to the ad version when an ad is available. It is never switched
+        // back here.
+        if(NoOnlinePanel.activeSelf){
+            //如果有广告，按钮图片改变
+            int ifSucFetch=IxlaTorGame.Tools.IAP.IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
+
+            if(ifSucFetch==1){
+                string SpriteName="YesAdsDouble";
+                NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Image>().sprite=texture2d[SpriteName];
+            }
+        }
+    }
+
+    /// <summary>
+    /// 显示无尽之书界面
+    /// </summary>
+    public void ShowNoOnlineUi(BigDate noOnlineGold){
+        // The exact amount is kept so the animation's last tick can restore the precise text.
+        WillAddNoOnlineGold.SetBigDate(noOnlineGold.bigDate);
+
+        string spriteName=string.Empty;
+
+        NoOnLineGold.SetBigDate(noOnlineGold.bigDate);
+        NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=GoldToShowText(noOnlineGold);
+        DoubleBackPanel.transform.Find("TextGold").GetComponent<Text>().text=GoldToShowText(noOnlineGold);
+
+        //如果是英文
+        if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+            NoOnlinePanel.transform.Find("ImageTitleCn").gameObject.SetActive(false);
+            NoOnlinePanel.transform.Find("ImageTitle").gameObject.SetActive(true);
+            DoubleBackPanel.transform.Find("ImageTitleCn").gameObject.SetActive(false);
+            DoubleBackPanel.transform.Find("ImageTitle").gameObject.SetActive(true);
+
+            NoOnlinePanel.transform.Find("ButtonYes").Find("Text").GetComponent<Text>().text="Collect";
+            NoOnlinePanel.transform.Find("ButtonYesDouble").Find("Text").GetComponent<Text>().text="Double it!";
+        }
+
+        int ifSucFetch=IxlaTorGame.Tools.IAP.IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
+
+        // With no network the ad is treated as unavailable even if the SDK reports one is cached,
+        // so the double button shows its no-ads sprite.
+        if(Application.internetReachability==NetworkReachability.NotReachable){
+            ifSucFetch=0;
+        }
+
+        // spriteName is only set for fetch results 1 and 0. Any other result leaves it empty, and
+        // the dictionary lookup below then depends on an entry for that key.
+        if(ifSucFetch==1){
+            spriteName="YesAdsDouble";
+        }else if(ifSucFetch==0){
+            spriteName="DoubleNoAds";
+        }
+        NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Image>().sprite=texture2d[spriteName];
+
+        // Both collect buttons are hidden here and are shown again by GoNoOnlineNumAnimation after
+        // the counting delay.
+        NoOnlinePanel.transform.Find("ButtonYes").gameObject.SetActive(false);
+        NoOnlinePanel.transform.Find("ButtonYesDouble").gameObject.SetActive(false); 
+        NoOnlinePanel.SetActive(true);
+
+        //开启协同
+        string tStr=NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text;
+        if(tStr.Contains(".")){
+            IsHaveDanWeiNoOnline=tStr.Substring(tStr.Length-1,1);
+            // Strings containing a decimal point are taken as a number followed by a one-character
+            // unit, so "12.5K" gives unit "K" and a step of 1.25.
+            tPerData=float.Parse(tStr.Substring(0,tStr.Length-1))*0.1f;
+        }else{
+            // Short plain numbers have no unit. "500" gives a step of 50, which reaches 500 on the
+            // tenth tick.
+            if(tStr.Length<4){
+                IsHaveDanWeiNoOnline=string.Empty;
+                tPerData=float.Parse(tStr)*0.1f;                
+            }else{
+                // Four or more characters without a point are treated as three digits, one skipped
+                // character, then the unit. "123,4K" would give step 12.3 and unit "4K", so this
+                // branch depends on GoldToShowText's exact layout.
+                IsHaveDanWeiNoOnline=tStr.Substring(4);
+                tPerData=float.Parse(tStr.Substring(0,3))*0.1f;
+            }
+        }
+        
+        StartCoroutine(GoNoOnlineNumAnimation());
+    }
+
+    IEnumerator GoNoOnlineNumAnimation(){
+        yield return new WaitForEndOfFrame();
+        //每0.1s调用一次数字动画
+        InvokeRepeating("NoOnlineNumAnimation", 0f, 0.1f);
+        // Two seconds covers the roughly one second of count-up. The collect buttons stay hidden
+        // until then, so the reward cannot be taken in the middle of the animation.
+        yield return new WaitForSeconds(2);
+
+        NoOnlinePanel.transform.Find("ButtonYes").gameObject.SetActive(true);
+        NoOnlinePanel.transform.Find("ButtonYesDouble").gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// 无尽之书数字动画方法
+    /// </summary>
+    void NoOnlineNumAnimation(){
+        // The counter survives between runs of the popup. It is only reset when it reaches 11, so
+        // a second run that starts before the first ends continues from the old count.
+        InNoOnlineNumAnimationTimess++;
+
+
+
+        // Ticks 1 to 10 show step times the tick, which counts up to about the full amount. Tick
+        // 11 puts back the exact text from WillAddNoOnlineGold, because the float product can lose
+        // precision or a unit character.
+        if(InNoOnlineNumAnimationTimess==11){
+            //当动画结束后，文本设为原始值
+            InNoOnlineNumAnimationTimess=0;
+            CancelInvoke("NoOnlineNumAnimation");
+            NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=GoldToShowText(WillAddNoOnlineGold);
+        }else{
+            if(IsHaveDanWeiNoOnline==string.Empty){
+                 NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=(InNoOnlineNumAnimationTimess*tPerData).ToString();
+            }else{
+                 NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=(InNoOnlineNumAnimationTimess*tPerData).ToString()+IsHaveDanWeiNoOnline;
+            }
+        }
+    }
+    
+    
+    
+    
+    /// <summary>
+    /// 显示花块
+    /// </summary>
+    /// <param name="dir">0~云吞吞 1~下 2~右 3~上 4~左</param>
+    public void ShowHuaKuai(int dir){
+        switch (dir){
+            case 0:
+                // The skill timer only starts after the first tile has been levelled, and it uses
+                // the same level-threshold rule as YunTuTun.
+                if((int)SingleClass<Player>.Instance.HuaKuaiLevel[0]>0){
+                    if((int)SingleClass<Player>.Instance.RelifeTimes==-1){
+                        GoYunTunTuTimer();
+                    }else{
+                        if((int)SingleClass<Player>.Instance.Level>(SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2)/3){
+                            GoYunTunTuTimer();
+                        }
+                    }
+                }
+                break;
+            case 1:
+                PanelWall.transform.Find("WallDwon").Find("HuaKuaiDwon").gameObject.SetActive(true);
+                //显示教学向下的箭头
+                ShowNewTeacher(9,0);
+                break;
+            case 2:
+                PanelWall.transform.Find("WallRight").Find("HuaKuaiRight").gameObject.SetActive(true);          
+                break;
+            case 3:
+                PanelWall.transform.Find("WallUp").Find("HuaKuaiUp").gameObject.SetActive(true);
+                break;
+            case 4:
+                PanelWall.transform.Find("WallLeft").Find("HuaKuaiLeft").gameObject.SetActive(true);
+                break;
+            default:
+                break;         
+        }
+    }
+    
+    /// <summary>
+    /// 显示球缩放界面
+    /// </summary>
+    void ShowBallScroll(){
+        bool IsHaveCanUpLevelTsm=false;
+
+        var ScrollContentTm=PanelBallScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content;
+        int falseNum=0;
+        for(int i=0;i<ScrollContentTm.childCount;i++){
+            childTsm=ScrollContentTm.GetChild(i);
+            // Child 12 is a header row, not a ball. falseNum shifts later rows back by one so that
+            // names still line up with smallBallJsonBig.
+            if(i==12){
+                if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                    childTsm.Find("Text").GetComponent<Text>().text="Super Ball";
+                }
+                falseNum++;
+                continue;
+            }
+
+            textBallNameTsm=childTsm.Find("TextBallName");
+            textBallLevelValueTsm=childTsm.Find("TextBallLevelValue");
+            textBallShangHaiTsm=childTsm.Find("TextBallShangHai");
+            textBallShangHaiValueTsm=childTsm.Find("TextBallShangHaiValue");
+            ButtonUpLevelTsm=childTsm.Find("ButtonUpLevel");
+            ButtonUpLevelTextGoldTsm=ButtonUpLevelTsm.Find("TextGold");
+            ButtonUpLevelTextUpValueTsm=ButtonUpLevelTsm.Find("TextUpValue");
+            if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                textBallShangHaiTsm.GetComponent<Text>().text=SingleClass<GameInit>.Instance.EnS[0];
+            }
+                        
+
+            textBallNameTsm.GetComponent<Text>().text=SingleClass<SmallBallJson>.Instance.smallBallJsonBig[i-falseNum].Name;
+
+            //根据是大球还是状态球显示数据
+            int thisLevel=-1;
+            string spriteUpLockName=string.Empty;
+            string spriteNoGoldName=string.Empty;
+            int thisj=i;
+            // Rows 0 to 11 are small balls. Rows after the header map to super balls: row 13 uses
+            // thisj 12, which is super ball index 0.
+            if(i<12){
+                thisLevel=(int)SingleClass<Player>.Instance.SmallBallLevel[i];
+                spriteUpLockName="SmallBallUpLock";
+                spriteNoGoldName="SmallBallNoGold";
+            }else if(i>12){
+                thisj=i-1;
+                thisLevel=(int)SingleClass<Player>.Instance.SuperBallLevel[thisj-12];
+                spriteUpLockName="SuperBallUpLock";
+                spriteNoGoldName="SuperBallNoGold";
+            }
+            
+            BigDate thissbd=new BigDate();
+            // At level 0 the damage stays as a fresh BigDate, so it displays whatever its default
+            // value shows.
+            if(thisLevel!=0){                
+                thissbd.SetBigDate(SingleClass<SmallBallJson>.Instance.curSmallBallBigsAtk[thisj].bigDate);
+            }
+
+            textBallLevelValueTsm.GetComponent<Text>().text=thisLevel.ToString();
+            textBallShangHaiValueTsm.GetComponent<Text>().text=GoldToShowText(thissbd);
+
+            //最高999级时其升级距离设置为999
+            if(thisLevel==999){
+                ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[spriteUpLockName];
+                ButtonUpLevelTextGoldTsm.GetComponent<Text>().text="Max.999";
+                ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text="--";
+                continue;
+            }
+
+            int playerLevel=(int)SingleClass<Player>.Instance.Level;
+            // A locked ball shows its unlock level instead of a price. In this case the red-dot
+            // flag and the text colours are not changed.
+            if(thisLevel==0 && playerLevel<SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].UpLockLevel){
+                ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[spriteUpLockName];
+                ButtonUpLevelTextGoldTsm.GetComponent<Text>().text="Lv."+SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].UpLockLevel;
+            }else{
+                BigDate thisPlayerGold=new BigDate();
+                thisPlayerGold.SetBigDate(SingleClass<Player>.Instance.Gold.bigDate);
+                BigDate thissbNeedGold=new BigDate();
+                thissbNeedGold.SetBigDate(SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].UpLockGold.bigDate);
+                // Level 0 uses the unlock price. Higher levels use the current upgrade price.
+                if(thisLevel>0){
+                    thissbNeedGold.SetBigDate(SingleClass<SmallBallJson>.Instance.curSmallBallBigsNeedGold[thisj].bigDate);
+                }
+                ButtonUpLevelTextGoldTsm.GetComponent<Text>().text=GoldToShowText(thissbNeedGold);
+
+
+                // A result of -1 is taken to mean the player's gold is less than the price.
+                var ifCan=thisPlayerGold.ChaZhi(thissbNeedGold.bigDate);
+
+                if(ifCan==-1){
+                    if(thisLevel==0){
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[spriteUpLockName];
+                    }else{
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[spriteNoGoldName];
+                    }
+                    ButtonUpLevelTextUpValueTsm.GetComponent<Text>().color=Color.white;                    
+                }else{     
+                    if(thisLevel==0){
+                        if(i==2){
+                            ShowNewTeacher(4,0);
+                        }
+                        // The red dot only counts balls that can be unlocked now, not balls that
+                        // can be upgraded.
+                        IsHaveCanUpLevelTsm=true;
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d["BallUnLock"];
+                    }else{
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d["YesGold"];
+                    }
+                    ButtonUpLevelTextGoldTsm.GetComponent<Text>().color=Color.white;
+                    ButtonUpLevelTextUpValueTsm.GetComponent<Text>().color=Color.black;    
+                }
+            }
+
+
+            BigDate thissbd1=new BigDate();
+            // A missing Atk entry stops the whole method, which also skips the red-dot update and
+            // the scroll step below.
+            if(SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].Atk==null){
+                  return;
+            }
+            thissbd1.SetBigDate(SingleClass<SmallBallJson>.Instance.GetNextSmallBallAtkBigData(thisj).bigDate);
+            // The button shows the gain in damage, which is the next level's damage minus the
+            // current damage.
+            thissbd1.Jian(thissbd.bigDate);
+            ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text="+"+GoldToShowText(thissbd1);
+            
+      }
+
+      GameObject redPoint=ButtonBall.transform.Find("ReadPoint").gameObject;
+      if(IsHaveCanUpLevelTsm){
+          redPoint.SetActive(true);
+      }else{
+          redPoint.SetActive(false);
+      }
+
+      //等级刚刚达标时，把珠子菜单滚动到超级球出来
+      if((int)SingleClass<Player>.Instance.Level>39 && (int)SingleClass<Player>.Instance.RelifeTimes==-1 && (int)SingleClass<Player>.Instance.SuperBallLevel[0]==0){
+          ScrollContentTm.GetComponent<RectTransform>().localPosition=new Vector2(0,2700);
+      }
+    }
+
+    /// <summary>
+    /// 动态计算现在球的射程距离框的位置
+    /// </summary>
+    /// <param name="huakLevel">当前球的花块等级</param>
+    /// <param name="which">球的编号</param>
+    void ChangetextBallShangHaiTsmAndtextBallShangHaiValueTsmPos(int huakLevel,int which){
+        //计算当前花块等级的位数
+        if(huakLevel<10){
+            huakLevel=0;
+        }else if(huakLevel<100){
+            huakLevel=1;
+        }else if(huakLevel<1000){
+            huakLevel=2;
+        }
+
+        int chinaLength=10;int enLength=10;
+        float textBallShangHai_x2_en=334f;//英文根本攻击力
+        float textBallShangHaiValue_x2_en=444f;//英文根本攻击力的值
+        float textBallShangHai_x3_en=593;
+        float textBallShangHai_x4_en=504f;
+        float textBallShangHaiValue_x4_en=579f;
+        float textBallShangHai_x2=334f;//根本攻击力
+        float textBallShangHaiValue_x2=470f;//根本攻击力的值
+        float textBallShangHai_x3=525f;
+        float textBallShangHai_x4=465f;
+        float textBallShangHaiValue_x4=520f;
+
+        float outX=0;float outX2=0;
+        int longChange=0;
+        if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+            longChange=enLength;
+            switch(which){
+                case 0:
+                    outX=textBallShangHai_x2_en;
+                    outX2=textBallShangHaiValue_x2_en;
+                    break;
+                case 1:
+                    outX=textBallShangHai_x2_en;
+                    outX2=textBallShangHai_x3_en;
+                    break;
+                case 2:
+                    outX=textBallShangHai_x2_en;
+                    outX2=textBallShangHaiValue_x2_en;
+                    break;
+                case 3:
+                    outX=textBallShangHai_x2_en;
+                    outX2=textBallShangHai_x4_en;
+                    break;
+                case 4:
+                    outX=textBallShangHai_x2_en;
+                    outX2=textBallShangHaiValue_x4_en;
+                    break;
+                default:
+                    break;
+            }
+        }else if(SingleClass<GameInit>.Instance.CurLange==LanguageType.Cn){
+            longChange=chinaLength;
+            switch(which){
+                case 0:
+                    outX=textBallShangHai_x2;
+                    outX2=textBallShangHaiValue_x2;
+                    break;
+                case 1:
+                    outX=textBallShangHai_x2;
+                    outX2=textBallShangHai_x3;
+                    break;
+                case 2:
+                    outX=textBallShangHai_x2;
+                    outX2=textBallShangHaiValue_x2;
+                    break;
+                case 3:
+                    outX=textBallShangHai_x2;
+                    outX2=textBallShangHai_x4;
+                    break;
+                case 4:
+                    outX=textBallShangHai_x2;
+                    outX2=textBallShangHaiValue_x4;
+                    break;
+                default:
+                    break;
+            }
+        }
+
+
+        // Each extra digit moves both labels 10 units. The value label reuses the name label's y
+        // position.
+        textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition=new Vector2(outX+huakLevel*longChange,textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition.y);
+        textBallShangHaiValueTsm.GetComponent<RectTransform>().anchoredPosition=new Vector2(outX2+huakLevel*longChange,textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition.y);
+    }
+    
+    /// <summary>
+    /// 显示花块升级界面
+    /// </summary>
+    void ShowHuaKuaiScroll(){   
+        bool IsHaveCanUpLevelTsm=false;
+
+        var ScrollContentTm=PanelHuaKuaiScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content;
+        for(int i=0;i<ScrollContentTm.childCount;i++){
+            childTsm=ScrollContentTm.GetChild(i);
+
+            textBallNameTsm=childTsm.Find("TextBallName");
+            textBallLevelValueTsm=childTsm.Find("TextBallLevelValue");
+            textBallShangHaiTsm=childTsm.Find("TextBallShangHai");
+            textBallShangHaiValueTsm=childTsm.Find("TextBallShangHaiValue");
+            ButtonUpLevelTsm=childTsm.Find("ButtonUpLevel");
+            ButtonUpLevelTextGoldTsm=ButtonUpLevelTsm.Find("TextGold");
+            ButtonUpLevelTextUpValueTsm=ButtonUpLevelTsm.Find("TextUpValue");
+            textBallNameTsm.GetComponent<Text>().text=SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].Name;
+
+            int thisLevel=(int)SingleClass<Player>.Instance.HuaKuaiLevel[i];
+            ChangetextBallShangHaiTsmAndtextBallShangHaiValueTsmPos(thisLevel,i);
+            //最高999级时其升级距离设置为999
+            if(thisLevel==999){
+                // At max level the level text and buff labels are not refreshed, so they keep
+                // their earlier values.
+                ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[UpLockName];
+                ButtonUpLevelTextGoldTsm.GetComponent<Text>().text="Max.999";
+                continue;
+            }
+            textBallLevelValueTsm.GetComponent<Text>().text=thisLevel.ToString();
+
+
+            var huakuaiType=SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].BuffType;
+            string chinsSomeStr=string.Empty;
+
+
+
+            switch (huakuaiType){
+                case 0:
+                    chinsSomeStr="伤害:";
+                    if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                        chinsSomeStr=SingleClass<GameInit>.Instance.EnS[0];
+                    }
+                    break;
+                case 1:
+                    chinsSomeStr="收入:";
+                    if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                        chinsSomeStr=SingleClass<GameInit>.Instance.EnS[1];
+                    }
+                    break;
+                case 2:
+                    chinsSomeStr="范围伤害:";
+                    if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                        chinsSomeStr=SingleClass<GameInit>.Instance.EnS[2];
+                    }
+                    break;
+                case 3:
+                    chinsSomeStr="分身伤害:";
+                    if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                        chinsSomeStr=SingleClass<GameInit>.Instance.EnS[3];
+                    }
+                    break;
+                default:
+                    break;         
+            }
+            textBallShangHaiTsm.GetComponent<Text>().text=chinsSomeStr;
+
+            //当前花块等级的buff量
+            float curBuff=0;
+            // At level 0 there is no buff, so the lookup is skipped.
+            if(thisLevel==0){
+                curBuff=0;
+            }else{              
+                curBuff=SingleClass<HuaKuaiJson>.Instance.GetBuffValue(i,thisLevel);
+            }
+            string compareSom=string.Empty;
+            switch (huakuaiType){
+                case 0:
+                    compareSom="x";
+                    break;
+                case 1:
+                    compareSom="x";
+                    break;
+                case 2:
+                    compareSom="x";
+                    break;
+                case 3:
+                    compareSom="x";
+                    break;
+                default:
+                    break;         
+            }
+
+
+            string bfff=curBuff.ToString();
+            string[] bffArr=bfff.Split(new char[]{'.'});
+            // Values are cut, not rounded, to two decimals: 1.2389 shows as 1.23.
+            if(bffArr.Length>1 && bffArr[1].Length>2){
+                bfff=bffArr[0]+"."+bffArr[1].Substring(0,2);
+            }
+            textBallShangHaiValueTsm.GetComponent<Text>().text=compareSom+bfff;
+
+            int playerLevel=(int)SingleClass<Player>.Instance.Level;
+            int huaKuaiNeedLevel=SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].UpLockLevel;
+            if(thisLevel==0 && playerLevel<huaKuaiNeedLevel){
+                ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[UpLockName];
+                ButtonUpLevelTextGoldTsm.GetComponent<Text>().text="Lv."+SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].UpLockLevel;
+            }else{
+                BigDate thisPlayerGold=new BigDate();
+                thisPlayerGold.SetBigDate(SingleClass<Player>.Instance.Gold.bigDate);
+                BigDate thisNeedGold=new BigDate();
+                thisNeedGold.SetBigDate(SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].UpLockGold.bigDate);
+                if(thisLevel>0){
+                    thisNeedGold.SetBigDate(SingleClass<HuaKuaiJson>.Instance.curHuakuaiNeedGolds[i].bigDate);
+                }
+                ButtonUpLevelTextGoldTsm.GetComponent<Text>().text=GoldToShowText(thisNeedGold);
+
+
+                var ifCan=thisPlayerGold.ChaZhi(thisNeedGold.bigDate);
+
+                if(ifCan==-1){
+                    if(thisLevel==0){
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[UpLockName];
+                    }else{
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[NoGoldName];
+                    }
+                    ButtonUpLevelTextUpValueTsm.GetComponent<Text>().color=Color.white;
+                }else{                    
+                    if(thisLevel==0){
+                        IsHaveCanUpLevelTsm=true;
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d["BallUnLock"];
+                    }else{
+                        ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d["YesGold"];
+                    }
+                    ButtonUpLevelTextGoldTsm.GetComponent<Text>().color=Color.white;
+                    ButtonUpLevelTextUpValueTsm.GetComponent<Text>().color=Color.black;    
+                }
+            }
+
+
+
+            //下一级花块的buff量
+            float nextBuff=SingleClass<HuaKuaiJson>.Instance.GetBuffValue(i,thisLevel+1);
+            string nbf=nextBuff.ToString();
+            string[] nextBffArr=nbf.Split(new char[]{'.'});
+            if(nextBffArr.Length>1 && nextBffArr[1].Length>2){
+                nbf=nextBffArr[0]+"."+nextBffArr[1].Substring(0,2);
+            }
+
+            //buff加成量显示
+            ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text=compareSom+nbf;
+            
+
+            
+        }
+        GameObject redPoint=ButtonHuaKuai.transform.Find("ReadPoint").gameObject;
+        if(IsHaveCanUpLevelTsm){
+            // The active state is only set when it changes, which avoids needless UI dirtying on
+            // every refresh.
+            if(!redPoint.activeSelf){
+                redPoint.SetActive(true);
+            }
+        }else{
+            if(redPoint.activeSelf){
+                redPoint.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 改变钻石显示Ui
+    /// </summary>
+    public void ChangeDiamUi(){
+        ImageDiam.transform.Find("Text").GetComponent<Text>().text=SingleClass<Player>.Instance.Diam.ToString();
+    }
+
+    /// <summary>
+    /// 改变商城界面会传次数的Ui
+    /// </summary>
+    public void ChangeTotleBeiShuUi(){
+        var ScrollContentTm=PanelShopScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content;
+        var fourChildTm=ScrollContentTm.GetChild(4);
+        var valueTextTm=fourChildTm.Find("Value");
+        int totleBeiShu=0;
+        // The displayed multiplier is the sum of all Forever entries.
+        for(int i=0;i<SingleClass<Player>.Instance.Forever.Length;i++){
+            totleBeiShu+=(int)SingleClass<Player>.Instance.Forever[i];
+        }
+        valueTextTm.GetComponent<Text>().text="x"+totleBeiShu;
+    }
+
+    void ShowConnectWhitePoint(int which){
+        // A value of -1 applies to all four rows named "0" to "3". Otherwise only the named row is
+        // changed. The text is raised to y 14 to make room for the panel.
+        if(which==-1){
+            for(int i=0;i<4;i++){
+                var JNImageTm=QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel");
+                var tImageTm=JNImageTm.Find("TextUpValue");
+                tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,14);
+                JNImageTm.Find("Panel").gameObject.SetActive(true);
+                if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
+                    // Only in English, and only in the all-rows case, the panel is also moved to y
+                    // -46.
+                    QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel").Find("Panel").localPosition=new Vector2(QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel").Find("Panel").localPosition.x,-46);
+                }
+            }
+        }else{
+            var JNImageTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("ButtonUpLevel");
+            var tImageTm=JNImageTm.Find("TextUpValue");
+            tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,14);
+            JNImageTm.Find("Panel").gameObject.SetActive(true);
+        }        
+    }
+
+    void StopConnectWhitePoint(int which){
+        if(which==-1){
+            for(int i=0;i<4;i++){
+                var JNImageTm=QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel");
+                JNImageTm.Find("Panel").gameObject.SetActive(false);
+                var tImageTm=JNImageTm.Find("TextUpValue");
+                // This puts the text back at y 0 when the panel is hidden.
+                tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,0);
+            }
+        }else{
+            var JNImageTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("ButtonUpLevel");
+            JNImageTm.Find("Panel").gameObject.SetActive(false);
+            var tImageTm=JNImageTm.Find("TextUpValue");
+            tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,0);
+        }
+        
+    }
+}
