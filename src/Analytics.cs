@@ -254,7 +254,7 @@ public class Analytics : MonoSingleton<Analytics>
     /// <param name="type"></param>
     /// <param name="Atype"></param>
     /// <param name="Btype"></param>
-    public void SendEvent(int type, int Atype, int Btype)
+    public void SendEvent(int type, int Atype, int Btype = -1)
     {
         // type selects the family: 0 button, 1 process, 2 ads, 3 IAP. Atype and Btype are passed
         // on as they are. Any other type sends nothing.

@@ -671,7 +671,7 @@ public partial class FightMgr : MonoBehaviour
     }
     /// <summary>
     /// Rebuilds the balls saved for a resumed level. Each ball is a flat group of 14 strings: kind,
-    /// hp, x, y, split level, eight stat values, and color. At most two groups are read.
+    /// hp, x, y, split level, eight stat values, and color. RecodeNums groups are read.
     /// </summary>
     void CreateRecodeBigBall(int RecodeNums)
     {
@@ -694,7 +694,7 @@ public partial class FightMgr : MonoBehaviour
         BigDate GoldV = new BigDate();
         for (int i = 0; i < recodeList.Count; i++)
         {
-            if(i == 2)
+            if(i == RecodeNums)
             {
                 break;
             }
@@ -710,6 +710,7 @@ public partial class FightMgr : MonoBehaviour
             TotalHp.Add(tempHp.bigDate);
             if (tempHp.IsZero())
             {
+                Lieji += 1;
                 continue;
             }
             float x = float.Parse(recodeList[Lieji * Nums + 2]);
@@ -718,6 +719,8 @@ public partial class FightMgr : MonoBehaviour
 
             AddSec.SetBigDateBigS(recodeList[Lieji * Nums + 5]);
             MultiSec.SetBigDateBigS(recodeList[Lieji * Nums + 6]);
+            // InitBigBall keeps these six objects, so each ball gets its own.
+            Att = new BigDate(); Heal = new BigDate(); AttV = new BigDate(); DefV = new BigDate(); MaxV = new BigDate(); GoldV = new BigDate();
             Att.SetBigDateBigS(recodeList[Lieji * Nums + 7]);
             Heal.SetBigDateBigS(recodeList[Lieji * Nums + 8]);
             AttV.SetBigDateBigS(recodeList[Lieji * Nums + 9]);
@@ -807,7 +810,7 @@ public partial class FightMgr : MonoBehaviour
     /// Called when a ball dies. It resets the ball so it can be pooled or destroys it, and then
     /// checks whether the level is over.
     /// </summary>
-    public void BigBallDead(GameObject obj, GameObject baozhaObj)
+    public void BigBallDead(GameObject obj, GameObject baozhaObj = null)
     {
         if(baozhaObj)
         {

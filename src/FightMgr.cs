@@ -1,8 +1,322 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections.Generic;
 
 public partial class FightMgr : MonoBehaviour{
+    #region 字段
+    //场景里的界面 (Start里按名字找)
+    Transform TheCanvas;
+    public GameObject PanelWall;
+    Transform BigBallParent;
+    Transform SmallBallParent;
+    GameObject PanelBallScroll;
+    GameObject PanelHuaKuaiScroll;
+    GameObject PanelQiangHuaScroll;
+    public GameObject PanelShopScroll;
+    GameObject PanelSetScroll;
+    Transform QiangHuaScrollContentTransform;
+    GameObject ButtonBall;
+    GameObject ButtonHuaKuai;
+    GameObject ButtonQiangHua;
+    GameObject ButtonShop;
+    GameObject ButtonSet;
+    GameObject ButtonGold;
+    GameObject ImageDiam;
+    GameObject TopTextGoldValue;
+    GameObject TopTextLvValue;
+    GameObject TopSliderJinYan;
+    GameObject BottomTextGoldValue;
+    GameObject BottomTextDpsValue;
+    GameObject BottomTextHpValue;
+    GameObject TextGkNum;
+    public GameObject NoOnlinePanel;
+    GameObject DoubleBackPanel;
+    GameObject PanelAdsBall;
+    GameObject RelifePanel;
+    NoOnLineMgr noOnLineMgr;
+    //新手指导的提示
+    GameObject taphere2;
+    public GameObject taphere3;
+    public GameObject taphere4;
+    GameObject taphere9;
+    public GameObject taphere12;
+    public GameObject taphere13;
+    public GameObject taphere15;
+    GameObject teachercn;
+    GameObject teacheren;
+
+    //UI图片 按名字取
+    public Dictionary<string,Sprite> texture2d=new Dictionary<string,Sprite>();
+    string[] texture2dNames={"ButtonBall1","ButtonBall2","ButtonHuaKuai1","ButtonHuaKuai2","ButtonQiangHua1","ButtonQiangHua2","ButtonShop1","ButtonShop2","ButtonSet1","ButtonSet2",
+        "YesAds","NoAds","YesAdsDouble","DoubleNoAds","YesRmb","NoRmb","YesGems","NoGems","YesGold","BallUnLock",
+        "SmallBallUpLock","SmallBallNoGold","SuperBallUpLock","SuperBallNoGold","tapHerecn"};
+    //花块按钮用球的图片
+    string UpLockName="SmallBallUpLock";
+    string NoGoldName="SmallBallNoGold";
+    //列表的行 (显示列表时复用)
+    Transform childTsm;
+    Transform textBallNameTsm;
+    Transform textBallLevelValueTsm;
+    Transform textBallShangHaiTsm;
+    Transform textBallShangHaiValueTsm;
+    Transform ButtonUpLevelTsm;
+    Transform ButtonUpLevelTextGoldTsm;
+    Transform ButtonUpLevelTextUpValueTsm;
+    //金币单位的颜色和大小(富文本)
+    string ColortypeWhite="<color=#FFFFFF>";
+    string ColortypeYellow="<color=#FFD700>";
+    string ColorEnd="</color>";
+    string Cun="<size=40>";
+    string CunEnd="</size>";
+
+    //大球
+    public List<GameObject> BigBallList=new List<GameObject>();
+    //红色死球的对象池
+    List<GameObject> BigBallObjList=new List<GameObject>();
+    //爆炸特效池
+    public List<GameObject> baoZhangObjList=new List<GameObject>();
+    //伤害数字池
+    public List<GameObject> TextHpList=new List<GameObject>();
+    //本帧的伤害数字和点击特效个数
+    public int AtkTxtNums;
+    public int HowClickEffectNums;
+    //分裂0~5次的大小 (同BigBallMgr)
+    float[] BigBallScale=new float[]{1.1f,0.95f,0.83f,0.7f,0.58f,0.45f};
+    //大球编号
+    int i;
+    int TheFaceId;
+    List<string> recodeList=new List<string>();
+    bool IsCheckOver=true;
+    bool IsRelifing;
+
+    //小球
+    public List<GameObject> SmallBallList=new List<GameObject>();
+    public List<GameObject> BroTherSmallBallList=new List<GameObject>();
+    public List<GameObject> BrotherSmallBallObjList=new List<GameObject>();
+    //云吞吞用的兄弟球 (即场上的兄弟球)
+    List<GameObject> theBrotherList;
+
+    //关卡血量: GkHp剩余 BuBianGkHp本关总量
+    public BigDate GkHp=new BigDate();
+    BigDate BuBianGkHp=new BigDate();
+    //经验条每0.02的分界
+    BigDate[] Exp=new BigDate[51];
+    float ChangeExpSliderBecauseMiaoShaPer;
+    BigDate ddd=new BigDate();
+    //要存的数据类型 (NoOnLineMgr.SaveLevel)
+    public List<int> sqlTypeList=new List<int>();
+
+    //离线金币
+    BigDate NoOnLineGold=new BigDate();
+    BigDate WillAddNoOnlineGold=new BigDate();
+    string IsHaveDanWeiNoOnline=string.Empty;
+    float tPerData;
+    int InNoOnlineNumAnimationTimess;
+    bool IsFinishNoOnlineAds;
+
+    //广告球
+    GameObject AdsBallObj;
+    GameObject InAdsBallObj;
+    bool IsCanShowAdsBall;
+    bool IsHaveAdsBall;
+    bool IsHaveInAdsBall;
+    bool IsFinishAdsBall;
+    int ShowAdsBallTimes;
+    int WillShowAdsBallTime;
+    int ShowInAdsBallTimes;
+    int WillShowInAdsBallTime;
+    int AdsBallTimeRandom;
+    int InAdsBallTimeRandom;
+    int AdsBallDoTweenOnCompleteType;
+    int InAdsBallDoTweenOnCompleteType;
+
+    //强化: 自动点击所有大球
+    public int ChiXuTime;
+    //自动点击剩余秒数 0为没开
+    public float InClickAllBigBallTime;
+    int inChangeQiangHuaClickBigBallSelfTimeUiTimes;
+    float ClickAllBigBallBeiShu;
+
+    //云吞吞
+    GameObject teShuObj;
+    int YunTunTuTime;
+    //云吞吞倒计时秒数
+    int YunTunTuAllTime=60;
+
+    //新手指导 teachStep: -1结束 0开始 1点大球 2收金币 3点球按钮 4升级1号球
+    public int teachStep=-1;
+    int NewTeacherStep;
+    bool IsWillShowNewTeacher5;
+    public bool IsWiillShowImageHand;
+    bool IsTeacher;
+    int FiveMinTime;
+    #endregion
+
+    void Start(){
+        //找到场景里的界面
+        TheCanvas=GameObject.Find("TheCanvas").transform;
+        PanelWall=GameObject.Find("PanelWall");
+        BigBallParent=GameObject.Find("BigBallParent").transform;
+        SmallBallParent=GameObject.Find("SmallBallParent").transform;
+        PanelBallScroll=GameObject.Find("PanelBallScroll");
+        PanelHuaKuaiScroll=GameObject.Find("PanelHuaiKuaiScroll");
+        PanelQiangHuaScroll=GameObject.Find("PanelQiangHuaScroll");
+        PanelShopScroll=GameObject.Find("PanelShopScroll");
+        PanelSetScroll=GameObject.Find("PanelSetScroll");
+        QiangHuaScrollContentTransform=PanelQiangHuaScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content;
+        ButtonBall=GameObject.Find("ButtonBall");
+        ButtonHuaKuai=GameObject.Find("ButtonHuaKuai");
+        ButtonQiangHua=GameObject.Find("ButtonQiangHua");
+        ButtonShop=GameObject.Find("ButtonShop");
+        ButtonSet=GameObject.Find("ButtonSet");
+        ButtonGold=GameObject.Find("ButtonGold");
+        ImageDiam=GameObject.Find("ImageDiam");
+        TopTextGoldValue=GameObject.Find("TopTextGoldValue");
+        TopTextLvValue=GameObject.Find("TopTextLvValue");
+        TopSliderJinYan=GameObject.Find("TopSliderJinYan");
+        BottomTextGoldValue=GameObject.Find("BottomTextGoldValue");
+        BottomTextDpsValue=GameObject.Find("BottomTextDpsValue");
+        BottomTextHpValue=GameObject.Find("BottomTextHpValue");
+        TextGkNum=GameObject.Find("TextGkNum");
+        NoOnlinePanel=GameObject.Find("NoOnlinePanel");
+        DoubleBackPanel=GameObject.Find("DoubleBackPanel");
+        PanelAdsBall=GameObject.Find("PanelAdsBall");
+        RelifePanel=GameObject.Find("RelifePanel");
+        noOnLineMgr=GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>();
+        taphere2=GameObject.Find("taphere2");
+        taphere3=GameObject.Find("taphere3");
+        taphere4=GameObject.Find("taphere4");
+        taphere9=GameObject.Find("taphere9");
+        taphere12=GameObject.Find("taphere12");
+        taphere13=GameObject.Find("taphere13");
+        taphere15=GameObject.Find("taphere15");
+        teachercn=ButtonGold.transform.Find("teachercn").gameObject;
+        teacheren=ButtonGold.transform.Find("teacheren").gameObject;
+        theBrotherList=BroTherSmallBallList;
+
+        //加载UI图片
+        for(int j=0;j<texture2dNames.Length;j++){
+            texture2d.Add(texture2dNames[j],Resources.Load(texture2dNames[j],typeof(Sprite)) as Sprite);
+        }
+
+        //弹窗、提示和花块开始时都隐藏，列表都关上
+        GameObject[] hidObjs={NoOnlinePanel,DoubleBackPanel,PanelAdsBall,RelifePanel,taphere2,taphere3,taphere4,taphere9,taphere12,taphere13,taphere15,teachercn,teacheren,
+            TheCanvas.Find("ImageHand").gameObject,
+            PanelWall.transform.Find("WallDwon").Find("HuaKuaiDwon").gameObject,PanelWall.transform.Find("WallRight").Find("HuaKuaiRight").gameObject,
+            PanelWall.transform.Find("WallUp").Find("HuaKuaiUp").gameObject,PanelWall.transform.Find("WallLeft").Find("HuaKuaiLeft").gameObject};
+        for(int j=0;j<hidObjs.Length;j++){
+            hidObjs[j].SetActive(false);
+        }
+        ChangeScrollState(5);
+
+        //第一次进游戏开始新手指导
+        if((int)SingleClass<Player>.Instance.IsFirst==0){
+            teachStep=0;
+        }
+        //读档后的强化倍数和DPS
+        SingleClass<Player>.Instance.ChangeZYQTime(0);
+        SingleClass<Player>.Instance.UpdateDps();
+
+        //有存档的大球就恢复，没有就生成本关的大球
+        if((int)SingleClass<Player>.Instance.RecodeNums>0){
+            CreateRecodeBigBall((int)SingleClass<Player>.Instance.RecodeNums);
+        }else{
+            GoCreateBigBall((int)SingleClass<Player>.Instance.Level);
+        }
+        //已有的小球和超级球飞出来
+        for(int j=1;j<SingleClass<GameInit>.Instance.SmallNums;j++){
+            if(j<12){
+                CheckCreateSmallBall(j,0);
+            }else{
+                CheckCreateSmallBall(j,1);
+            }
+        }
+        ShowHuaKuai();
+
+        //界面数值
+        ChangeTopGoldUi();
+        ChangeBottomDpsValueUi();
+        ChangeLevelUi();
+        ChangeBottomTextHpValueUi();
+        ChangeNoCollectUi();
+        ChangeNoCollectButtonState();
+        ChangeSetMiscButton(SingleClass<Player>.Instance.IsHvaeMusic);
+        ShowShopScroll();
+
+        //按钮
+        ButtonBall.GetComponent<Button>().onClick.AddListener(()=>ClickBottomButton(ButtonBall,EButtonType.EButtonBall));
+        ButtonHuaKuai.GetComponent<Button>().onClick.AddListener(()=>ClickBottomButton(ButtonHuaKuai,EButtonType.EButtonHuaKuai));
+        ButtonQiangHua.GetComponent<Button>().onClick.AddListener(()=>ClickBottomButton(ButtonQiangHua,EButtonType.EButtonQiangHua));
+        ButtonShop.GetComponent<Button>().onClick.AddListener(()=>ClickBottomButton(ButtonShop,EButtonType.EButtonShop));
+        ButtonSet.GetComponent<Button>().onClick.AddListener(()=>ClickBottomButton(ButtonSet,EButtonType.EButtonSet));
+        ButtonGold.GetComponent<Button>().onClick.AddListener(CollectNoCollectGold);
+        NoOnlinePanel.transform.Find("ButtonYes").GetComponent<Button>().onClick.AddListener(()=>CollectNoOnlineGold(1));
+        NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Button>().onClick.AddListener(ClickNoOnlineDouble);
+        RelifePanel.transform.Find("ButtonClose").GetComponent<Button>().onClick.AddListener(()=>RelifePanel.SetActive(false));
+        ChangeButtonState();
+
+        //每秒计时(存档、离线金币)
+        noOnLineMgr.GoQiTime();
+
+        //到了关卡的广告球就开始计时 (同CheckOver)
+        int inAdsBallLevel=14;
+        int adsBallLevel=15;
+        if((int)SingleClass<Player>.Instance.RelifeTimes!=-1){
+            inAdsBallLevel=SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2/3;
+            adsBallLevel=inAdsBallLevel;
+        }
+        if((int)SingleClass<Player>.Instance.Level>=inAdsBallLevel){
+            GoShowInAdsBallJSQ();
+            GoThreeSecondJSQ();
+        }
+        if((int)SingleClass<Player>.Instance.Level>=adsBallLevel){
+            GoShowAdsBallJSQ();
+        }
+    }
+
+    void Update(){
+        //伤害数字和点击特效每帧重新计数
+        AtkTxtNums=0;
+        HowClickEffectNums=0;
+
+        //点击: 点到大球就打，点到广告球就看广告
+        if(Input.GetMouseButtonDown(0)){
+            Vector2 clickPos=Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Collider2D clickCollider=Physics2D.OverlapPoint(clickPos,1<<LayerMask.NameToLayer("Game"));
+            if(clickCollider!=null){
+                GameObject clickObj=clickCollider.gameObject;
+                if(clickObj==AdsBallObj){
+                    ClickAdsBall();
+                }else if(clickObj==InAdsBallObj){
+                    ClickInAdsBall();
+                }else if(clickObj.GetComponent<BigBallMgr>()!=null){
+                    ClickBigBall(clickObj,clickPos);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// 离开游戏时存档，下次进来恢复大球
+    /// </summary>
+    void OnApplicationPause(bool pause){
+        if(pause){
+            SaveOnLeave();
+        }
+    }
+
+    void OnApplicationQuit(){
+        SaveOnLeave();
+    }
+
+    void SaveOnLeave(){
+        noOnLineMgr.SaveRecode();
+        noOnLineMgr.SaveTimer();
+        noOnLineMgr.SaveLevel();
+        noOnLineMgr.SaveNoclloctGold();
+    }
+
     /// <summary>
     /// 云吞吞技能
     /// </summary>
@@ -737,5 +1051,426 @@ public partial class FightMgr : MonoBehaviour{
             tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,0);
         }
         
+    }
+
+    /// <summary>
+    /// 生成本关的大球 (关卡血量取当前关卡的最大血量)
+    /// </summary>
+    void GoCreateBigBall(int level){
+        TheFaceId=(int)SingleClass<Player>.Instance.FaceId;
+        GkHp.SetBigDate(SingleClass<GkJson>.Instance.CurGkHpBig.bigDate);
+        BuBianGkHp.SetBigDate(SingleClass<GkJson>.Instance.CurGkHpBig.bigDate);
+        FenGeExp();
+        CreateBigBall(GkHp,0,0,0,Vector2.zero);
+        ChangeBottomTextHpValueUi();
+        TopSliderJinYan.GetComponent<Slider>().value=0;
+        TextGkNum.GetComponent<Text>().text=level.ToString();
+        TextGkNum.GetComponent<Animator>().Play("GkNumberAnimation",0,0f);
+    }
+
+    /// <summary>
+    /// 经验条的分界: 本关血量的0.02倍一段
+    /// </summary>
+    void FenGeExp(){
+        for(int j=0;j<Exp.Length;j++){
+            Exp[j]=new BigDate();
+            Exp[j].SetBigDate(BuBianGkHp.bigDate);
+            Exp[j].Chen(0.02f*j);
+        }
+    }
+
+    /// <summary>
+    /// 已拥有(等级大于0)的球才飞出来
+    /// </summary>
+    /// <param name="which">球的编号 12以后为超级球</param>
+    /// <param name="type">0小球 1超级球</param>
+    public void CheckCreateSmallBall(int which,int type){
+        int ballLevel=0;
+        if(type==0){
+            ballLevel=(int)SingleClass<Player>.Instance.SmallBallLevel[which];
+        }else if(type==1){
+            ballLevel=(int)SingleClass<Player>.Instance.SuperBallLevel[which-12];
+        }
+        if(ballLevel>0){
+            CreateSmallBall(which,type);
+        }
+    }
+
+    /// <summary>
+    /// 显示所有已拥有的花块
+    /// </summary>
+    public void ShowHuaKuai(){
+        for(int j=0;j<SingleClass<Player>.Instance.HuaKuaiLevel.Length;j++){
+            if((int)SingleClass<Player>.Instance.HuaKuaiLevel[j]>0){
+                ShowHuaKuai(j);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 点击的攻击力: 点击球的攻击，点击强化时乘强化倍数
+    /// </summary>
+    BigDate GetClickAtk(){
+        BigDate clickAtk=new BigDate();
+        clickAtk.SetBigDate(SingleClass<SmallBallJson>.Instance.curSmallBallBigsAtk[0].bigDate);
+        if((int)SingleClass<Player>.Instance.ClickTenBeiTime>0){
+            clickAtk.Chen((float)SingleClass<Player>.Instance.QHClickBeiShu);
+        }
+        return clickAtk;
+    }
+
+    /// <summary>
+    /// 点到大球
+    /// </summary>
+    void ClickBigBall(GameObject bigBallObj,Vector2 clickPos){
+        bigBallObj.GetComponent<BigBallMgr>().BeHit(GetClickAtk(),clickPos,null,false,(int)SingleClass<Player>.Instance.ClickTenBeiTime>0);
+
+        //新手指导: 点过大球后，等本关打完提示收金币
+        if(teachStep==1){
+            Transform tapHereTm=bigBallObj.transform.Find("taphere");
+            if(tapHereTm!=null){
+                tapHereTm.gameObject.SetActive(false);
+                bigBallObj.transform.Find("Hand").gameObject.SetActive(false);
+            }
+            teachStep=2;
+        }
+        //第一次点击
+        if(PlayerPrefs.GetInt("IsClickedBigBall")==0){
+            PlayerPrefs.SetInt("IsClickedBigBall",1);
+            if((bool)SingleClass<GameInit>.Instance.IsOpenAnalytics){
+                MyFramework.MonoSingleton<Analytics>.Instance().SendEvent(1,11);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 点到视频广告球: 有视频就看，看完后金币飞到顶部；没有视频就直接给少量金币
+    /// </summary>
+    void ClickAdsBall(){
+        int VideoIsOk=IxlaTorGame.Tools.IAP.IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
+        if(Application.internetReachability==NetworkReachability.NotReachable){
+            VideoIsOk=0;
+        }
+        if(VideoIsOk==1){
+            SDKCallBack.Instance.OnBackVideoAdsFinish=FinishAdsBall;
+            SDKCallBack.Instance.OnBackVideoAdsClose=CloseAdsBall;
+            IxlaTorGame.Tools.IAP.IxlatorIAPSDK.showIncentivizedVideoWithPlacement("VideoAdsName");
+        }else{
+            StartCoroutine(AdsBallGoldsToTop());
+        }
+    }
+
+    /// <summary>
+    /// 点到插屏广告球: 有插屏就看，关掉后金币飞到顶部；没有就直接给少量金币
+    /// </summary>
+    void ClickInAdsBall(){
+        int isopen=IxlaTorGame.Tools.IAP.IxlatorIAPSDK.isBigAdAvailableWithPlacement("InsertAdsName");
+        if(Application.internetReachability==NetworkReachability.NotReachable){
+            isopen=0;
+        }
+        if(isopen==1){
+            SDKCallBack.Instance.OnBackVideoAdsClose=CloseInAdsBall;
+            IxlaTorGame.Tools.IAP.IxlatorIAPSDK.showIntersitialWithPlacement("InsertAdsName");
+        }else{
+            StartCoroutine(InAdsBallGoldsToTop());
+        }
+    }
+
+    /// <summary>
+    /// 底部五个按钮: 切换列表
+    /// </summary>
+    void ClickBottomButton(GameObject buttonObj,int type){
+        //新手指导时按钮不能用
+        if(!buttonObj.GetComponent<Button>().interactable){
+            return;
+        }
+        ChangeScrollState(type);
+        if((bool)SingleClass<GameInit>.Instance.IsOpenAnalytics){
+            MyFramework.MonoSingleton<Analytics>.Instance().SendEvent(0,1,type);
+        }
+
+        if(type==EButtonType.EButtonBall){
+            //新手指导: 打开球列表后提示升级1号球
+            if(teachStep==3){
+                taphere3.SetActive(false);
+                taphere4.SetActive(true);
+                teachStep=4;
+            }
+            //通过taphere3打开球列表后，显示第5步
+            if(IsWillShowNewTeacher5){
+                IsWillShowNewTeacher5=false;
+                ShowNewTeacher(4,1);
+                ShowNewTeacher(5,0);
+            }
+        }else if(type==EButtonType.EButtonHuaKuai){
+            //通过taphere9打开花块列表后，显示下一步 (7->8 10->11)
+            if(taphere9.activeSelf && (NewTeacherStep==7 || NewTeacherStep==10)){
+                ShowNewTeacher(NewTeacherStep,1);
+                ShowNewTeacher(NewTeacherStep,0);
+            }
+        }else if(type==EButtonType.EButtonQiangHua){
+            if(taphere12.activeSelf){
+                taphere12.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// 新手指导时底部按钮不能用(教到点球按钮时球按钮可用)，指导结束后都能用
+    /// </summary>
+    public void ChangeButtonState(){
+        bool isCanClick=teachStep==-1;
+        ButtonBall.GetComponent<Button>().interactable=isCanClick || teachStep==3;
+        ButtonHuaKuai.GetComponent<Button>().interactable=isCanClick;
+        ButtonQiangHua.GetComponent<Button>().interactable=isCanClick;
+        ButtonShop.GetComponent<Button>().interactable=isCanClick;
+        ButtonSet.GetComponent<Button>().interactable=isCanClick;
+    }
+
+    /// <summary>
+    /// 有未收集的金币时金币按钮才能点
+    /// </summary>
+    void ChangeNoCollectButtonState(){
+        ButtonGold.GetComponent<Button>().interactable=!SingleClass<Player>.Instance.NoCollectGold.IsZero();
+    }
+
+    /// <summary>
+    /// 收集金币: 未收集的金币加到金币里并存档
+    /// </summary>
+    void CollectNoCollectGold(){
+        SingleClass<Player>.Instance.Gold.Add(SingleClass<Player>.Instance.NoCollectGold.bigDate);
+        SingleClass<Player>.Instance.NoCollectGold.SetBigDate(0);
+        SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(),"Gold","0",SingleClass<Player>.Instance.Gold.getbigDateS());
+        SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(),"NoCollectGold","0",SingleClass<Player>.Instance.NoCollectGold.getbigDateS());
+        ChangeNoCollectButtonState();
+        ChangeNoCollectUi();
+        ChangeTopGoldUi();
+
+        //收过金币，隐藏收金币的提示，重新开始计时提示
+        IsTeacher=false;
+        ShowTeacher();
+        if(IsInvoking("FiveMinShowNoColloctGoldTapHere")){
+            GoFiveMinShowNoColloctGoldTapHere(1);
+        }
+        //新手指导: 收过金币后提示点球按钮
+        if(teachStep==2 && taphere2.activeSelf){
+            taphere2.SetActive(false);
+            taphere3.SetActive(true);
+            teachStep=3;
+            ChangeButtonState();
+        }
+    }
+
+    /// <summary>
+    /// 收集离线金币
+    /// </summary>
+    /// <param name="beiShu">1收集 2看视频后双倍</param>
+    void CollectNoOnlineGold(int beiShu){
+        BigDate addGold=new BigDate();
+        addGold.SetBigDate(NoOnLineGold.bigDate);
+        addGold.Chen(beiShu);
+        SingleClass<Player>.Instance.Gold.Add(addGold.bigDate);
+        SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(),"Gold","0",SingleClass<Player>.Instance.Gold.getbigDateS());
+        ChangeTopGoldUi();
+        NoOnlinePanel.SetActive(false);
+    }
+
+    /// <summary>
+    /// 离线双倍: 有视频就看，看完关掉后双倍收集
+    /// </summary>
+    void ClickNoOnlineDouble(){
+        int ifSucFetch=IxlaTorGame.Tools.IAP.IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
+        if(Application.internetReachability==NetworkReachability.NotReachable){
+            ifSucFetch=0;
+        }
+        if(ifSucFetch==1){
+            SDKCallBack.Instance.OnBackVideoAdsFinish=FinishNoOnlineAds;
+            SDKCallBack.Instance.OnBackVideoAdsClose=CloseNoOnlineAds;
+            IxlaTorGame.Tools.IAP.IxlatorIAPSDK.showIncentivizedVideoWithPlacement("VideoAdsName");
+        }
+    }
+
+    void FinishNoOnlineAds(){
+        IsFinishNoOnlineAds=true;
+    }
+
+    void CloseNoOnlineAds(){
+        //没看完不给双倍
+        if(IsFinishNoOnlineAds){
+            IsFinishNoOnlineAds=false;
+            CollectNoOnlineGold(2);
+        }
+    }
+
+    /// <summary>
+    /// 显示复活界面
+    /// </summary>
+    /// <param name="which">要解锁的超级球</param>
+    public void ShowRelifePanel(int which){
+        RelifePanel.transform.Find("TextBallName").GetComponent<Text>().text=SingleClass<SmallBallJson>.Instance.smallBallJsonBig[which].Name;
+        RelifePanel.SetActive(true);
+    }
+
+    /// <summary>
+    /// 强化列表里该行显示剩余时间 m:ss
+    /// </summary>
+    void ChangeQiangHuaTimeUi(int which,int time){
+        var valueTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("TextBallShangHaiValue");
+        string secondStr=(time%60).ToString();
+        if(secondStr.Length==1){
+            secondStr="0"+secondStr;
+        }
+        valueTm.GetComponent<Text>().text=(time/60).ToString()+":"+secondStr;
+    }
+
+    /// <summary>
+    /// 点击强化计时
+    /// </summary>
+    /// <param name="type">0开始 1延长(时间已加上，没在计时就开始)</param>
+    public void GoClickTenBeiTimer(int type){
+        if(type==0 || !IsInvoking("ClickTenBeiTimer")){
+            InvokeRepeating("ClickTenBeiTimer",1f,1f);
+        }
+    }
+
+    void ClickTenBeiTimer(){
+        SingleClass<Player>.Instance.ClickTenBeiTime-=1;
+        if((int)SingleClass<Player>.Instance.ClickTenBeiTime<=0){
+            SingleClass<Player>.Instance.ClickTenBeiTime=0;
+            SingleClass<Player>.Instance.QHClickBeiShu=1;
+            CancelInvoke("ClickTenBeiTimer");
+            ShowQiangHuaScroll();
+        }else{
+            ChangeQiangHuaTimeUi(0,SingleClass<Player>.Instance.ClickTenBeiTime);
+        }
+    }
+
+    /// <summary>
+    /// 小球加速计时
+    /// </summary>
+    /// <param name="type">0开始 1延长(时间已加上，没在计时就开始)</param>
+    public void GoAddSmallSpeedTimer(int type){
+        if(type==0 || !IsInvoking("AddSmallSpeedTimer")){
+            InvokeRepeating("AddSmallSpeedTimer",1f,1f);
+        }
+    }
+
+    void AddSmallSpeedTimer(){
+        SingleClass<Player>.Instance.SmallAddSpeedTime-=1;
+        if((int)SingleClass<Player>.Instance.SmallAddSpeedTime<=0){
+            SingleClass<Player>.Instance.SmallAddSpeedTime=0;
+            SingleClass<Player>.Instance.QHAddSmallSpeed=0;
+            CancelInvoke("AddSmallSpeedTimer");
+            ShowQiangHuaScroll();
+        }else{
+            ChangeQiangHuaTimeUi(2,SingleClass<Player>.Instance.SmallAddSpeedTime);
+        }
+    }
+
+    /// <summary>
+    /// 收入强化计时
+    /// </summary>
+    /// <param name="type">0开始 1延长(时间已加上，没在计时就开始)</param>
+    public void GoShouRuTenBeiTimer(int type){
+        if(type==0 || !IsInvoking("ShouRuTenBeiTimer")){
+            InvokeRepeating("ShouRuTenBeiTimer",1f,1f);
+        }
+    }
+
+    void ShouRuTenBeiTimer(){
+        SingleClass<Player>.Instance.SmallShouRuTenBeiTime-=1;
+        if((int)SingleClass<Player>.Instance.SmallShouRuTenBeiTime<=0){
+            SingleClass<Player>.Instance.SmallShouRuTenBeiTime=0;
+            SingleClass<Player>.Instance.QHShouRuBeiShu=0;
+            CancelInvoke("ShouRuTenBeiTimer");
+            ShowQiangHuaScroll();
+        }else{
+            ChangeQiangHuaTimeUi(3,SingleClass<Player>.Instance.SmallShouRuTenBeiTime);
+        }
+    }
+
+    /// <summary>
+    /// 自动点击强化: time秒内每秒用点击攻击力乘giveVale打所有大球
+    /// </summary>
+    public void GoClickAllBigBall(int time,float giveVale){
+        ChiXuTime=time;
+        ClickAllBigBallBeiShu=giveVale;
+        inChangeQiangHuaClickBigBallSelfTimeUiTimes=0;
+        InClickAllBigBallTime=time;
+        InvokeRepeating("ClickAllBigBall",1f,1f);
+    }
+
+    void ClickAllBigBall(){
+        BigDate clickAtk=GetClickAtk();
+        clickAtk.Chen(ClickAllBigBallBeiShu);
+        //打的时候大球会分裂、死掉，所以先拷贝
+        GameObject[] bigBallArray=BigBallList.ToArray();
+        for(int j=0;j<bigBallArray.Length;j++){
+            if(bigBallArray[j]!=null && bigBallArray[j].activeSelf){
+                bigBallArray[j].GetComponent<BigBallMgr>().BeHit(clickAtk,bigBallArray[j].transform.position,null,false,true);
+            }
+        }
+
+        //ChiXuTime看视频后会延长
+        inChangeQiangHuaClickBigBallSelfTimeUiTimes++;
+        InClickAllBigBallTime=ChiXuTime-inChangeQiangHuaClickBigBallSelfTimeUiTimes;
+        if(InClickAllBigBallTime<=0){
+            InClickAllBigBallTime=0;
+            ChiXuTime=0;
+            inChangeQiangHuaClickBigBallSelfTimeUiTimes=0;
+            CancelInvoke("ClickAllBigBall");
+            ShowQiangHuaScroll();
+        }else{
+            ChangeQiangHuaTimeUi(1,(int)InClickAllBigBallTime);
+        }
+    }
+
+    /// <summary>
+    /// 云吞吞倒计时，到0放云吞吞
+    /// </summary>
+    public void GoYunTunTuTimer(){
+        if(!IsInvoking("YunTunTuTimer")){
+            YunTunTuTime=YunTunTuAllTime;
+            ChangeYunTunTuTimeUi();
+            InvokeRepeating("YunTunTuTimer",1f,1f);
+        }
+    }
+
+    void YunTunTuTimer(){
+        YunTunTuTime--;
+        ChangeYunTunTuTimeUi();
+        if(YunTunTuTime<=0){
+            CancelInvoke("YunTunTuTimer");
+            StartCoroutine(GoYunTunTu());
+        }
+    }
+
+    /// <summary>
+    /// 云吞吞出现，小球都飞进去，再吐出来打大球
+    /// </summary>
+    IEnumerator GoYunTunTu(){
+        if(teShuObj==null){
+            teShuObj=SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.TeShu,"TeShu",string.Empty);
+            teShuObj.transform.parent=BigBallParent;
+        }
+        teShuObj.transform.localPosition=Vector2.zero;
+        teShuObj.SetActive(true);
+        for(int j=0;j<SmallBallList.Count;j++){
+            SmallBallList[j].GetComponent<SmallBallMgr>().GoToTeShu(teShuObj,0,Vector2.zero);
+        }
+        yield return new WaitForSeconds(1f);
+        StartCoroutine(YunTuTun());
+    }
+
+    /// <summary>
+    /// 三秒后广告球才能出现
+    /// </summary>
+    void GoThreeSecondJSQ(){
+        StartCoroutine(ThreeSecondJSQ());
+    }
+
+    IEnumerator ThreeSecondJSQ(){
+        yield return new WaitForSeconds(3f);
+        IsCanShowAdsBall=true;
     }
 }

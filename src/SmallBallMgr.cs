@@ -1,4 +1,3 @@
-using DOTA;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

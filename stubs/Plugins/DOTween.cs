@@ -33,11 +33,12 @@ namespace DG.Tweening
         internal static readonly List<Tween> tweens = new List<Tween>();
         static DOTweenComponent component;
 
-        // 没有对象池, 也不写日志: 只建好 "[DOTween]" 物体
+        // 没有对象池, 也不写日志: 只建好 "[DOTween]" 物体 (新建时, 旧物体上的 tween 一并作废)
         public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
         {
             if (component == null)
             {
+                tweens.Clear();
                 GameObject go = new GameObject("[DOTween]");
                 Object.DontDestroyOnLoad(go);
                 component = go.AddComponent<DOTweenComponent>();

@@ -23,7 +23,6 @@ namespace IxlaTorGame.Tools.IAP
 
         static readonly Dictionary<string, string[]> products = new Dictionary<string, string[]>();   // id -> 货币, 价格
         static bool nextPurchasePaid;
-        static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
         static IxlatorIAPSDKRunner runner;
 
         public static void initBanner(IntPtr[] adIds, int count)
@@ -131,10 +130,16 @@ namespace IxlaTorGame.Tools.IAP
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 runner = go.AddComponent<IxlatorIAPSDKRunner>();
             }
-            pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
+            runner.pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
         }
+    }
 
-        internal static void RunDue()
+    // 每帧都跑 (不受 Time.timeScale 影响), 把上一帧排下的广告/购买回调发出去
+    public class IxlatorIAPSDKRunner : MonoBehaviour
+    {
+        internal readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
+
+        void Update()
         {
             foreach (KeyValuePair<int, Action> p in pending.ToArray())
             {
@@ -144,15 +149,6 @@ namespace IxlaTorGame.Tools.IAP
                     p.Value();
                 }
             }
-        }
-    }
-
-    // 每帧都跑 (不受 Time.timeScale 影响), 把上一帧排下的广告/购买回调发出去
-    public class IxlatorIAPSDKRunner : MonoBehaviour
-    {
-        void Update()
-        {
-            IxlatorIAPSDK.RunDue();
         }
     }
 }

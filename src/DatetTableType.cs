@@ -1,0 +1,6 @@
+//存档表 (名字即表名)
+public enum DatetTableType
+{
+    User,
+    Recode
+}
