@@ -217,7 +217,7 @@ public class DrunkerFun : SingleClass<DrunkerFun>
         temp = y1 + 1;
         for (; temp < y2; temp++)
         {
-            if (IsLeapYear(temp - 1))
+            if (IsLeapYear(temp))
                 days += 366;
             else
                 days += 365;
@@ -236,17 +236,19 @@ public class DrunkerFun : SingleClass<DrunkerFun>
         }
         else
         {
-            days = (MonthDays[m1 + 1] - d1);
+            days = (MonthDays[m1 - 1] - d1);
+            if (m1 == 2 && IsLeapYear(y1))
+                days += 1;
             if (y1 + 1 != y2)
                 days += GetMidYearDays(y1, y2);
-            days += GetMidMonthDays(m1 - 1, 13, y1);
+            days += GetMidMonthDays(m1, 13, y1);
             if (m2 == 1)
             {
                 days += d2;
             }
             else
             {
-                days += GetMidMonthDays(1, m2, y2);
+                days += GetMidMonthDays(0, m2, y2);
                 days += d2;
             }
         }

@@ -539,7 +539,6 @@ public partial class FightMgr : MonoBehaviour
                 {
                     BigBallSelfObj = BigBallObjList[ii];
                     IistBian = 1;
-                    BigBallList.Add(BigBallSelfObj);
                     BigBallObjList.Remove(BigBallObjList[ii]);
                     break;
                 }

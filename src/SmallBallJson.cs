@@ -121,7 +121,7 @@ public class SmallBallJson : SingleClass<SmallBallJson>
 				AtkAdd.Chen (SingleClass<GameInit>.Instance.ClickAtkLevelBeishu);
 			}
 		} else if (which == 1) {
-			if (curLevel < 51) {
+			if (curLevel < 50) {
                 AtkAdd.Add(SingleClass<GameInit>.Instance.SmallOneUpLevelAtkAdd);
 			} else {
                 AtkAdd.Chen(SingleClass<GameInit>.Instance.SmallTwoUpLevelAtkBeiShu);

@@ -12,6 +12,8 @@ using UnityEngine.UI;
 
 public static class Play
 {
+    public const string TimeURL = "http://localhost:8765/cgi-bin/cgi_svrtime";
+
     // Usage: Play [seconds of game time, 60 by default]. The save folder is ./save.
     public static void Main(string[] args)
     {
@@ -51,7 +53,9 @@ public static class Play
         camera.AddComponent<Camera>();
         camera.AddComponent<CameaScale>();
         new GameObject("TimerCenter").AddComponent<TimerCenter>();
-        new GameObject("NoOnLine").AddComponent<NoOnLineMgr>();
+        // The scene's setting for the network time points at this machine; with nothing there the
+        // game falls back to the device time after 2 s.
+        new GameObject("NoOnLine").AddComponent<NoOnLineMgr>().timeURL = TimeURL;
 
         Transform canvas = new GameObject("TheCanvas").AddComponent<Canvas>().transform;
         // The list panels: rows are named by their table index, header rows are not.

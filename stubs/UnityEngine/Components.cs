@@ -64,7 +64,8 @@ namespace UnityEngine
     public class Animation : Behaviour { public bool Play() => true; public bool Play(string n) => true; }
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        // A blank placeholder has a blank clip, never a null one.
+        public AudioClip clip = new AudioClip();
         public bool loop, mute, playOnAwake = true;
         public float volume = 1f;
         public bool isPlaying { get; private set; }
