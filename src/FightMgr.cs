@@ -200,7 +200,7 @@ public partial class FightMgr : MonoBehaviour{
             texture2d.Add(texture2dNames[j],Resources.Load(texture2dNames[j],typeof(Sprite)) as Sprite);
         }
 
-        //弹窗、提示和花块开始时都隐藏，列表都关上
+        //弹窗、提示和花块开始时都隐藏
         GameObject[] hidObjs={NoOnlinePanel,DoubleBackPanel,PanelAdsBall,RelifePanel,taphere2,taphere3,taphere4,taphere9,taphere12,taphere13,taphere15,teachercn,teacheren,
             TheCanvas.Find("ImageHand").gameObject,
             PanelWall.transform.Find("WallDwon").Find("HuaKuaiDwon").gameObject,PanelWall.transform.Find("WallRight").Find("HuaKuaiRight").gameObject,
@@ -208,7 +208,6 @@ public partial class FightMgr : MonoBehaviour{
         for(int j=0;j<hidObjs.Length;j++){
             hidObjs[j].SetActive(false);
         }
-        ChangeScrollState(5);
 
         //第一次进游戏开始新手指导
         if((int)SingleClass<Player>.Instance.IsFirst==0){
@@ -233,6 +232,8 @@ public partial class FightMgr : MonoBehaviour{
             }
         }
         ShowHuaKuai();
+        //列表都关上 (在显示花块之后，下花块的新手指导的手才会出现)
+        ChangeScrollState(5);
 
         //界面数值
         ChangeTopGoldUi();
