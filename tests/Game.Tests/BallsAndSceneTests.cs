@@ -13,21 +13,10 @@ public class BallsAndSceneTests : IDisposable
 
     // A save that a first start made, the tutorial ended (IsFirst 1) and the given User columns
     // ("column=value") written; then the player starts again.
-    static FightMgr StartWithSave(out string save, params string[] columns)
-    {
-        save = GameRun.NewSave();
-        GameRun.StartFight(save);
-        PlayerPrefsMgr prefs = SingleClass<PlayerPrefsMgr>.Instance;
-        prefs.UpdateWhichString("User", "IsFirst", "0", "1");
-        foreach (string c in columns)
-            prefs.UpdateWhichString("User", c.Split('=')[0], "0", c.Split('=')[1]);
-        return GameRun.StartFight(save);
-    }
+    static FightMgr StartWithSave(out string save, params string[] columns) => GameRun.StartFight(save = GameRun.PlayedSave(0, columns));
     static FightMgr StartWithSave(params string[] columns) => StartWithSave(out _, columns);
 
-    // A BigDate as a number (groups of three digits, the last one lowest).
-    static long N(BigDate d) => d.getbigDateS().Split(',').Aggregate(0L, (n, g) => n * 1000 + long.Parse(g));
-    static long Hp(GameObject big) => N(big.GetComponent<BigBallMgr>().bigBall.Hp);
+    static long Hp(GameObject big) => GameRun.Number(big.GetComponent<BigBallMgr>().bigBall.Hp);
     static string Gold(int n) => string.Join(",", Enumerable.Repeat("0", 26)) + "," + n;
 
     // The host delivers a collision of the small ball with another object, then a frame runs.
@@ -84,7 +73,7 @@ public class BallsAndSceneTests : IDisposable
 
         Hit(ball, big);   // ball 1: attack 2, as uncollected gold
         Assert.Equal(hp - 2, Hp(big));
-        Assert.Equal(2, N(GameRun.Player.NoCollectGold));
+        Assert.Equal(2, GameRun.Number(GameRun.Player.NoCollectGold));
 
         // right paddle: attack x (2 + level 1 x 0.1), its icon on for RightBuffTime (5 s, TimerCenter)
         Hit(ball, walls.Find("WallRight/HuaKuaiRight").gameObject);
@@ -99,7 +88,7 @@ public class BallsAndSceneTests : IDisposable
         Hit(ball, walls.Find("WallUp/HuaKuaiUp").gameObject);
         Hit(ball, big);
         Assert.Equal(hp - 8, Hp(big));
-        Assert.Equal(2 + 4 + 4, N(GameRun.Player.NoCollectGold));
+        Assert.Equal(2 + 4 + 4, GameRun.Number(GameRun.Player.NoCollectGold));
 
         // the right buff ended, so the next right paddle contact starts it again
         Hit(ball, walls.Find("WallRight/HuaKuaiRight").gameObject);
@@ -160,12 +149,12 @@ public class BallsAndSceneTests : IDisposable
         Assert.Equal(full, panel.Find("TextGold").GetComponent<Text>().text);
         Assert.True(panel.Find("ButtonYes").gameObject.activeSelf);
 
-        long gold = N(GameRun.Player.Gold);
+        long gold = GameRun.Number(GameRun.Player.Gold);
         GameRun.Click("NoOnlinePanel/ButtonYes");
-        Assert.Equal(gold + N(offline), N(GameRun.Player.Gold));
+        Assert.Equal(gold + GameRun.Number(offline), GameRun.Number(GameRun.Player.Gold));
         Assert.False(panel.gameObject.activeSelf);
         GameRun.StartFight(save);
-        Assert.Equal(gold + N(offline), N(GameRun.Player.Gold));
+        Assert.Equal(gold + GameRun.Number(offline), GameRun.Number(GameRun.Player.Gold));
     }
 
     [Fact]
@@ -175,13 +164,13 @@ public class BallsAndSceneTests : IDisposable
         FightMgr fight = StartWithSave("LastDate=" + Ago(120));
         Assert.True(RunUntil(() => fight.NoOnlinePanel.activeSelf, 3));
         GameRun.Seconds(2);
-        long offline = N(GameRun.Get<BigDate>(GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>(), "noOnlineGold"));
-        long gold = N(GameRun.Player.Gold);
+        long offline = GameRun.Number(GameRun.Get<BigDate>(GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>(), "noOnlineGold"));
+        long gold = GameRun.Number(GameRun.Player.Gold);
 
         GameRun.Click("NoOnlinePanel/ButtonYesDouble");
         Assert.True(fight.NoOnlinePanel.activeSelf);   // the video plays first
         GameRun.Frames(2);
-        Assert.Equal(gold + 2 * offline, N(GameRun.Player.Gold));
+        Assert.Equal(gold + 2 * offline, GameRun.Number(GameRun.Player.Gold));
         Assert.Equal(GameRun.Player.Gold.getbigDateS(), GameRun.Saved("Gold"));
         Assert.False(fight.NoOnlinePanel.activeSelf);
     }
@@ -208,20 +197,20 @@ public class BallsAndSceneTests : IDisposable
         // the scene's spawn points are not built here (all at the origin, with the level's ball and the
         // other bubble): each tapped bubble is put where nothing else lies
         BigDate gk = SingleClass<GkJson>.Instance.CurGkHpBig;
-        double baseGold = N(gk) * 0.083 + N(GameRun.Player.Dps) * 200;
+        double baseGold = GameRun.Number(gk) * 0.083 + GameRun.Number(GameRun.Player.Dps) * 200;
 
         // the interstitial bubble (from level 14) pays 6-11 x, the video bubble (from level 15) 20-29 x
         foreach (var (shown, obj, min, max) in new[] { ("IsHaveInAdsBall", "InAdsBallObj", 6, 11), ("IsHaveAdsBall", "AdsBallObj", 20, 29) })
         {
             Assert.True(RunUntil(() => GameRun.Get<bool>(fight, shown), 81));
-            long gold = N(GameRun.Player.Gold);
+            long gold = GameRun.Number(GameRun.Player.Gold);
             Transform bubble = GameRun.Get<GameObject>(fight, obj).transform;
             bubble.position = new Vector3(0, 8, 0);
             GameRun.Tap(bubble.position);
             Assert.True(GameObject.Find("PanelAdsBall").activeSelf);
             Assert.False(GameRun.Get<bool>(fight, shown));
             GameRun.Seconds(2);
-            Assert.InRange((N(GameRun.Player.Gold) - gold) / baseGold, min - 0.01, max + 0.01);
+            Assert.InRange((GameRun.Number(GameRun.Player.Gold) - gold) / baseGold, min - 0.01, max + 0.01);
             Assert.Equal(GameRun.Player.Gold.getbigDateS(), GameRun.Saved("Gold"));
             Assert.False(GameObject.Find("PanelAdsBall").activeSelf);
         }

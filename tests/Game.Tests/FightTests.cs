@@ -36,7 +36,7 @@ public class FightTests : IDisposable
     [Fact]
     public void SavedLevelSpawnsBallWithOnePointFiveTimesHpPerLevelAndEveryOwnedBallAndPaddleComesBack()
     {
-        string save = SaveWith("IsFirst", "1", "Level", "3", "SmallLevel", "1,1,1,0,0,0,0,0,0,0,0,0", "SuperLevel", "1,0,0,0,0,0,0,0,0", "HuaKuaiLevel", "1,1,0,0,0");
+        string save = GameRun.PlayedSave(3, "SmallLevel=1,1,1,0,0,0,0,0,0,0,0,0", "SuperLevel=1,0,0,0,0,0,0,0,0", "HuaKuaiLevel=1,1,0,0,0");
         FightMgr fight = GameRun.StartFight(save);
 
         Assert.Equal("338", Hp(fight.BigBallList.Single()));   // 100 x 1.5^3
@@ -75,13 +75,13 @@ public class FightTests : IDisposable
     [Fact]
     public void ClickBoostMultipliesTapsUntilItsCountdownEnds()
     {
-        string save = SaveWith("IsFirst", "1", "Level", "6", "ClickTenBeiTime", "4");
+        string save = GameRun.PlayedSave(6, "ClickTenBeiTime=4");
         FightMgr fight = GameRun.StartFight(save);
         GameObject ball = fight.BigBallList[0];
-        long hp = Value(fight.GkHp);
+        long hp = GameRun.Number(fight.GkHp);
 
         GameRun.Tap(ball.transform.position);
-        Assert.Equal(hp - 10 * 10, Value(fight.GkHp));
+        Assert.Equal(hp - 10 * 10, GameRun.Number(fight.GkHp));
         GameRun.Seconds(1);
         Assert.Equal("0:03", Row("PanelQiangHuaScroll", "0/TextBallShangHaiValue"));
 
@@ -89,7 +89,7 @@ public class FightTests : IDisposable
         Assert.Equal(0, (int)GameRun.Player.ClickTenBeiTime);
         Assert.Equal(1f, (float)GameRun.Player.QHClickBeiShu);
         GameRun.Tap(ball.transform.position);
-        Assert.Equal(hp - 100 - 10, Value(fight.GkHp));
+        Assert.Equal(hp - 100 - 10, GameRun.Number(fight.GkHp));
     }
 
     [Fact]
@@ -114,7 +114,7 @@ public class FightTests : IDisposable
     [Fact]
     public void TickSavesGoldTimersAndDateAndQuittingKeepsTheBallsForTheNextStart()
     {
-        string save = SaveWith("IsFirst", "1", "SmallAddSpeedTime", "60");
+        string save = GameRun.PlayedSave(0, "SmallAddSpeedTime=60");
         FightMgr fight = GameRun.StartFight(save);
         for (int k = 0; k < 3; k++) GameRun.Tap(fight.BigBallList.Last().transform.position);
         GameRun.Seconds(31);
@@ -138,16 +138,6 @@ public class FightTests : IDisposable
         Assert.NotEqual(noCollect, GameRun.Text("ButtonGold/Text"));
     }
 
-    /// <summary>A save left by a first start, with the given User columns written (column, value, ...).</summary>
-    static string SaveWith(params string[] columnValues)
-    {
-        string save = GameRun.NewSave();
-        GameRun.StartFight(save);
-        for (int i = 0; i < columnValues.Length; i += 2)
-            SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString("User", columnValues[i], "0", columnValues[i + 1]);
-        return save;
-    }
-
     /// <summary>Taps live big balls until the level goes up, then lets the explosions end.</summary>
     static void ClearLevel(FightMgr fight)
     {
@@ -161,9 +151,7 @@ public class FightTests : IDisposable
         GameRun.Seconds(1.5f);
     }
 
-    static long Value(BigDate d) => d.getbigDateS().Split(',').Aggregate(0L, (v, group) => v * 1000 + int.Parse(group));
-
-    static string Hp(GameObject ball) => Value(ball.GetComponent<BigBallMgr>().bigBall.Hp).ToString();
+    static string Hp(GameObject ball) => GameRun.Number(ball.GetComponent<BigBallMgr>().bigBall.Hp).ToString();
 
     static string Row(string panel, string path) => GameObject.Find(panel).transform.Find("ScrollView/Viewport/Content/" + path).GetComponent<Text>().text;
 

@@ -76,6 +76,22 @@ public static class GameRun
         EngineHost.RunFrame();
     }
 
+    /// <summary>A save a previous run left: made by a first start, then the tutorial done (IsFirst 1), the level and these User columns ("column=value") written.</summary>
+    public static string PlayedSave(int level, params string[] columns)
+    {
+        string save = NewSave();
+        StartFight(save);
+        PlayerPrefsMgr prefs = SingleClass<PlayerPrefsMgr>.Instance;
+        prefs.UpdateWhichString("User", "IsFirst", "0", "1");
+        prefs.UpdateWhichString("User", "Level", "0", level.ToString());
+        foreach (string c in columns)
+            prefs.UpdateWhichString("User", c.Substring(0, c.IndexOf('=')), "0", c.Substring(c.IndexOf('=') + 1));
+        return save;
+    }
+
+    /// <summary>A BigDate as a number (groups of three digits, the last one lowest).</summary>
+    public static long Number(BigDate d) => d.getbigDateS().Split(',').Aggregate(0L, (n, g) => n * 1000 + long.Parse(g));
+
     public static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, All).GetValue(o);
     public static object Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, All).Invoke(o, args);
     public static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;

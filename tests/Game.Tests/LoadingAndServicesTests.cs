@@ -18,9 +18,9 @@ public class LoadingAndServicesTests
     static PlayerPrefsMgr Db => SingleClass<PlayerPrefsMgr>.Instance;
 
     /// <summary>As GameRun.StartFight, but NoOnLineMgr asks timeUrl (see AskTimeAt).</summary>
-    internal static FightMgr StartFight(string save = null, string timeUrl = null)
+    static FightMgr StartFight(string timeUrl = null)
     {
-        GameRun.Start(save ?? GameRun.NewSave());
+        GameRun.Start(GameRun.NewSave());
         AskTimeAt(timeUrl);
         RunToFight();
         GameRun.Frames(3);
@@ -37,16 +37,6 @@ public class LoadingAndServicesTests
     static void RunToFight()
     {
         for (int i = 0; i < 300 && SceneManager.GetActiveScene().name != "Scene_Fight"; i++) EngineHost.RunFrame();
-    }
-
-    // A save whose User row has these columns set (the rest as a new save has them).
-    static string Save(params string[] columnValues)
-    {
-        string save = GameRun.NewSave();
-        Application.persistentDataPath = save;
-        Db.CreateTable("User");
-        for (int i = 0; i < columnValues.Length; i += 2) Db.UpdateWhichString("User", columnValues[i], "0", columnValues[i + 1]);
-        return save;
     }
 
     static int FreePort()
@@ -115,7 +105,7 @@ public class LoadingAndServicesTests
     [InlineData("0", 0, true)]    // tutorial never finished: the save starts over
     public void LoadingReadsThePlayerFromTheSave(string isFirst, int level, bool banner)
     {
-        string save = Save("IsFirst", isFirst, "Level", "6", "NoAds", "1");
+        string save = GameRun.PlayedSave(6, "IsFirst=" + isFirst, "NoAds=1");
         IxlatorIAPSDK.BannerShown = false;
         GameRun.Start(save);
         AskTimeAt();
@@ -170,7 +160,7 @@ public class LoadingAndServicesTests
     [Fact]
     public void PlayerActionsSendTheirAnalyticsEvents()
     {
-        FightMgr fight = StartFight(Save("IsFirst", "1"));
+        FightMgr fight = GameRun.StartFight(GameRun.PlayedSave(0));
         PlayerPrefs.SetString("FirstInTime", DateTime.UtcNow.AddDays(-3).ToString("yyyy-MM-dd HH:mm:ss"));
         GameRun.Tap(fight.BigBallList[0].transform.position);
         GameRun.Tap(fight.BigBallList[0].transform.position);   // not the first tap any more
@@ -207,7 +197,7 @@ public class LoadingAndServicesTests
     [Fact]
     public void MusicMgrPlaysEffectsOnObjectsUnlessMutedOrDuringAnAd()
     {
-        StartFight();
+        GameRun.StartFight();
         MusicMgr music = SingleClass<MusicMgr>.Instance;
         GameObject ball = new GameObject("ball");
         music.PlayMusci(ball, "bangbangtang");
@@ -238,7 +228,7 @@ public class LoadingAndServicesTests
     [Fact]
     public void MusicMgrSwitchesAndChangesTheMainMusic()
     {
-        StartFight();
+        GameRun.StartFight();
         MusicMgr music = SingleClass<MusicMgr>.Instance;
         AudioSource main = Camera.main.GetComponent<AudioSource>();
         music.ChangeMainMusic(1);

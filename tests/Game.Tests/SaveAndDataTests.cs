@@ -44,7 +44,7 @@ public class SaveAndDataTests
     [Fact]
     public void TimerEndsAfterItsSecondsOfFramesAndNotAfterCancel()
     {
-        LoadingAndServicesTests.StartFight();   // Scene_Fight runs its TimerCenter
+        GameRun.StartFight();   // Scene_Fight runs its TimerCenter
         int started = 0, ended = 0, cancelledEnded = 0;
         Timer timer = new Timer(1) { OnStart = () => started++, OnEnd = () => ended++ };
         Timer cancelled = new Timer(1) { OnEnd = () => cancelledEnded++ };
