@@ -13,36 +13,31 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
     }
     public class Texture : Object { public int width = 2, height = 2; }
     public class Texture2D : Texture
     {
         public Texture2D() { }
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) => true;
     }
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; } = new Texture2D(2, 2);
         public Rect rect { get; private set; } = new Rect(0, 0, 2, 2);
-        public Vector2 pivot { get; private set; }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
-            new Sprite { texture = texture ?? new Texture2D(2, 2), rect = rect, pivot = pivot, name = texture?.name ?? "" };
+            new Sprite { texture = texture ?? new Texture2D(2, 2), rect = rect, name = texture?.name ?? "" };
         internal static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, string name) { var s = Create(texture, rect, pivot); s.name = name; return s; }
     }
     public class AudioClip : Object { public float length = 1f; }
 
-    public class Renderer : Component { public bool enabled = true; public int sortingOrder; }
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Component
     {
         Sprite s = Sprite.Create(null, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
         public Sprite sprite { get => s; set => s = value; }
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
-    public class TrailRenderer : Renderer { public bool autodestruct; public float time = 1f; public void Clear() { } }
-    public class TextMesh : Component { public string text = ""; public Color color = Color.white; public int fontSize; }
+    public class TrailRenderer : Component { public bool autodestruct; }
+    public class TextMesh : Component { public string text = ""; public Color color = Color.white; }
     public class ParticleSystem : Component
     {
         bool playing;
@@ -55,36 +50,25 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public string currentState { get; private set; } = "";
-        public void Play(string stateName) { currentState = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
-        public void SetTrigger(string name) { currentState = name; }
-        public void SetBool(string name, bool value) { }
+        public void Play(string stateName) { }
+        public void Play(string stateName, int layer, float normalizedTime) { }
     }
-    public class Animation : Behaviour { public bool Play() => true; public bool Play(string n) => true; }
     public class AudioSource : Behaviour
     {
         // A blank placeholder has a blank clip, never a null one.
         public AudioClip clip = new AudioClip();
-        public bool loop, mute, playOnAwake = true;
-        public float volume = 1f;
+        public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { }
     }
-    public class AudioListener : Behaviour { public static float volume = 1f; public static bool pause; }
 
-    public class Canvas : Behaviour { public int sortingOrder; public float scaleFactor = 1f; }
-    public class CanvasGroup : Component { public float alpha = 1f; public bool interactable = true, blocksRaycasts = true; }
+    public class Canvas : Behaviour { }
 
     // An orthographic camera over Screen: ScreenToWorldPoint maps pixels to world units.
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
         public float aspect => (float)Screen.width / Screen.height;
         public static Camera main
         {
@@ -122,21 +106,11 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
-        public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
     }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
-    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
-    public class PolygonCollider2D : Collider2D { }
     public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity;
-        public float angularVelocity, gravityScale = 1f, mass = 1f, drag;
-        public bool isKinematic, simulated = true;
-        public RigidbodyType2D bodyType;
         public readonly List<Vector2> forces = new List<Vector2>();
         bool sleeping;
         public void AddForce(Vector2 force) => forces.Add(force);
@@ -144,16 +118,11 @@ namespace UnityEngine
         public void Sleep() { sleeping = true; }
         public void WakeUp() { sleeping = false; }
         public bool IsSleeping() => sleeping;
-        public bool IsAwake() => !sleeping;
-        public Vector2 position { get => transform.position; set => transform.position = value; }
-        public void MovePosition(Vector2 p) => transform.position = p;
     }
     public struct ContactPoint2D
     {
         public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
     }
     // Built by the host to deliver a collision: go.SendMessage("OnCollisionEnter2D", new Collision2D(other, point)).
     public class Collision2D
@@ -161,18 +130,12 @@ namespace UnityEngine
         public Collision2D(GameObject other, Vector2 contactPoint)
         {
             gameObject = other;
-            Vector2 n = ((Vector2)other.transform.position - contactPoint).normalized;
-            contacts = new[] { new ContactPoint2D { point = contactPoint, normal = n, collider = other.GetComponent<Collider2D>() } };
+            contacts = new[] { new ContactPoint2D { point = contactPoint, collider = other.GetComponent<Collider2D>() } };
         }
         public GameObject gameObject { get; }
         public Transform transform => gameObject.transform;
         public Collider2D collider => gameObject.GetComponent<Collider2D>() ?? gameObject.GetComponent<CircleCollider2D>();
-        public Collider2D otherCollider => collider;
-        public Rigidbody2D rigidbody => gameObject.GetComponent<Rigidbody2D>();
         public ContactPoint2D[] contacts { get; }
-        public int contactCount => contacts.Length;
-        public ContactPoint2D GetContact(int i) => contacts[i];
-        public Vector2 relativeVelocity => Vector2.zero;
     }
     public static class Physics2D
     {
@@ -193,19 +156,17 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation = true;
-        public int priority;
     }
 
     // A local path or file:// URL reads the file (a missing image is a blank texture); http(s) asks with a
     // short timeout, and on failure text is empty and error is set. The answer is there when the object is made.
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(2) };
         byte[] data = new byte[0];
         public string url { get; }
         public string error { get; private set; }
         public bool isDone => true;
-        public float progress => 1f;
         public override bool keepWaiting => false;
         public WWW(string url)
         {
@@ -222,8 +183,6 @@ namespace UnityEngine
             catch (Exception e) { error = e.Message; }
         }
         public string text => System.Text.Encoding.UTF8.GetString(data);
-        public byte[] bytes => data;
         public Texture2D texture => new Texture2D(2, 2) { name = Path.GetFileNameWithoutExtension(url) };
-        public void Dispose() { }
     }
 }

@@ -53,7 +53,7 @@ namespace UnityEngine
         /// <summary>Runs frames until the given game time (scaled by Time.timeScale only through deltaTime) has passed.</summary>
         public static void Run(float seconds)
         {
-            int frames = Mathf.CeilToInt(seconds * Time.FrameRate - 1e-3f);
+            int frames = (int)Math.Ceiling(seconds * Time.FrameRate - 1e-3f);
             for (int i = 0; i < frames && !quitting; i++) RunFrame();
         }
         public static void RunFrames(int frames) { for (int i = 0; i < frames && !quitting; i++) RunFrame(); }
@@ -220,7 +220,7 @@ namespace UnityEngine
             {
                 var dt = (Transform)dst;
                 dt.localPosition = st.localPosition; dt.localRotation = st.localRotation; dt.localScale = st.localScale;
-                if (st is RectTransform sr && dt is RectTransform dr) { dr.sizeDelta = sr.sizeDelta; dr.anchorMin = sr.anchorMin; dr.anchorMax = sr.anchorMax; dr.pivot = sr.pivot; }
+                if (st is RectTransform sr && dt is RectTransform dr) dr.sizeDelta = sr.sizeDelta;
                 return;
             }
             bool script = src is MonoBehaviour;

@@ -10,28 +10,18 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
 
-    public class EventSystem : Behaviour { public static EventSystem current; }
+    public class EventSystem : Behaviour { }
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public bool used { get; private set; }
-        public void Use() { used = true; }
     }
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position;
-        public Vector2 pressPosition;
-        public Vector2 delta;
         public Camera pressEventCamera;
-        public GameObject pointerPress;
-        public GameObject pointerEnter;
-        public int clickCount = 1;
     }
 
     public static class ExecuteEvents
@@ -39,10 +29,7 @@ namespace UnityEngine.EventSystems
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
         public static EventFunction<IPointerDownHandler> pointerDownHandler => (h, d) => h.OnPointerDown((PointerEventData)d);
         public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, d) => h.OnPointerUp((PointerEventData)d);
-        public static EventFunction<IPointerClickHandler> pointerClickHandler => (h, d) => h.OnPointerClick((PointerEventData)d);
         public static EventFunction<IDragHandler> dragHandler => (h, d) => h.OnDrag((PointerEventData)d);
-        public static EventFunction<IBeginDragHandler> beginDragHandler => (h, d) => h.OnBeginDrag((PointerEventData)d);
-        public static EventFunction<IEndDragHandler> endDragHandler => (h, d) => h.OnEndDrag((PointerEventData)d);
 
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
@@ -56,7 +43,7 @@ namespace UnityEngine.EventSystems
     public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick, Drag, Drop, Scroll }
 
     // Calls its entries' callbacks for the pointer events it receives.
-    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler, IDragHandler
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IDragHandler
     {
         public class TriggerEvent : UnityEvent<BaseEventData> { }
         public class Entry { public EventTriggerType eventID = EventTriggerType.PointerClick; public TriggerEvent callback = new TriggerEvent(); }
@@ -64,7 +51,6 @@ namespace UnityEngine.EventSystems
         void Fire(EventTriggerType id, BaseEventData d) { foreach (var e in triggers.ToArray()) if (e.eventID == id) e.callback.Invoke(d); }
         public void OnPointerDown(PointerEventData d) => Fire(EventTriggerType.PointerDown, d);
         public void OnPointerUp(PointerEventData d) => Fire(EventTriggerType.PointerUp, d);
-        public void OnPointerClick(PointerEventData d) => Fire(EventTriggerType.PointerClick, d);
         public void OnDrag(PointerEventData d) => Fire(EventTriggerType.Drag, d);
     }
 }

@@ -7,17 +7,10 @@ namespace UnityEngine
 {
     public class YieldInstruction { }
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float until;
-        public WaitForSecondsRealtime(float time) { until = Time.unscaledTime + time; }
-        public override bool keepWaiting => Time.unscaledTime < until;
     }
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -25,16 +18,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-    public class WaitUntil : CustomYieldInstruction
-    {
-        Func<bool> p; public WaitUntil(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => !p();
-    }
-    public class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> p; public WaitWhile(Func<bool> p) { this.p = p; }
-        public override bool keepWaiting => p();
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -52,9 +35,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        public bool useGUILayout = true;
 
-        public static void print(object message) => Debug.Log(message);
 
         public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);

@@ -7,19 +7,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 
     public class Object
     {
         internal bool destroyed;
         string objName = "";
-        public HideFlags hideFlags;
         public virtual string name { get => objName; set => objName = value ?? ""; }
 
         // A destroyed object compares equal to null, as in Unity.
@@ -33,14 +28,12 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public override bool Equals(object o) => o is Object other ? this == other : (o == null && destroyed);
         public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
-        public int GetInstanceID() => GetHashCode();
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!(obj is null)) EngineHost.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!(obj is null)) EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -75,7 +68,6 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true) { foreach (var t in components) AddComponent(t); }
         internal GameObject(string name, bool inScene)
         {
             this.name = name;
@@ -89,7 +81,6 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => !destroyed && activeSelfFlag && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -118,9 +109,7 @@ namespace UnityEngine
             if (EngineHost.IsBlankable(type)) return AddComponent(type);
             return null;
         }
-        public Component GetComponent(string typeName) => components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == typeName);
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>(false).FirstOrDefault();
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -135,15 +124,13 @@ namespace UnityEngine
             foreach (var ch in g.transform.children.ToArray()) Collect(ch.gameObject, list, inactive);
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) => SendMessage(methodName, null);
+        public void SendMessage(string methodName, object value)
         {
             bool received = false;
             foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
                 if (!mb.destroyed && EngineHost.Call(mb, methodName, value)) received = true;
-            if (!received && options == SendMessageOptions.RequireReceiver)
+            if (!received)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
@@ -162,8 +149,6 @@ namespace UnityEngine
             found = roots.FirstOrDefault(g => g.name == parts[0]) ?? new GameObject(parts[0]);
             return found.transform.Find(string.Join("/", parts.Skip(1))).gameObject;
         }
-        public static GameObject FindWithTag(string tag) => EngineHost.SceneObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
     }
 
     public class Component : Object
@@ -173,17 +158,13 @@ namespace UnityEngine
         public Transform transform => gameObjectRef.transform;
         public override string name { get => gameObjectRef != null ? gameObjectRef.name : base.name; set { if (gameObjectRef != null) gameObjectRef.name = value; else base.name = value; } }
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
         public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions o) => gameObject.SendMessage(methodName, value, o);
     }
 
     public class Behaviour : Component
@@ -199,10 +180,9 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb && gameObject != null && gameObject.activeInHierarchy) EngineHost.EnabledChanged(mb, value);
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
-    public class Transform : Component, IEnumerable<Transform>
+    public class Transform : Component, System.Collections.IEnumerable
     {
         internal Transform parentRef;
         internal readonly List<Transform> children = new List<Transform>();
@@ -258,9 +238,6 @@ namespace UnityEngine
         }
         public void Translate(Vector3 d) => Translate(d, Space.Self);
         public void Translate(Vector3 d, Space space) => position += space == Space.World ? d : rotation * d;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-        public void Rotate(Vector3 euler) => localRotation = localRotation * Quaternion.Euler(euler);
-        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         // Children past the last one are added blank, named by their index.
         public Transform GetChild(int index)
@@ -281,28 +258,13 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) => Find(path);
-        public int GetSiblingIndex() => parentRef == null ? 0 : parentRef.children.IndexOf(this);
-        public void SetSiblingIndex(int i) { if (parentRef == null) return; parentRef.children.Remove(this); parentRef.children.Insert(Math.Min(i, parentRef.children.Count), this); }
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentRef) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
-        public IEnumerator<Transform> GetEnumerator() => children.ToList().GetEnumerator();
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+        public System.Collections.IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     }
 
     // Every transform is a RectTransform; anchoredPosition is the local position's x and y.
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        public Vector3 anchoredPosition3D { get => localPosition; set => localPosition = value; }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
-        public Vector2 offsetMin { get => anchoredPosition - sizeDelta * 0.5f; set { var max = offsetMax; sizeDelta = max - value; anchoredPosition = (max + value) * 0.5f; } }
-        public Vector2 offsetMax { get => anchoredPosition + sizeDelta * 0.5f; set { var min = offsetMin; sizeDelta = value - min; anchoredPosition = (value + min) * 0.5f; } }
-        public void SetSizeWithCurrentAnchors(RectTransform.Axis axis, float size) { if (axis == Axis.Horizontal) sizeDelta.x = size; else sizeDelta.y = size; }
-        public enum Axis { Horizontal, Vertical }
     }
 }

@@ -9,13 +9,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
-        public bool isLoaded => true;
     }
 
     public static class SceneManager
     {
-        static Scene active = new Scene { name = "", buildIndex = 0 };
+        static Scene active = new Scene { name = "" };
         static readonly List<(string name, AsyncOperation op)> pending = new List<(string, AsyncOperation)>();
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static Scene GetActiveScene() => active;
@@ -26,9 +24,7 @@ namespace UnityEngine.SceneManagement
             pending.Add((sceneName, op));
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(int index) => LoadSceneAsync(index.ToString());
-        public static void LoadScene(string sceneName) => Activate(sceneName);
-        public static void LoadScene(int index) => Activate(index.ToString());
+        internal static void LoadScene(string sceneName) => Activate(sceneName);
 
         // At the frame after allowSceneActivation became true the scene is switched and the operation completes.
         internal static void ProcessPending()
@@ -45,11 +41,10 @@ namespace UnityEngine.SceneManagement
         static void Activate(string name)
         {
             EngineHost.UnloadScene();
-            active = new Scene { name = name, buildIndex = active.buildIndex + 1 };
-            Time.levelLoadTime = Time.time;
+            active = new Scene { name = name };
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
         /// <summary>Host: a new run starts with the first scene and no listeners.</summary>
-        public static void Reset() { pending.Clear(); active = new Scene { name = "", buildIndex = 0 }; sceneLoaded = null; }
+        public static void Reset() { pending.Clear(); active = new Scene { name = "" }; sceneLoaded = null; }
     }
 }

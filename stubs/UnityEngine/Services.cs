@@ -11,18 +11,13 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
+                public static float unscaledDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-        internal static float levelLoadTime;
+        internal const float fixedDeltaTime = 0.02f;
         internal static bool inFixed;
         static float delta;
         public static float deltaTime => inFixed ? fixedDeltaTime : delta;
-        public static float fixedTime => time;
         internal static float FrameRate => Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
         internal static void BeginFrame()
         {
@@ -30,13 +25,10 @@ namespace UnityEngine
             unscaledDeltaTime = 1f / FrameRate;
             delta = unscaledDeltaTime * timeScale;
             time += delta;
-            unscaledTime += unscaledDeltaTime;
         }
-        internal static void Reset() { time = unscaledTime = unscaledDeltaTime = delta = levelLoadTime = 0; frameCount = 0; timeScale = 1f; }
+        internal static void Reset() { time = unscaledDeltaTime = delta = 0; frameCount = 0; timeScale = 1f; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Mouse0 = 323 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     // The host sets the mouse state and position for the next frame.
     public static class Input
@@ -47,9 +39,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && hostButton;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKey(KeyCode key) => false;
-        public static int touchCount => 0;
         /// <summary>Host: the mouse button is pressed (true) or released at this screen position from the next frame on.</summary>
         public static void SetMouse(bool pressed, Vector2 screenPosition) { hostButton = pressed; hostPosition = screenPosition; }
         internal static void BeginFrame() { down = hostButton && !prevButton; up = !hostButton && prevButton; prevButton = hostButton; }
@@ -58,7 +47,6 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
-    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Application
@@ -70,15 +58,11 @@ namespace UnityEngine
         public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
-        public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
         public static int targetFrameRate = -1;
-        public static bool isPlaying => true;
-        public static string version = "1.0";
         public static event Action<string, string, LogType> logMessageReceived;
         internal static void Log(string msg, string stack, LogType type) => logMessageReceived?.Invoke(msg, stack, type);
         public static void Quit() => EngineHost.Quit();
         public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
-        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class Screen
@@ -92,7 +76,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static float batteryLevel => -1f;
-        public static string deviceUniqueIdentifier => "stand-in-device";
     }
 
     public class Logger { public bool logEnabled = true; }
@@ -108,12 +91,8 @@ namespace UnityEngine
             Application.Log(s, "", type);
         }
         public static void Log(object message) => Write(message, LogType.Log);
-        public static void Log(object message, Object context) => Write(message, LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void LogException(Exception e) => Write(e.ToString(), LogType.Exception);
-        public static void LogFormat(string f, params object[] a) => Write(string.Format(f, a), LogType.Log);
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
     }
 
     // Key/value store kept in a file in Application.persistentDataPath, so a second start finds the first one's save.
@@ -135,13 +114,10 @@ namespace UnityEngine
         internal static void Flush() { if (dirty) Save(); }
         static void Set(string key, object v) { Values[key] = JsonSerializer.SerializeToElement(v); dirty = true; }
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
         public static void DeleteAll() { Values.Clear(); dirty = true; }
         public static void Save()
         {
@@ -155,8 +131,6 @@ namespace UnityEngine
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, options);
-        public static object FromJson(string json, Type type) => JsonSerializer.Deserialize(json, type, options);
-        public static string ToJson(object obj) => JsonSerializer.Serialize(obj, obj.GetType(), options);
     }
 
     // Loads <dataPath>/Resources/<path>.*: .json/.txt a TextAsset, .png a Texture2D. With no file a typed
@@ -195,7 +169,6 @@ namespace UnityEngine
             blank.name = name;
             return blank;
         }
-        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1f };
     }
 
@@ -204,8 +177,6 @@ namespace UnityEngine
         public int value;
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Game" };
         public static int NameToLayer(string name) => Array.IndexOf(names, name);
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-        public static int GetMask(params string[] layers) => layers.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
@@ -217,7 +188,6 @@ namespace UnityEngine
         /// <summary>Host: clicks the GUI button with this label during the next OnGUI.</summary>
         public static void Click(string label) => clicked.Add(label);
         public static bool Button(Rect position, string text) => clicked.Contains(text);
-        public static void Label(Rect position, string text) { }
         internal static void EndFrame() => clicked.Clear();
         internal static void Reset() => clicked.Clear();
     }
