@@ -946,7 +946,7 @@ public class ButtonSelfMgr : UiBase
 		{
 			SingleClass<Player>.Instance.IsHvaeMusic = 1 - SingleClass<Player>.Instance.IsHvaeMusic;
 			SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(), "IsHaveMusic", 0.ToString(), SingleClass<Player>.Instance.IsHvaeMusic.ToString());
-			SingleClass<MusicMgr>.Instance.IsPlay = !SingleClass<MusicMgr>.Instance.IsPlay;
+			SingleClass<MusicMgr>.Instance.OnOff();
 			fightMgr.ChangeSetMiscButton(SingleClass<Player>.Instance.IsHvaeMusic);
 		}
 	}

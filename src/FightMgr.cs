@@ -243,6 +243,7 @@ public partial class FightMgr : MonoBehaviour{
         ChangeNoCollectUi();
         ChangeNoCollectButtonState();
         ChangeSetMiscButton(SingleClass<Player>.Instance.IsHvaeMusic);
+        SingleClass<MusicMgr>.Instance.ChangeMainMusic(0);
         ShowShopScroll();
 
         //按钮
