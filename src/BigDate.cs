@@ -31,8 +31,6 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
     {
         danWei = null;
 
-        bigDate.Clear();
-
         bigDate = null;
     }
 
@@ -219,8 +217,9 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
             float chengbei = bigDateMean * f;
 
             // Invariant culture guarantees '.' as the decimal mark, which Split('.') below depends
-            // on.
-            string Schengbei = chengbei.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            // on; read back as a decimal, a very large or very small product is written without an
+            // exponent.
+            string Schengbei = decimal.Parse(chengbei.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
             string[] mm = Schengbei.Split('.');
 
@@ -372,11 +371,11 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
         }     
 
         int canShu = 0;
-        // A plain integer string goes whole into the units group without being split, so "5000"
-        // stores 5000 in Sleep.
+        // A plain integer string is split into groups as SetBigDate(int) does, so "5000" stores
+        // K=5 and Sleep=0.
         if (int.TryParse(thebigDate, out canShu))
         {
-            bigDate["Sleep"] = canShu;
+            SetBigDate(canShu);
         }
         else
         {

@@ -203,7 +203,7 @@ public class ButtonSelfMgr : UiBase
 		if (!IsUpBallIng)
 		{
 			CancelInvoke();
-			SaveBallDate(ballType);
+			SaveBallDate(whichBall < 12 ? 0 : 1);
 			return;
 		}
 		string levelText = SingleClass<Player>.Instance.SmallBallLevel.ToString() + "," + SingleClass<Player>.Instance.SuperBallLevel.ToString();
@@ -774,6 +774,7 @@ public class ButtonSelfMgr : UiBase
 			{
 				SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds = false;
 				fightMgr.ShowShopScroll();
+				SDKCallBack.Instance.OnBackVideoAdsFinish = FinishVideoAds;
 				SDKCallBack.Instance.OnBackVideoAdsClose = QiangHua;
 				IxlatorIAPSDK.showIncentivizedVideoWithPlacement("VideoAdsName");
 			}

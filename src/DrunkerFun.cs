@@ -118,8 +118,9 @@ public class DrunkerFun : SingleClass<DrunkerFun>
         second = second % 60;
         if (minute / 60 > 0)
         {
-            minute = minute % 60;
             hour = minute / 60;
+            minute = minute % 60;
+            return (hour.ToString() + ":" + minute.ToString() + ":" + second.ToString());
         }
         return (minute.ToString() + ":" + second.ToString());
     }

@@ -40,11 +40,12 @@ public class MusicMgr : SingleClass<MusicMgr>
             {
                 return;
             }
-            // An inactive object cannot play audio, so a new empty GameObject stands in. Each such
-            // call leaves that object behind.
+            // An inactive object cannot play audio, so a new empty GameObject stands in. It is
+            // destroyed once the clip has played.
             if(obj.activeSelf == false)
             {
                 obj = new GameObject();
+                Object.Destroy(obj, (Resources.Load("Music/"+MusicName, typeof(AudioClip)) as AudioClip).length);
             }
             AudioSource au = obj.GetComponent<AudioSource>();
             if (au == null)

@@ -177,6 +177,7 @@ public class NoOnLineMgr : MonoBehaviour
         // day). LastDate stays frozen until the gold flow clears IsAddNoOnlineGold.
         if (QiDaoGK > 3)
         {
+            IsSaveLastDate = true;
             if (QiDaoGK > 24 * 60)
             {
                 NoOnOnlineGoldMin = 1440;
@@ -348,12 +349,12 @@ public class NoOnLineMgr : MonoBehaviour
 		// flow.
 		IsAddNoOnlineGoldJiShi++;
 		int Has = IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
-		// The timeout path grants gold but leaves IsAddNoOnlineGold true, which keeps
-		// ChangeUserLastTime from running in QiTime.
+		// Either path grants gold and clears IsAddNoOnlineGold, so QiTime saves LastDate again.
 		if (IsAddNoOnlineGoldJiShi == IsAddNoOnlineGoldLastTime)
 		{
 			AddGold(NoOnOnlineGoldMin);
 			CancelInvoke("CheckIsHaveVideoAds");
+			IsAddNoOnlineGold = false;
 		}
 		else
 		{

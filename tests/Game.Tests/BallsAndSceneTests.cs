@@ -153,6 +153,8 @@ public class BallsAndSceneTests : IDisposable
         GameRun.Click("NoOnlinePanel/ButtonYes");
         Assert.Equal(gold + GameRun.Number(offline), GameRun.Number(GameRun.Player.Gold));
         Assert.False(panel.gameObject.activeSelf);
+        GameRun.Seconds(60);   // the minute tick saves LastDate again
+        Assert.True(DateTime.Parse(GameRun.Saved("LastDate")) > DateTime.UtcNow.AddMinutes(-5));
         GameRun.StartFight(save);
         Assert.Equal(gold + GameRun.Number(offline), GameRun.Number(GameRun.Player.Gold));
     }

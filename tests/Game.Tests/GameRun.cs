@@ -22,6 +22,7 @@ public static class GameRun
     public static void Start(string save)
     {
         EngineHost.Reset();
+        UnityEngine.Random.InitState(0);   // each test draws the same numbers, whatever ran before it
         Assembly game = typeof(FightMgr).Assembly;
         foreach (Type t in game.GetTypes())
             for (Type b = t.BaseType; b != null; b = b.BaseType)

@@ -55,6 +55,7 @@ public class RulesTests
     [InlineData(3, 0.5f, 2)]                // units round half up
     [InlineData(1000000, 0.17f, 170000)]
     [InlineData(2500000, 0.86f, 2150000)]
+    [InlineData(3000, 0.00001f, 0)]         // a product written with an exponent
     public void ChenScalesAcrossGroups(long a, float f, long product)
     {
         BigDate d = Big(a);
@@ -79,11 +80,27 @@ public class RulesTests
     [InlineData("12M", 12000000)]
     [InlineData("1.5B", 1500000000)]
     [InlineData("7", 7)]
+    [InlineData("5000", 5000)]
     public void SetBigDateReadsTheUnitSuffix(string text, long value)
     {
         BigDate d = new BigDate();
         d.SetBigDate(text);
         Assert.Equal(value, (long)Num(d));
+        Assert.Equal(0, d.ChaZhi(Big(value).bigDate));
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    static System.Collections.Generic.Dictionary<string, CodeStage.AntiCheat.ObscuredTypes.ObscuredInt> Groups(long v) => Big(v).bigDate;
+
+    [Fact]
+    public void GroupsHandedOutOutliveTheirBigDate()
+    {
+        var groups = Groups(3140);
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        BigDate d = new BigDate();
+        d.SetBigDate(groups);
+        Assert.Equal(3140, (long)Num(d));
     }
 
     [Theory]
