@@ -102,10 +102,8 @@ public class BigBallMgr : MonoBehaviour
             {
                 return;
             }
-            // Translate is given the target's world position times deltaTime, so the step size
-            // scales with how far the target is from the origin, not with the distance between the
-            // two.
-            this.transform.Translate(theTeShuObj.transform.position * Time.deltaTime);
+            // Each frame the ball covers deltaTime of the way that is left to the target.
+            this.transform.Translate((theTeShuObj.transform.position - this.transform.position) * Time.deltaTime, Space.World);
             // Shrinks by 0.1 each frame while x is positive; the last step can take the scale
             // below zero.
             if (transform.localScale.x > 0)
@@ -390,7 +388,10 @@ public class BigBallMgr : MonoBehaviour
                         else if (ImageType == 1)
                         {
                             Sprite apm = GetComponent<SpriteRenderer>().sprite;
-                            GetComponent<SpriteRenderer>().sprite = Sprite.Create(t, apm.rect, new Vector2(0.5f, 0.5f));
+                            if (apm.texture.name != sizeStr)
+                            {
+                                GetComponent<SpriteRenderer>().sprite = Sprite.Create(t, apm.rect, new Vector2(0.5f, 0.5f));
+                            }
                         }
                         break;
                     }
@@ -433,7 +434,8 @@ public class BigBallMgr : MonoBehaviour
     {
 
         // Ball-against-ball repulsion only applies when ImageType is not 0. It fires once per
-        // enable, because IsInOnCollisionStay2D is only reset in OnEnable and Start.
+        // enable, at the first stay against another ball, because IsInOnCollisionStay2D is only
+        // reset in OnEnable and Start.
         if (ImageType == 0)
         {
             return;
@@ -442,9 +444,9 @@ public class BigBallMgr : MonoBehaviour
         {
             return;
         }
-        IsInOnCollisionStay2D = true;
         if (collision.gameObject.name.Contains("BigBall"))
         {
+            IsInOnCollisionStay2D = true;
             Vector2 aVector2 = transform.position;
             Vector2 bVector2 = collision.transform.position;
             Vector2 cVector2 = aVector2 - bVector2;

@@ -559,7 +559,12 @@ public partial class FightMgr : MonoBehaviour
                 SmallBall theSmallBall = new SmallBall();
                 int brotherType = benTiSmallBall.GetComponent<SmallBallMgr>().Type;
                 theSmallBall.InitSmallBall(benTiSmallBall.GetComponent<SmallBallMgr>().smallBall, brotherType);
-                smallBallObj.AddComponent<SmallBallMgr>().smallBall = theSmallBall;
+                // A brother recycled for a super ball still has its manager; it is reused.
+                if (smallBallObj.GetComponent<SmallBallMgr>() == null)
+                {
+                    smallBallObj.AddComponent<SmallBallMgr>();
+                }
+                smallBallObj.GetComponent<SmallBallMgr>().smallBall = theSmallBall;
                 // Type 1 marks the ball as a brother. CreateSmallBall uses 0 for the main balls,
                 // and CreateBrother's recycling looks for this value.
                 smallBallObj.GetComponent<SmallBallMgr>().Type = 1;

@@ -265,6 +265,7 @@ public partial class FightMgr: MonoBehaviour
         Transform InAdsBallImageObj = PanelAdsBall.transform.Find("ImageInAdsBall"); // 1.7000  simisize  x736
         InAdsBallImageObj.GetComponent<Image>().color = new Color(InAdsBallImageObj.GetComponent<Image>().color.r, InAdsBallImageObj.GetComponent<Image>().color.g, InAdsBallImageObj.GetComponent<Image>().color.b, 255);
         InAdsBallImageObj.gameObject.SetActive(false);
+        InAdsBallImageObj.localScale = new Vector3(1, 1, 1);
         // Puts the text back at the centre and full scale, because the next payout only resets its
         // position when the panel was inactive.
         AdsBallGoldsTextObj.localPosition = Vector2.zero;
@@ -288,6 +289,7 @@ public partial class FightMgr: MonoBehaviour
         else
         {
             InAdsBallObj.transform.localScale = new Vector2(1, 1);
+            InAdsBallObj.GetComponent<Animator>().speed = 1;
             InAdsBallObj.GetComponent<Animator>().Play("AdsBallAnimation");
             InAdsBallObj.transform.position = GetBigBallPos(10);
             InAdsBallObj.SetActive(true);
@@ -520,6 +522,7 @@ public partial class FightMgr: MonoBehaviour
         Transform AdsBallGoldsTextObj = PanelAdsBall.transform.Find("TextGold"); // 1.7000  simisize  x736
         Transform AdsBallImageObj = PanelAdsBall.transform.Find("ImageAdsBall"); // 1.7000  simisize  x736
         AdsBallImageObj.GetComponent<Image>().color = new Color(AdsBallImageObj.GetComponent<Image>().color.r, AdsBallImageObj.GetComponent<Image>().color.g, AdsBallImageObj.GetComponent<Image>().color.b, 255);
+        AdsBallImageObj.localScale = new Vector3(1, 1, 1);
         AdsBallGoldsTextObj.localPosition = Vector2.zero;
         AdsBallGoldsTextObj.localScale = new Vector3(1, 1, 1);
         PanelAdsBall.SetActive(false);
@@ -542,6 +545,7 @@ public partial class FightMgr: MonoBehaviour
         else
         {
             AdsBallObj.transform.localScale = new Vector2(1, 1);
+            AdsBallObj.GetComponent<Animator>().speed = 1;
             AdsBallObj.GetComponent<Animator>().Play("AdsBallAnimation");
             AdsBallObj.transform.position = GetBigBallPos(10);
             AdsBallObj.SetActive(true);

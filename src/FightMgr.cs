@@ -491,7 +491,7 @@ public partial class FightMgr : MonoBehaviour{
             IsHaveDanWeiNoOnline=tStr.Substring(tStr.Length-1,1);
             // Strings containing a decimal point are taken as a number followed by a one-character
             // unit, so "12.5K" gives unit "K" and a step of 1.25.
-            tPerData=float.Parse(tStr.Substring(0,tStr.Length-1))*0.1f;
+            tPerData=float.Parse(tStr.Substring(0,tStr.Length-1),System.Globalization.CultureInfo.InvariantCulture)*0.1f;
         }else{
             // Short plain numbers have no unit. "500" gives a step of 50, which reaches 500 on the
             // tenth tick.
@@ -707,10 +707,9 @@ public partial class FightMgr : MonoBehaviour{
 
 
             BigDate thissbd1=new BigDate();
-            // A missing Atk entry stops the whole method, which also skips the red-dot update and
-            // the scroll step below.
+            // A row without an Atk entry shows no gain; the other rows are still filled.
             if(SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].Atk==null){
-                  return;
+                  continue;
             }
             thissbd1.SetBigDate(SingleClass<SmallBallJson>.Instance.GetNextSmallBallAtkBigData(thisj).bigDate);
             // The button shows the gain in damage, which is the next level's damage minus the

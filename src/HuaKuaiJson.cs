@@ -55,9 +55,8 @@ public class HuaKuaiJson : SingleClass<HuaKuaiJson>
             huaKuaiJsonBig[i].Name = dateHuaKuaiJson.TheHuaKuaiDates[i].Name;
             huaKuaiJsonBig[i].BuffType = dateHuaKuaiJson.TheHuaKuaiDates[i].BuffType;
             string buffValue = dateHuaKuaiJson.TheHuaKuaiDates[i].BuffValue;
-            // float.Parse follows the current culture, so a decimal-comma locale reads "1.5"
-            // differently or fails.
-            huaKuaiJsonBig[i].BuffValue = float.Parse(buffValue);
+            // The table writes "1.5" with a point whatever the device's culture.
+            huaKuaiJsonBig[i].BuffValue = float.Parse(buffValue, System.Globalization.CultureInfo.InvariantCulture);
             string needGold = dateHuaKuaiJson.TheHuaKuaiDates[i].NeedGold;
             BigDate bigJob = new BigDate();
             huaKuaiJsonBig[i].NeedGold = new BigDate();

@@ -22,20 +22,20 @@ public class ResourseMgr : SingleClass<ResourseMgr> {
         {
             case ResourseType.BigBall:
                 // The prename subfolder applies only to BigBall.
-                nameStr.Append("BigBall\\");
+                nameStr.Append("BigBall/");
                 if(prename != string.Empty)
                 {
-                    nameStr.Append(prename).Append("\\");
+                    nameStr.Append(prename).Append("/");
                 }
                 break;
             case ResourseType.SmallBall:
-                nameStr.Append("SmallBall\\");
+                nameStr.Append("SmallBall/");
                 break;
             case ResourseType.TeShu:
-                nameStr.Append("TeShu\\");
+                nameStr.Append("TeShu/");
                 break;
             case ResourseType.Effects:
-                nameStr.Append("Effects\\");
+                nameStr.Append("Effects/");
                 break;
             default:
                 break;

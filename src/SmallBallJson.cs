@@ -78,7 +78,7 @@ public class SmallBallJson : SingleClass<SmallBallJson>
     public BigDate GetNextSmallBallNeedGoldBigData (int which) {
 		BigDate AtkAdd = new BigDate ();
 		AtkAdd.SetBigDate(curSmallBallBigsNeedGold [which].bigDate);
-		if ((int)SingleClass<Player>.Instance.SmallBallLevel [which] == 1) {
+		if ((int)(which < 12 ? SingleClass<Player>.Instance.SmallBallLevel [which] : SingleClass<Player>.Instance.SuperBallLevel [which - 12]) == 1) {
 			return AtkAdd;
 		}
 		if (which == 0) {

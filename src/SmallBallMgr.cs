@@ -341,21 +341,22 @@ public class SmallBallMgr : MonoBehaviour
         // or "Dwon" (spelled as in the scene).
         if (name.Contains("Wall"))
         {
+            // Each step of contact sends the ball away from the wall, so it never turns back in.
             if (name.Contains("Left"))
             {
-                pos = new UnityEngine.Vector2(-pos.x, pos.y);
+                pos = new UnityEngine.Vector2(Mathf.Abs(pos.x), pos.y);
             }
             else if (name.Contains("Right"))
             {
-                pos = new UnityEngine.Vector2(-pos.x, pos.y);
+                pos = new UnityEngine.Vector2(-Mathf.Abs(pos.x), pos.y);
             }
             else if (name.Contains("Up"))
             {
-                pos = new UnityEngine.Vector2(pos.x, -pos.y);
+                pos = new UnityEngine.Vector2(pos.x, -Mathf.Abs(pos.y));
             }
             else if (name.Contains("Dwon"))
             {
-                pos = new UnityEngine.Vector2(pos.x, -pos.y);
+                pos = new UnityEngine.Vector2(pos.x, Mathf.Abs(pos.y));
             }
         }
         else if (name.Contains("HuaKuai"))
@@ -370,19 +371,19 @@ public class SmallBallMgr : MonoBehaviour
             {
                 if (name.Contains("Left"))
                 {
-                    pos = new UnityEngine.Vector2(-pos.x, pos.y);
+                    pos = new UnityEngine.Vector2(Mathf.Abs(pos.x), pos.y);
                 }
                 else if (name.Contains("Right"))
                 {
-                    pos = new UnityEngine.Vector2(-pos.x, pos.y);
+                    pos = new UnityEngine.Vector2(-Mathf.Abs(pos.x), pos.y);
                 }
                 else if (name.Contains("Up"))
                 {
-                    pos = new UnityEngine.Vector2(pos.x, -pos.y);
+                    pos = new UnityEngine.Vector2(pos.x, -Mathf.Abs(pos.y));
                 }
                 else if (name.Contains("Dwon"))
                 {
-                    pos = new UnityEngine.Vector2(pos.x, -pos.y);
+                    pos = new UnityEngine.Vector2(pos.x, Mathf.Abs(pos.y));
                 }
             }
         }

@@ -104,16 +104,16 @@ public static class Play
     {
         Hashtable table = new Hashtable();
         foreach (string ball in new[] { "BigBall1", "BigBallO" })
-            table["BigBall\\" + ball] = Prefab(ball, null, true);
-        table["TeShu\\AdsBall"] = Prefab("AdsBall", typeof(AdsBallMgr), true);
-        table["TeShu\\InAdsBall"] = Prefab("InAdsBall", typeof(AdsBallMgr), true);
-        table["TeShu\\TeShu"] = Prefab("TeShu", typeof(teShuMgr), false);
-        table["TeShu\\SpritMiaoSha"] = Prefab("SpritMiaoSha", typeof(MiaoShaMgr), false);
+            table["BigBall/" + ball] = Prefab(ball, null, true);
+        table["TeShu/AdsBall"] = Prefab("AdsBall", typeof(AdsBallMgr), true);
+        table["TeShu/InAdsBall"] = Prefab("InAdsBall", typeof(AdsBallMgr), true);
+        table["TeShu/TeShu"] = Prefab("TeShu", typeof(teShuMgr), false);
+        table["TeShu/SpritMiaoSha"] = Prefab("SpritMiaoSha", typeof(MiaoShaMgr), false);
         GameObject hp = Prefab("HP", null, false);
         Child(hp.transform, "TextHp").gameObject.AddComponent<TextHpMgr>();
-        table["TeShu\\HP"] = hp;
+        table["TeShu/HP"] = hp;
         for (int i = 0; i < 6; i++)
-            table["Effects\\bigBallClick" + i] = Prefab("bigBallClick" + i, typeof(ClickXiaoGuoMgr), false);
+            table["Effects/bigBallClick" + i] = Prefab("bigBallClick" + i, typeof(ClickXiaoGuoMgr), false);
         return table;
     }
 

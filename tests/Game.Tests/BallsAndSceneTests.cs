@@ -52,7 +52,9 @@ public class BallsAndSceneTests : IDisposable
         Assert.Equal(1f, d.magnitude, 3);
 
         Transform walls = fight.PanelWall.transform;
-        Hit(ball, walls.Find(d.x > 0 ? "WallRight" : "WallLeft").gameObject);
+        GameObject side = walls.Find(d.x > 0 ? "WallRight" : "WallLeft").gameObject;
+        Hit(ball, side);
+        ball.SendMessage("OnCollisionStay2D", new Collision2D(side, ball.transform.position));   // still touching it a step later
         Hit(ball, walls.Find(d.y > 0 ? "WallUp" : "WallDwon").gameObject);
         Vector3 e = Step(ball);
         Assert.Equal(-d.x, e.x, 3);
@@ -123,6 +125,23 @@ public class BallsAndSceneTests : IDisposable
         Assert.Equal(hp1 - 4, Hp(bigs[1]));
         Assert.False(brother.activeSelf);
         Assert.Contains(brother, fight.BrotherSmallBallObjList);
+    }
+
+    [Fact]
+    public void BrotherRecycledForASuperBallComesBackWithOneManager()
+    {
+        FightMgr fight = StartWithSave("HuaKuaiLevel=0,1,0,0,0", "SuperLevel=1,0,0,0,0,0,0,0,0");
+        GameObject ball = fight.SmallBallList.First(b => b.GetComponent<SmallBallMgr>().Typetype == 0);
+        GameObject super = fight.SmallBallList.First(b => b.GetComponent<SmallBallMgr>().Typetype == 1);
+        GameObject down = fight.PanelWall.transform.Find("WallDwon/HuaKuaiDwon").gameObject;
+        for (int k = 0; k < 6; k++) { Hit(ball, down); GameRun.Frames(4); }
+        Assert.Equal(24, fight.BroTherSmallBallList.Count);
+        Hit(super, down);   // over 20: a brother of ball 1 goes back to the pool
+        GameRun.Frames(4);
+        foreach (GameObject brother in fight.BroTherSmallBallList.Take(4).ToArray()) Hit(brother, fight.BigBallList[0]);
+        Hit(ball, down);
+        GameRun.Frames(4);
+        Assert.All(fight.BroTherSmallBallList, b => Assert.Single(b.GetComponents<SmallBallMgr>()));
     }
 
     // ---- job 13: offline earnings ----

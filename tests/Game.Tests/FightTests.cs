@@ -138,6 +138,21 @@ public class FightTests : IDisposable
         Assert.NotEqual(noCollect, GameRun.Text("ButtonGold/Text"));
     }
 
+    [Fact]
+    public void ASavedBallWithNoHpIsSkippedAndTheNextOneComesBack()
+    {
+        string save = GameRun.PlayedSave(0);
+        FightMgr fight = GameRun.StartFight(save);
+        for (int k = 0; k < 2; k++) GameRun.Tap(fight.BigBallList.Last().transform.position);   // split in two
+        EngineHost.Quit();
+        PlayerPrefsMgr prefs = SingleClass<PlayerPrefsMgr>.Instance;
+        prefs.UpdateWhichString("Recode", "Hp", "0", string.Join(",", Enumerable.Repeat("0", 27)));
+        string second = prefs.SelectStringValue("Recode", "Hp", "1");
+
+        fight = GameRun.StartFight(save);
+        Assert.Equal(second, fight.BigBallList.Single().GetComponent<BigBallMgr>().bigBall.Hp.getbigDateS());
+    }
+
     /// <summary>Taps live big balls until the level goes up, then lets the explosions end.</summary>
     static void ClearLevel(FightMgr fight)
     {

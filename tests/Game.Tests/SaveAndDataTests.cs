@@ -69,11 +69,14 @@ public class SaveAndDataTests
         GameRun.Start(GameRun.NewSave());
         EngineHost.RunFrame();   // LodingMgr prepares the save and the Player
         SingleClass<GameInit>.Instance.CurLange = language;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");   // a phone that writes 1,5
         SingleClass<GkJson>.Instance.InitGk();
         SingleClass<SmallBallJson>.Instance.InitSmallBallJson();
         SingleClass<HuaKuaiJson>.Instance.InitHuaKuaiJson();
         SingleClass<QiangHuaJson>.Instance.InitQiangHuaJson();
         SingleClass<ShopJson>.Instance.InitShopJson();
+        System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+        Assert.Equal(1.5f, SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[4].BuffValue);
 
         Assert.False(SingleClass<GkJson>.Instance.CurGkHpBig.IsZero());
         Assert.Equal(Enumerable.Range(0, 21), SingleClass<SmallBallJson>.Instance.smallBallJsonBig.Select(b => b.Id));
