@@ -58,10 +58,10 @@ public partial class FightMgr : MonoBehaviour
                 case 0:
                     // A value of 1 means a rewarded video is ready and 0 means none. Being offline
                     // forces 0, whatever the SDK reports.
-                    int AdsIsPlaying = IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
+                    int AdsIsReady = IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
                     if(Application.internetReachability == NetworkReachability.NotReachable)
                     {
-                        AdsIsPlaying = 0;
+                        AdsIsReady = 0;
                     }
                     // Calls with whoCallMe 0 show ads only once the permission flag has been set.
                     // A call with 1 raises the flag as soon as an ad is ready.
@@ -69,10 +69,10 @@ public partial class FightMgr : MonoBehaviour
                     {
                         if (!SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds)
                         {
-                            AdsIsPlaying = 0;
+                            AdsIsReady = 0;
                         }
                     }
-                    else if (whoCallMe == 1&& AdsIsPlaying ==1)
+                    else if (whoCallMe == 1&& AdsIsReady ==1)
                     {
                         SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds = true;
                     }
@@ -86,15 +86,15 @@ public partial class FightMgr : MonoBehaviour
                     int cdTime = 0;
                     if (GiveType == 0)
                     {
-                        cdTime = (int)SingleClass<Player>.Instance.ClickTenBeiTime;
+                        cdTime = SingleClass<Player>.Instance.ClickTenBeiTime;
                     }
                     else if(GiveType == 1)
                     {
-                        cdTime = (int)SingleClass<Player>.Instance.SmallAddSpeedTime;
+                        cdTime = SingleClass<Player>.Instance.SmallAddSpeedTime;
                     }
                     else if(GiveType == 2)
                     {
-                        cdTime = (int)SingleClass<Player>.Instance.SmallShouRuTenBeiTime;
+                        cdTime = SingleClass<Player>.Instance.SmallShouRuTenBeiTime;
                     }else if (GiveType == 6)
                     {
                         // The remaining time for GiveType 6 is ChiXuTime minus the ticks already
@@ -119,7 +119,7 @@ public partial class FightMgr : MonoBehaviour
                     {
                         // The row reads as unavailable when no ad is ready or the permission flag
                         // is off. ShowConnectWhitePoint(-1) is called in that case.
-                        if(AdsIsPlaying == 0 || !SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds)
+                        if(AdsIsReady == 0 || !SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds)
                         {
                             TempShangHaiValue = (tempQHD.TheQiangHuaDates[i].Time / 60).ToString() + CurTimeDanWei;
                             tempChuFaLeiXing = "不可用";
@@ -143,7 +143,7 @@ public partial class FightMgr : MonoBehaviour
                     else
                     {
 
-                        if(AdsIsPlaying == 0 || !SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds)
+                        if(AdsIsReady == 0 || !SingleClass<GameInit>.Instance.IsQiangHuaCanPlayAds)
                         {
                             tempChuFaLeiXing = "不可用";
                             if (SingleClass<GameInit>.Instance.CurLange == LanguageType.En)
@@ -187,12 +187,12 @@ public partial class FightMgr : MonoBehaviour
                     }
                     // Any other SDK value leaves the key empty, and the sprite lookup below would
                     // then find no entry.
-                    if (AdsIsPlaying == 1)
+                    if (AdsIsReady == 1)
                     {
                         tempAdsOpenType = "YesAds";
                         IsShowMoreAdsPlayAlready = true;
                     }
-                    else if (AdsIsPlaying == 0)
+                    else if (AdsIsReady == 0)
                     {
                         tempAdsOpenType = "NoAds";
                     }
@@ -241,19 +241,19 @@ public partial class FightMgr : MonoBehaviour
                     }
                     // The sprite marks whether the player's gems cover the cost. Equal amounts
                     // count as affordable.
-                    int HadDiam = (int)SingleClass<Player>.Instance.Diam;
+                    int HadDiam = SingleClass<Player>.Instance.Diam;
                     int NeedDiam = tempQHD.TheQiangHuaDates[i].BuyNeed;
-                    string Resourse = string.Empty;
+                    string spriteName = string.Empty;
                     if (HadDiam < NeedDiam)
                     {
-                        Resourse = "NoRmb";
+                        spriteName = "NoRmb";
                     }
                     else
                     {
-                        Resourse = "YesRmb";
+                        spriteName = "YesRmb";
                     }
-                    ButtonUpLevelTsm.GetComponent<Image>().sprite = texture2d[Resourse];
-                    ButtonUpLevelTextUpValueTsm.GetComponent<UnityEngine.UI.Text>().text = ((int)(NeedDiam)).ToString() + "D";
+                    ButtonUpLevelTsm.GetComponent<Image>().sprite = texture2d[spriteName];
+                    ButtonUpLevelTextUpValueTsm.GetComponent<UnityEngine.UI.Text>().text = NeedDiam.ToString() + "D";
                     break;
             }
             textBallShangHaiTsm.GetComponent<UnityEngine.UI.Text>().text = TempShangHai;
@@ -338,10 +338,10 @@ public partial class FightMgr : MonoBehaviour
             textBallShangHaiValueTsm = childTsm.Find("TextBallShangHaiValue");
             ButtonUpLevelTsm = childTsm.Find("ButtonUpLevel");
             ButtonUpLevelTextUpValueTsm = ButtonUpLevelTsm.Find("TextUpValue");
-            ShopDate tempQHD = SingleClass<ShopJson>.Instance.shopDate;
-            textBallNameTsm.GetComponent<UnityEngine.UI.Text>().text = (tempQHD.TheShopDates)[i].Name;
-            int BuyType = tempQHD.TheShopDates[i].BuyType;
-            int GiveType = tempQHD.TheShopDates[i].GiveType;
+            ShopDate tempShopDate = SingleClass<ShopJson>.Instance.shopDate;
+            textBallNameTsm.GetComponent<UnityEngine.UI.Text>().text = (tempShopDate.TheShopDates)[i].Name;
+            int BuyType = tempShopDate.TheShopDates[i].BuyType;
+            int GiveType = tempShopDate.TheShopDates[i].GiveType;
             string TempShangHai = string.Empty;
             string TempShangHaiValue = string.Empty;
             switch (BuyType)
@@ -355,15 +355,15 @@ public partial class FightMgr : MonoBehaviour
                     int cdTime = 0;
                     if (GiveType == 0)
                     {
-                        cdTime = (int)SingleClass<Player>.Instance.ClickTenBeiTime;
+                        cdTime = SingleClass<Player>.Instance.ClickTenBeiTime;
                     }
                     else if (GiveType == 1)
                     {
-                        cdTime = (int)SingleClass<Player>.Instance.SmallAddSpeedTime;
+                        cdTime = SingleClass<Player>.Instance.SmallAddSpeedTime;
                     }
                     else if (GiveType == 2)
                     {
-                        cdTime = (int)SingleClass<Player>.Instance.SmallShouRuTenBeiTime;
+                        cdTime = SingleClass<Player>.Instance.SmallShouRuTenBeiTime;
                     }
                     string tempChuFaLeiXing = string.Empty;
                     string tempAdsOpenType = string.Empty;
@@ -371,7 +371,7 @@ public partial class FightMgr : MonoBehaviour
                     // boost list, it is not divided into minutes.
                     if (cdTime == 0)
                     {
-                        TempShangHaiValue = tempQHD.TheShopDates[i].Time.ToString();
+                        TempShangHaiValue = tempShopDate.TheShopDates[i].Time.ToString();
                         tempChuFaLeiXing = "增益";
                         if (SingleClass<GameInit>.Instance.CurLange == LanguageType.En)
                         {
@@ -411,16 +411,16 @@ public partial class FightMgr : MonoBehaviour
                     }
                     // Here the ad state only picks the button sprite. There is no permission flag
                     // and no unavailable text, as there is in the boost list.
-                    int AdsIsPlaying = IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
+                    int AdsIsReady = IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
                     if (Application.internetReachability == NetworkReachability.NotReachable)
                     {
-                        AdsIsPlaying = 0;
+                        AdsIsReady = 0;
                     }
-                    if (AdsIsPlaying == 1)
+                    if (AdsIsReady == 1)
                     {
                         tempAdsOpenType = "YesAds";
                     }
-                    else if (AdsIsPlaying == 0)
+                    else if (AdsIsReady == 0)
                     {
                         tempAdsOpenType = "NoAds";
                     }
@@ -435,7 +435,7 @@ public partial class FightMgr : MonoBehaviour
                         {
                             TempShangHai = SingleClass<GameInit>.Instance.EnS[4];
                         }
-                        TempShangHaiValue = tempQHD.TheShopDates[i].GiveVale.ToString();
+                        TempShangHaiValue = tempShopDate.TheShopDates[i].GiveVale.ToString();
                     }else if(GiveType == 7)
                     {
                         if ((int)SingleClass<Player>.Instance.NoAds == 1)
@@ -471,7 +471,7 @@ public partial class FightMgr : MonoBehaviour
                         {
                             TempShangHai = SingleClass<GameInit>.Instance.EnS[5];
                         }
-                        TempShangHaiValue = "x" + tempQHD.TheShopDates[i].GiveVale.ToString();
+                        TempShangHaiValue = "x" + tempShopDate.TheShopDates[i].GiveVale.ToString();
                     }else if (GiveType == 5)
                     {
                         TempShangHai = "时间:";
@@ -479,22 +479,22 @@ public partial class FightMgr : MonoBehaviour
                         {
                             TempShangHai = SingleClass<GameInit>.Instance.EnS[6];
                         }
-                        TempShangHaiValue = (tempQHD.TheShopDates[i].GiveVale).ToString()+"h";
+                        TempShangHaiValue = (tempShopDate.TheShopDates[i].GiveVale).ToString()+"h";
                     }
                     // The gem count is cut to an int and then compared with a float cost. The cost
                     // is shown as the float's own text.
-                    int HadDiam = (int)SingleClass<Player>.Instance.Diam;
-                    float NeedDiam = tempQHD.TheShopDates[i].BuyNeed;
-                    string Resourse = string.Empty;
+                    int HadDiam = SingleClass<Player>.Instance.Diam;
+                    float NeedDiam = tempShopDate.TheShopDates[i].BuyNeed;
+                    string spriteName = string.Empty;
                     if (HadDiam < NeedDiam)
                     {
-                        Resourse = "NoGems";
+                        spriteName = "NoGems";
                     }
                     else
                     {
-                        Resourse = "YesGems";
+                        spriteName = "YesGems";
                     }
-                    ButtonUpLevelTsm.GetComponent<Image>().sprite = texture2d[Resourse];
+                    ButtonUpLevelTsm.GetComponent<Image>().sprite = texture2d[spriteName];
                     ButtonUpLevelTextUpValueTsm.GetComponent<UnityEngine.UI.Text>().text = NeedDiam.ToString();
                     break;
             }
@@ -550,27 +550,27 @@ public partial class FightMgr : MonoBehaviour
         {
             IistBian = 2;
             BigBallSelfObj = SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.BigBall, TheName, string.Empty);
-            GameObject TempObjParent = SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.Effects, "bigBallClickParent", string.Empty);
-            TempObjParent.transform.parent = BigBallSelfObj.transform;//大球的子肤色，天赋之类的东西的初始化位置
+            GameObject QuanHua = SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.Effects, "bigBallClickParent", string.Empty);
+            QuanHua.transform.parent = BigBallSelfObj.transform;//大球的子肤色，天赋之类的东西的初始化位置
             // Particle sizes are scaled once, by the ball's scale at load time. For example, a 0.8
             // scale turns size 1 into 0.8. Reused balls keep the size from when they were first
             // made.
-            for (int ii = 0; ii < TempObjParent.GetComponentsInChildren<ParticleSystem>().Length; ii++)
+            for (int ii = 0; ii < QuanHua.GetComponentsInChildren<ParticleSystem>().Length; ii++)
             {
-                TempObjParent.GetComponentsInChildren<ParticleSystem>()[ii].startSize *= BigBallSelfObj.transform.localScale.x;
+                QuanHua.GetComponentsInChildren<ParticleSystem>()[ii].startSize *= BigBallSelfObj.transform.localScale.x;
             }
             // The tap tutorial is attached only to the first new ball on a first run. Setting
             // teachStep to 1 keeps it from being added again.
-            if ((int)SingleClass<Player>.Instance.IsFirst == 0 && teachStep == 0)
+            if (SingleClass<Player>.Instance.IsFirst == 0 && teachStep == 0)
             {
                 teachStep = 1;
-                GameObject TeShu = SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.TeShu, "taphere", string.Empty);
+                GameObject TapHere = SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.TeShu, "taphere", string.Empty);
                 if(SingleClass<GameInit>.Instance.CurLange == LanguageType.Cn)
                 {
-                    TeShu.GetComponent<SpriteRenderer>().sprite = texture2d["tapHerecn"];
+                    TapHere.GetComponent<SpriteRenderer>().sprite = texture2d["tapHerecn"];
                 }
-                TeShu.transform.parent = BigBallSelfObj.transform;
-                TeShu.transform.localPosition = new Vector2(1.2f, 1.3f);
+                TapHere.transform.parent = BigBallSelfObj.transform;
+                TapHere.transform.localPosition = new Vector2(1.2f, 1.3f);
                 GameObject Hand = SingleClass<ResourseMgr>.Instance.LoadResource(ResourseType.TeShu, "Hand", string.Empty);
                 Hand.transform.parent = BigBallSelfObj.transform;
             }
@@ -674,7 +674,7 @@ public partial class FightMgr : MonoBehaviour
     /// </summary>
     void CreateRecodeBigBall(int RecodeNums)
     {
-        TheFaceId = (int)SingleClass<Player>.Instance.FaceId;
+        TheFaceId = SingleClass<Player>.Instance.FaceId;
         TextGkNum.GetComponent<UnityEngine.UI.Text>().text = SingleClass<Player>.Instance.Level.ToString();
         TextGkNum.GetComponent<Animator>().Play("GkNumberAnimation", 0, 0f);
         recodeList.Clear();
@@ -738,10 +738,10 @@ public partial class FightMgr : MonoBehaviour
             {
                 string TempImgName = "face-" + TheFaceId.ToString() + ".png";
                 Transform TempFace = TempBigBallObj.transform.Find("Face");
-                Texture2D temp = SingleClass<GameInit>.Instance.FaceDictionary[TempImgName];
+                Texture2D faceTexture = SingleClass<GameInit>.Instance.FaceDictionary[TempImgName];
                 Sprite OriginalSprite = TempFace.GetComponent<SpriteRenderer>().sprite;
-                Rect tempRect = new Rect(OriginalSprite.rect.x, OriginalSprite.rect.y, temp.width, temp.height);
-                TempFace.GetComponent<SpriteRenderer>().sprite = Sprite.Create(temp, tempRect, new Vector2(0.5f, 0.5f));
+                Rect tempRect = new Rect(OriginalSprite.rect.x, OriginalSprite.rect.y, faceTexture.width, faceTexture.height);
+                TempFace.GetComponent<SpriteRenderer>().sprite = Sprite.Create(faceTexture, tempRect, new Vector2(0.5f, 0.5f));
             }
             else
             {
@@ -795,14 +795,12 @@ public partial class FightMgr : MonoBehaviour
         if (whichFenlie == 0)
         {
             int SuiJi = UnityEngine.Random.Range(13, 16);
-            Vector2 vert2 = (Vector2)BigBallParent.Find((SuiJi.ToString())).position;
-            return vert2;
+            return (Vector2)BigBallParent.Find((SuiJi.ToString())).position;
         }
         else
         {
             int SuiJi = UnityEngine.Random.Range(1, 16);
-            Vector2 vert2 = (Vector2)BigBallParent.Find((SuiJi.ToString())).position;
-            return vert2;
+            return (Vector2)BigBallParent.Find((SuiJi.ToString())).position;
         }
     }
     /// <summary>

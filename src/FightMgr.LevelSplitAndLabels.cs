@@ -32,7 +32,7 @@ public partial class FightMgr : MonoBehaviour
             GkHp.SetBigDate(0);
             ChangeBottomTextHpValueUi();
             SingleClass<Player>.Instance.Level = SingleClass<Player>.Instance.Level + 1;
-            if ((int)SingleClass<Player>.Instance.Level == 7 && (int)SingleClass<Player>.Instance.RelifeTimes == -1)
+            if (SingleClass<Player>.Instance.Level == 7 && SingleClass<Player>.Instance.RelifeTimes == -1)
             {
                 if (PlayerPrefs.GetInt("IsClickFirstQiangHua") == 0)
                 {
@@ -44,7 +44,7 @@ public partial class FightMgr : MonoBehaviour
          
             // After level 39 on the first life, if the physical-attack super ball is still at
             // level 0, both tap hints are shown, unless the ball panel is already open.
-            if (SingleClass<Player>.Instance.Level > 39 && (int)SingleClass<Player>.Instance.RelifeTimes == -1 && (int)SingleClass<Player>.Instance.SuperBallLevel[(int)EWhichBall.EWhichBallPhyAtk] == 0 && !PanelBallScroll.activeSelf)
+            if (SingleClass<Player>.Instance.Level > 39 && SingleClass<Player>.Instance.RelifeTimes == -1 && SingleClass<Player>.Instance.SuperBallLevel[(int)EWhichBall.EWhichBallPhyAtk] == 0 && !PanelBallScroll.activeSelf)
             {
                 if (!taphere3.activeSelf)
                 {
@@ -59,9 +59,9 @@ public partial class FightMgr : MonoBehaviour
             // A RelifeTimes of -1 means no rebirth yet. In that state the ad hints are tied to
             // fixed levels 14 and 15; after a rebirth both are tied to two thirds of that
             // rebirth's super-ball unlock level.
-            if ((int)SingleClass<Player>.Instance.RelifeTimes == -1)
+            if (SingleClass<Player>.Instance.RelifeTimes == -1)
             {
-                if ((int)SingleClass<Player>.Instance.Level == 14)
+                if (SingleClass<Player>.Instance.Level == 14)
                 {
                     GoShowInAdsBallJSQ();
                     GoThreeSecondJSQ();
@@ -73,7 +73,7 @@ public partial class FightMgr : MonoBehaviour
                 // With integer arithmetic the multiply happens before the divide, so an unlock
                 // level of 30 gives 20, and 10 gives 6 (20 / 3 truncated). The hint fires only
                 // when Level equals that value exactly.
-                if ((int)SingleClass<Player>.Instance.Level ==SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2/3)
+                if (SingleClass<Player>.Instance.Level ==SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2/3)
                 {
 
                     GoShowInAdsBallJSQ();
@@ -81,9 +81,9 @@ public partial class FightMgr : MonoBehaviour
                 }
             }
 
-            if ((int)SingleClass<Player>.Instance.RelifeTimes == -1)
+            if (SingleClass<Player>.Instance.RelifeTimes == -1)
             {
-                if ((int)SingleClass<Player>.Instance.Level == 15)
+                if (SingleClass<Player>.Instance.Level == 15)
                 {
                     GoShowAdsBallJSQ();
                     GoThreeSecondJSQ();
@@ -95,7 +95,7 @@ public partial class FightMgr : MonoBehaviour
                 // This is the same threshold as the in-ads hint above. After a rebirth both ad
                 // timers start on the same level, whereas before any rebirth they start on
                 // consecutive levels.
-                if ((int)SingleClass<Player>.Instance.Level == SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2/3)
+                if (SingleClass<Player>.Instance.Level == SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2/3)
                 {
 
                     GoShowAdsBallJSQ();
@@ -103,13 +103,13 @@ public partial class FightMgr : MonoBehaviour
                 }
             }
 
-            if ((int)SingleClass<Player>.Instance.Level == 10)
+            if (SingleClass<Player>.Instance.Level == 10)
             {
                 ShowNewTeacher(7, 0);
 
             }
 
-            if ((int)SingleClass<Player>.Instance.Level == 20)
+            if (SingleClass<Player>.Instance.Level == 20)
             {
                 ShowNewTeacher(10, 0);
 
@@ -121,9 +121,9 @@ public partial class FightMgr : MonoBehaviour
                 MonoSingleton<Analytics>.Instance().SendEvent(1, 8);
             }
 
-            if ((int)SingleClass<Player>.Instance.Level ==11)
+            if (SingleClass<Player>.Instance.Level ==11)
             {
-                if ((bool)(SingleClass<GameInit>.Instance.IsOpenAnalytics) == true)
+                if (SingleClass<GameInit>.Instance.IsOpenAnalytics == true)
                 {
                     // The PlayerPrefs flag makes this analytics event fire only once per install,
                     // even if level 11 is reached again after a rebirth.
@@ -135,9 +135,9 @@ public partial class FightMgr : MonoBehaviour
                 }
             }
 
-            if ((int)SingleClass<Player>.Instance.Level == 15)
+            if (SingleClass<Player>.Instance.Level == 15)
             {
-                if ((bool)(SingleClass<GameInit>.Instance.IsOpenAnalytics) == true)
+                if (SingleClass<GameInit>.Instance.IsOpenAnalytics == true)
                 {
                     // The one-time flag works as for level 11, but with its own key.
                     if (PlayerPrefs.GetInt("IsFirstLevel_15") == 0)
@@ -148,7 +148,7 @@ public partial class FightMgr : MonoBehaviour
                 }
             }
             SingleClass<GkJson>.Instance.UpdateCurGkHpBig();
-            if ((int)SingleClass<Player>.Instance.IsFirst == 0)
+            if (SingleClass<Player>.Instance.IsFirst == 0)
             {
 
                 if (teachStep == 2)
@@ -158,7 +158,7 @@ public partial class FightMgr : MonoBehaviour
 
             }
 
-            int whichlevel = (int)SingleClass<Player>.Instance.Level;
+            int whichlevel = SingleClass<Player>.Instance.Level;
             // The new level is written to storage before the next wave is spawned, so a quit
             // during the 0.1 s spawn delay still keeps the progress.
             SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(), "Level", "0", whichlevel.ToString());
@@ -191,7 +191,7 @@ public partial class FightMgr : MonoBehaviour
                     GkHp.SetBigDate(0);
                     ChangeBottomTextHpValueUi();
                     SingleClass<Player>.Instance.Level = SingleClass<Player>.Instance.Level + 1;
-                    if ((int)SingleClass<Player>.Instance.Level == 7 && (int)SingleClass<Player>.Instance.RelifeTimes == -1)
+                    if (SingleClass<Player>.Instance.Level == 7 && SingleClass<Player>.Instance.RelifeTimes == -1)
                     {
                         if (PlayerPrefs.GetInt("IsClickFirstQiangHua") == 0)
                         {
@@ -200,7 +200,7 @@ public partial class FightMgr : MonoBehaviour
                         }
 
                     }
-                    if (SingleClass<Player>.Instance.Level > 39 && (int)SingleClass<Player>.Instance.RelifeTimes == -1 && (int)SingleClass<Player>.Instance.SuperBallLevel[(int)EWhichBall.EWhichBallPhyAtk] == 0 && !PanelBallScroll.activeSelf)
+                    if (SingleClass<Player>.Instance.Level > 39 && SingleClass<Player>.Instance.RelifeTimes == -1 && SingleClass<Player>.Instance.SuperBallLevel[(int)EWhichBall.EWhichBallPhyAtk] == 0 && !PanelBallScroll.activeSelf)
                     {
                         if (!taphere3.activeSelf)
                         {
@@ -212,9 +212,9 @@ public partial class FightMgr : MonoBehaviour
                             taphere15.SetActive(true);
                         }
                     }
-                    if ((int)SingleClass<Player>.Instance.RelifeTimes == -1)
+                    if (SingleClass<Player>.Instance.RelifeTimes == -1)
                     {
-                        if ((int)SingleClass<Player>.Instance.Level == 14)
+                        if (SingleClass<Player>.Instance.Level == 14)
                         {
                             GoShowInAdsBallJSQ();
                             GoThreeSecondJSQ();
@@ -223,7 +223,7 @@ public partial class FightMgr : MonoBehaviour
                     }
                     else
                     {
-                        if ((int)SingleClass<Player>.Instance.Level ==SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2/3)
+                        if (SingleClass<Player>.Instance.Level ==SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2/3)
                         {
 
                             GoShowInAdsBallJSQ();
@@ -232,9 +232,9 @@ public partial class FightMgr : MonoBehaviour
                     }
 
 
-                    if ((int)SingleClass<Player>.Instance.RelifeTimes == -1)
+                    if (SingleClass<Player>.Instance.RelifeTimes == -1)
                     {
-                        if ((int)SingleClass<Player>.Instance.Level == 15)
+                        if (SingleClass<Player>.Instance.Level == 15)
                         {
                             GoShowAdsBallJSQ();
                             GoThreeSecondJSQ();
@@ -243,19 +243,19 @@ public partial class FightMgr : MonoBehaviour
                     }
                     else
                     {
-                        if ((int)SingleClass<Player>.Instance.Level == SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2/3)
+                        if (SingleClass<Player>.Instance.Level == SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2/3)
                         {
 
                             GoShowAdsBallJSQ();
                             GoThreeSecondJSQ();
                         }
                     }
-                    if ((int)SingleClass<Player>.Instance.Level == 10)
+                    if (SingleClass<Player>.Instance.Level == 10)
                     {
                         ShowNewTeacher(7, 0);
 
                     }
-                    if ((int)SingleClass<Player>.Instance.Level == 20)
+                    if (SingleClass<Player>.Instance.Level == 20)
                     {
                         ShowNewTeacher(10, 0);
 
@@ -267,9 +267,9 @@ public partial class FightMgr : MonoBehaviour
                     }
 
 
-                    if ((int)SingleClass<Player>.Instance.Level == 11)
+                    if (SingleClass<Player>.Instance.Level == 11)
                     {
-                        if ((bool)(SingleClass<GameInit>.Instance.IsOpenAnalytics) == true)
+                        if (SingleClass<GameInit>.Instance.IsOpenAnalytics == true)
                         {
                             if (PlayerPrefs.GetInt("IsFirstLevel_11") == 0)
                             {
@@ -279,9 +279,9 @@ public partial class FightMgr : MonoBehaviour
                         }
                     }
 
-                    if ((int)SingleClass<Player>.Instance.Level == 15)
+                    if (SingleClass<Player>.Instance.Level == 15)
                     {
-                        if ((bool)(SingleClass<GameInit>.Instance.IsOpenAnalytics) == true)
+                        if (SingleClass<GameInit>.Instance.IsOpenAnalytics == true)
                         {
                             if (PlayerPrefs.GetInt("IsFirstLevel_15") == 0)
                             {
@@ -292,7 +292,7 @@ public partial class FightMgr : MonoBehaviour
                     }
                     SingleClass<GkJson>.Instance.UpdateCurGkHpBig();
 
-                    if ((int)SingleClass<Player>.Instance.IsFirst == 0)
+                    if (SingleClass<Player>.Instance.IsFirst == 0)
                     {
 
                         if (teachStep == 2)
@@ -302,7 +302,7 @@ public partial class FightMgr : MonoBehaviour
 
                     }
 
-                    int whichlevel = (int)SingleClass<Player>.Instance.Level;
+                    int whichlevel = SingleClass<Player>.Instance.Level;
                     SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(), "Level", "0", whichlevel.ToString());
 
                     StartCoroutine(deletCreateBigBall(whichlevel));
@@ -351,7 +351,7 @@ public partial class FightMgr : MonoBehaviour
         // WhichFenLie counts how many times the ball has already split. The new balls are one
         // generation deeper, and nothing splits into generation 6 or beyond.
         int fenLieShu = whichBigBall.GetComponent<BigBallMgr>().bigBall.WhichFenLie + 1;
-        GameObject smallBallObj = null;
+        GameObject childBallObj = null;
         if (fenLieShu < 6)
         {
 
@@ -374,14 +374,14 @@ public partial class FightMgr : MonoBehaviour
 
             for (int i = 0; i < countNum; i++)
             {
-                smallBallObj = CreateBigBall(leftBigBallHp, 1, fenLieShu, i, pos, type);
+                childBallObj = CreateBigBall(leftBigBallHp, 1, fenLieShu, i, pos, type);
                 if (type == 1)
                 {
-                    if (smallBallObj)
+                    if (childBallObj)
                     {
                         // Type 1 keeps splitting each child on its own random delay until it
                         // reaches the depth limit.
-                        StartCoroutine(ContinueFenLie(smallBallObj));
+                        StartCoroutine(ContinueFenLie(childBallObj));
                     }
 
                 }
@@ -540,7 +540,7 @@ public partial class FightMgr : MonoBehaviour
                 {
                     smallBallObj.GetComponent<CircleCollider2D>().enabled = false;
 
-                    smallBallObj.transform.localPosition = (Vector2)Vector2.zero;
+                    smallBallObj.transform.localPosition = Vector2.zero;
 
 
                 }
@@ -584,15 +584,15 @@ public partial class FightMgr : MonoBehaviour
     {
         // The gold-collect tutorial appears only on the first life, before any rebirth, and only
         // up to level 5. IsTeacher decides whether it is shown or hidden.
-        if ((int)SingleClass<Player>.Instance.RelifeTimes > -1)
+        if (SingleClass<Player>.Instance.RelifeTimes > -1)
         {
             return;
         }
         else
         {
-            if ((int)SingleClass<Player>.Instance.RelifeTimes == -1)
+            if (SingleClass<Player>.Instance.RelifeTimes == -1)
             {
-                if ((int)SingleClass<Player>.Instance.Level >5)
+                if (SingleClass<Player>.Instance.Level >5)
                 {
                     return;
                 }
@@ -679,7 +679,7 @@ public partial class FightMgr : MonoBehaviour
     {
         BottomTextHpValue.GetComponent<Text>().text = GoldToShowText(GkHp, -1, false);
         // The Level > 0 check keeps the fast fill from starting when HP is zero at level 0.
-        if (GkHp.IsZero() && (int)SingleClass<Player>.Instance.Level > 0)
+        if (GkHp.IsZero() && SingleClass<Player>.Instance.Level > 0)
         {
             GoMiaoShaExpSlider();
         }
@@ -709,7 +709,7 @@ public partial class FightMgr : MonoBehaviour
         ddd.SetBigDate(SingleClass<Player>.Instance.Dps.bigDate);
         // The multiplier is applied only when it is positive, so a multiplier of 0 does not
         // display zero DPS. ddd is a reused field, reset from Dps on each call.
-        if ((int)SingleClass<Player>.Instance.AllBeishu > 0)
+        if (SingleClass<Player>.Instance.AllBeishu > 0)
         {
             ddd.Chen((int)SingleClass<Player>.Instance.AllBeishu);
         }
@@ -719,8 +719,7 @@ public partial class FightMgr : MonoBehaviour
     public void ChangeSetMiscButton(int type)
     {
 
-        RectTransform thebuttonTran = PanelSetScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content;
-        Transform theButton = thebuttonTran.GetChild(0);
+        Transform theButton = PanelSetScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content.GetChild(0);
 
         string buttonTxt = string.Empty;
         string showText = string.Empty;
@@ -784,7 +783,7 @@ public partial class FightMgr : MonoBehaviour
         for (int i = 0; i < gold.bigDate.Count; i++)
         {
             string danWeiTemp = SingleClass<GameInit>.Instance.danWei[i];
-            int danTemp = (int)gold.bigDate[danWeiTemp];
+            int danTemp = gold.bigDate[danWeiTemp];
 
             if (danTemp > 0)
             {
@@ -798,7 +797,7 @@ public partial class FightMgr : MonoBehaviour
                 else
                 {
                     textShouWei = danTemp.ToString();
-                    int xiaoShuWei = (int)gold.bigDate[SingleClass<GameInit>.Instance.danWei[i + 1]];
+                    int xiaoShuWei = gold.bigDate[SingleClass<GameInit>.Instance.danWei[i + 1]];
 
                     if (textShouWei.Length < 1)
                     {
@@ -811,33 +810,32 @@ public partial class FightMgr : MonoBehaviour
                         // digits are kept to make about three in total. For example, 12 and 345
                         // give "12.3", 1 and 5 give "1.00", and 123 gives "123" with no decimals.
                         int diffLenth = 3 - textShouWei.Length;
-                        string xxx = xiaoShuWei.ToString();
-                        if (xxx.Length == 3)
+                        string textXiaoShuWei = xiaoShuWei.ToString();
+                        if (textXiaoShuWei.Length == 3)
                         {
 
                         }
-                        else if (xxx.Length == 2)
+                        else if (textXiaoShuWei.Length == 2)
                         {
-                            xxx = 0.ToString() + xxx;
+                            textXiaoShuWei = 0.ToString() + textXiaoShuWei;
                         }
-                        else if (xxx.Length == 1)
+                        else if (textXiaoShuWei.Length == 1)
                         {
-                            xxx = 0.ToString() + 0.ToString() + xxx;
+                            textXiaoShuWei = 0.ToString() + 0.ToString() + textXiaoShuWei;
                         }
-                        int yyy = xxx.Length;
                         if (diffLenth < 1)
                         {
                             textString = textShouWei + colorStr + cunStr + danWeiTemp + cunEndStr + colorEnd;
                         }
                         else
                         {
-                            if (yyy < diffLenth)
+                            if (textXiaoShuWei.Length < diffLenth)
                             {
                                 textString = textShouWei + "." + xiaoShuWei.ToString() + colorStr + cunStr + danWeiTemp + cunEndStr + colorEnd;
                             }
                             else
                             {
-                                string xiaoS = xxx.ToString().Substring(0, diffLenth);
+                                string xiaoS = textXiaoShuWei.ToString().Substring(0, diffLenth);
                                 textString = textShouWei + "." + xiaoS + colorStr + cunStr + danWeiTemp + cunEndStr + colorEnd;
 
                             }
@@ -863,7 +861,7 @@ public partial class FightMgr : MonoBehaviour
         }
         else
         {
-            if ((int)SingleClass<Player>.Instance.RelifeTimes == -1)
+            if (SingleClass<Player>.Instance.RelifeTimes == -1)
             {
                 if (IsWiillShowImageHand)
                 {

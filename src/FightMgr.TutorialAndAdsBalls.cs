@@ -27,26 +27,26 @@ public partial class FightMgr: MonoBehaviour
         }
 
         //所有界面的——向上升级标志
-        if ((int)SingleClass<Player>.Instance.RelifeTimes > -1)
+        if (SingleClass<Player>.Instance.RelifeTimes > -1)
             return;
 
         // type 0 is the ball list and type 1 the block list, and which is the entry's child name.
         if (type == 0)
         {
-            Transform theValue = PanelBallScroll.transform.Find("ScrollView/Viewport/Content/" + which.ToString() + "/ButtonUpLevel");
+            Transform upLevelButton = PanelBallScroll.transform.Find("ScrollView/Viewport/Content/" + which.ToString() + "/ButtonUpLevel");
             // The arrow is the third child of the upgrade button, so buttons without exactly three
             // children are left alone.
-            if (theValue.childCount == 3&& theValue.GetChild(2).gameObject.activeSelf)
+            if (upLevelButton.childCount == 3&& upLevelButton.GetChild(2).gameObject.activeSelf)
             {
-                theValue.GetChild(2).gameObject.SetActive(false);
+                upLevelButton.GetChild(2).gameObject.SetActive(false);
             }
         }
         else if (type == 1)
         {
-            Transform theValue = PanelHuaKuaiScroll.transform.Find("ScrollView/Viewport/Content/" + which.ToString() + "/ButtonUpLevel");
-            if (theValue.childCount == 3 && theValue.GetChild(2).gameObject.activeSelf)
+            Transform upLevelButton = PanelHuaKuaiScroll.transform.Find("ScrollView/Viewport/Content/" + which.ToString() + "/ButtonUpLevel");
+            if (upLevelButton.childCount == 3 && upLevelButton.GetChild(2).gameObject.activeSelf)
             {
-                theValue.GetChild(2).gameObject.SetActive(false);
+                upLevelButton.GetChild(2).gameObject.SetActive(false);
             }
         }
         
@@ -150,9 +150,9 @@ public partial class FightMgr: MonoBehaviour
     /// </summary>
     private void CloseInAdsBall()
     {
-        int TodayAdsTimes = PlayerPrefs.GetInt("InterstitialAdsTimes");
-        TodayAdsTimes++;
-        PlayerPrefs.SetInt("InterstitialAdsTimes", TodayAdsTimes);
+        int TotalAdsTimes = PlayerPrefs.GetInt("InterstitialAdsTimes");
+        TotalAdsTimes++;
+        PlayerPrefs.SetInt("InterstitialAdsTimes", TotalAdsTimes);
 
         MonoSingleton<Analytics>.Instance().SendEvent(2, 11);
         MonoSingleton<Analytics>.Instance().SendEvent(2, 3, 5); // public const int INSERT_AD_FINISHED = 5;//In插播广告完成
@@ -210,7 +210,7 @@ public partial class FightMgr: MonoBehaviour
             GetGolds.Chen(InAdsBallTimeRandom);
         }
 
-        Tweener ScaleInAdsBoxImage = InAdsBallImageObj.DOScale(1.5f, 0.5f);
+        InAdsBallImageObj.DOScale(1.5f, 0.5f);
         // The gold text only appears once the 0.5 s image scale-up has finished.
         yield return new WaitForSeconds(0.5f);
         // Hides the bubble image by setting alpha to 0 and keeping its colour. The completion
@@ -224,9 +224,8 @@ public partial class FightMgr: MonoBehaviour
         yield return new WaitForSeconds(0.6f);
         // The text shrinks over 0.5 s while the move takes 0.6 s. The move tween's OnComplete
         // credits the gold, so it fires after the shrink is done.
-        Tweener ScaleTweener = AdsBallGoldsTextObj.DOScale(0.17f, 0.5f);
-        Tweener MoveTweener = AdsBallGoldsTextObj.DOMove(TopTextGoldValue.transform.position, 0.6f);
-        MoveTweener.OnComplete(InAdsBallDoTweenOnComplete);
+        AdsBallGoldsTextObj.DOScale(0.17f, 0.5f);
+        AdsBallGoldsTextObj.DOMove(TopTextGoldValue.transform.position, 0.6f).OnComplete(InAdsBallDoTweenOnComplete);
 
     }
 
@@ -297,7 +296,7 @@ public partial class FightMgr: MonoBehaviour
 
         // The show event is sent only when analytics is enabled, unlike the close events, which
         // are sent unconditionally.
-        if ((bool)SingleClass<GameInit>.Instance.IsOpenAnalytics)
+        if (SingleClass<GameInit>.Instance.IsOpenAnalytics)
         {
             MonoSingleton<Analytics>.Instance().SendEvent(2, 12); // 出界面	12=in插播广告ui显示+1
         }
@@ -424,9 +423,9 @@ public partial class FightMgr: MonoBehaviour
         if (IsFinishAdsBall) // 发钱动画
         {
 
-            int TodayAdsTimes = PlayerPrefs.GetInt("VideoAdsTimes");
-            TodayAdsTimes++;
-            PlayerPrefs.SetInt("VideoAdsTimes", TodayAdsTimes);
+            int TotalAdsTimes = PlayerPrefs.GetInt("VideoAdsTimes");
+            TotalAdsTimes++;
+            PlayerPrefs.SetInt("VideoAdsTimes", TotalAdsTimes);
 
             MonoSingleton<Analytics>.Instance().SendEvent(2, 11);
             MonoSingleton<Analytics>.Instance().SendEvent(2, 3, 4); // public const int VIDEO_AD_FINISHED = 4; //视频广告最终看完
@@ -476,7 +475,7 @@ public partial class FightMgr: MonoBehaviour
             GetGolds.Chen(AdsBallTimeRandom);
         }
 
-        Tweener ScaleInAdsBoxImage = AdsBallImageObj.DOScale(1.5f, 0.5f);
+        AdsBallImageObj.DOScale(1.5f, 0.5f);
         yield return new WaitForSeconds(0.5f);
         AdsBallImageObj.GetComponent<Image>().color = new Color(AdsBallImageObj.GetComponent<Image>().color.r, AdsBallImageObj.GetComponent<Image>().color.g, AdsBallImageObj.GetComponent<Image>().color.b, 0);
         yield return new WaitForSeconds(0.1f);
@@ -485,9 +484,8 @@ public partial class FightMgr: MonoBehaviour
         AdsBallGoldsTextObj.DOScale(1f, 0.5f);
 
         yield return new WaitForSeconds(0.6f);
-        Tweener ScaleTweener = AdsBallGoldsTextObj.DOScale(0.17f, 0.5f);
-        Tweener MoveTweener = AdsBallGoldsTextObj.DOMove(TopTextGoldValue.transform.position, 0.6f);
-        MoveTweener.OnComplete(AdsBallDoTweenOnComplete);
+        AdsBallGoldsTextObj.DOScale(0.17f, 0.5f);
+        AdsBallGoldsTextObj.DOMove(TopTextGoldValue.transform.position, 0.6f).OnComplete(AdsBallDoTweenOnComplete);
 
     }
 
@@ -552,7 +550,7 @@ public partial class FightMgr: MonoBehaviour
         }
 
         // 数据统计
-        if ((bool)SingleClass<GameInit>.Instance.IsOpenAnalytics)
+        if (SingleClass<GameInit>.Instance.IsOpenAnalytics)
         {
             MonoSingleton<Analytics>.Instance().SendEvent(2, 13); // 视频插播按钮显示1（总共）
         }
@@ -601,25 +599,25 @@ public partial class FightMgr: MonoBehaviour
 
 
     //新手指导界面显示
-    public void ShowNewTeacher(int typeA, int typeB) // typeA 几步新手指导    typeB  0开启新手指导  1结束新手指导
+    public void ShowNewTeacher(int step, int mode) // step 几步新手指导    mode  0开启新手指导  1结束新手指导
     {
         // The tutorial runs only while RelifeTimes is -1 or below. Step 6, the language-specific
         // teacher panel, is the only step allowed after that.
-        if ((int)(SingleClass<Player>.Instance).RelifeTimes > -1 && typeA != 6)
+        if ((SingleClass<Player>.Instance).RelifeTimes > -1 && step != 6)
             return;
 
         Transform theParentBallTransform = PanelBallScroll.transform.Find("ScrollView/Viewport/Content");
         Transform theParentHuakuaiTransform = PanelHuaKuaiScroll.transform.Find("ScrollView/Viewport/Content");
-        // typeA is the step and typeB is 0 to show or 1 to finish. Each step returns early once
+        // step is the tutorial step and mode is 0 to show or 1 to finish. Each step returns early once
         // NewTeacherStep has moved past it. Showing a step first finishes the earlier steps by
-        // calling itself with typeB 1, so only one pointer is visible.
-        switch (typeA)
+        // calling itself with mode 1, so only one pointer is visible.
+        switch (step)
         {
             case 0:
                 if (NewTeacherStep != 0)
                     break;
 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     // If the ball panel is already open, the step to open it is skipped and the
                     // next pointer shows directly.
@@ -635,7 +633,7 @@ public partial class FightMgr: MonoBehaviour
                         taphere3.SetActive(true); // 显示
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     taphere3.SetActive(false);  // 隐藏
                     NewTeacherStep = 1;
@@ -647,18 +645,18 @@ public partial class FightMgr: MonoBehaviour
                     break;
 
                 // The pointer sits on the first ball entry's upgrade button.
-                Transform icon = theParentBallTransform.Find("0/ButtonUpLevel");
-                if (typeB == 0)
+                Transform ball0UpLevel = theParentBallTransform.Find("0/ButtonUpLevel");
+                if (mode == 0)
                 {
                     // Finishing step 0 also sets NewTeacherStep to 1, which step 1's guard still
                     // accepts.
                     ShowNewTeacher(0, 1);
-                    icon.Find("taphere7").gameObject.SetActive(true);// 显示
+                    ball0UpLevel.Find("taphere7").gameObject.SetActive(true);// 显示
 
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
-                    icon.Find("taphere7").gameObject.SetActive(false);// 隐藏
+                    ball0UpLevel.Find("taphere7").gameObject.SetActive(false);// 隐藏
                     NewTeacherStep = 2;
                 }
 
@@ -668,7 +666,7 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 2)
                     break;
 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     if (PanelBallScroll.activeSelf) // 当下处在 球界面
                     {
@@ -682,7 +680,7 @@ public partial class FightMgr: MonoBehaviour
                         taphere3.SetActive(true); // 显示
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     taphere3.SetActive(false);  // 隐藏
                     NewTeacherStep = 3;
@@ -692,7 +690,7 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 3)
                     break;
 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     if (!taphere4.activeSelf)
                     {
@@ -702,7 +700,7 @@ public partial class FightMgr: MonoBehaviour
                         taphere4.SetActive(true); // 显示
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     taphere4.SetActive(false);  // 隐藏
                     NewTeacherStep = 4;
@@ -716,7 +714,7 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 4)
                     break;
 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     if (PanelBallScroll.activeSelf) // 当下处在 球界面
                     {
@@ -735,7 +733,7 @@ public partial class FightMgr: MonoBehaviour
                         taphere3.SetActive(true); // 显示
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     taphere3.SetActive(false);  // 隐藏
                     NewTeacherStep = 5;
@@ -748,20 +746,20 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 5)
                     break;
 
-                Transform icon2 = theParentBallTransform.Find("2/ButtonUpLevel");
-                if (typeB == 0)
+                Transform ball2UpLevel = theParentBallTransform.Find("2/ButtonUpLevel");
+                if (mode == 0)
                 {
                     ShowNewTeacher(0, 1);
                     ShowNewTeacher(1, 1);
                     ShowNewTeacher(2, 1);
                     ShowNewTeacher(3, 1);
                     ShowNewTeacher(4, 1);
-                    icon2.Find("taphere8").gameObject.SetActive(true);// 显示
+                    ball2UpLevel.Find("taphere8").gameObject.SetActive(true);// 显示
 
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
-                    icon2.Find("taphere8").gameObject.SetActive(false);// 隐藏
+                    ball2UpLevel.Find("taphere8").gameObject.SetActive(false);// 隐藏
                     GoFiveMinShowNoColloctGoldTapHere(0);
                     // Step 6 is skipped in the sequence; it is driven separately by language and
                     // is not gated by NewTeacherStep.
@@ -773,7 +771,7 @@ public partial class FightMgr: MonoBehaviour
 
                 break;
             case 6:
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     // Only the CN and En languages have a teacher panel; other languages show
                     // nothing at this step.
@@ -792,7 +790,7 @@ public partial class FightMgr: MonoBehaviour
                         }
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     if ((int)SingleClass<GameInit>.Instance.CurLange == (int)LanguageType.CN)
                     {
@@ -817,7 +815,7 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 7)
                     break;
 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     if (PanelHuaKuaiScroll.activeSelf) // 当下处在 方块界面
                     {
@@ -835,7 +833,7 @@ public partial class FightMgr: MonoBehaviour
                         taphere9.SetActive(true); // 显示
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     taphere9.SetActive(false);  // 隐藏
                     NewTeacherStep = 8;
@@ -847,8 +845,8 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 8)
                     break;
 
-                Transform icon3 = theParentHuakuaiTransform.Find("1/ButtonUpLevel");
-                if (typeB == 0)
+                Transform huaKuai1UpLevel = theParentHuakuaiTransform.Find("1/ButtonUpLevel");
+                if (mode == 0)
                 {
                     //新手指导1-6步需隐藏
                     ShowNewTeacher(0, 1);
@@ -859,16 +857,16 @@ public partial class FightMgr: MonoBehaviour
                     ShowNewTeacher(5, 1);
                     // Step 6 is left out of the hide chain because it is not part of the sequence.
                     ShowNewTeacher(7, 1);
-                    icon3.Find("taphere10").gameObject.SetActive(true);// 显示
+                    huaKuai1UpLevel.Find("taphere10").gameObject.SetActive(true);// 显示
 
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     // Step 8 advances only if its pointer is actually visible, so a stray finish
                     // call cannot skip it.
-                    if (icon3.Find("taphere10").gameObject.activeSelf)
+                    if (huaKuai1UpLevel.Find("taphere10").gameObject.activeSelf)
                     {
-                        icon3.Find("taphere10").gameObject.SetActive(false);// 隐藏
+                        huaKuai1UpLevel.Find("taphere10").gameObject.SetActive(false);// 隐藏
                         NewTeacherStep = 9;
                     }
                     
@@ -881,7 +879,7 @@ public partial class FightMgr: MonoBehaviour
                     break;
                 }
 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     //新手指导1-7步需隐藏
                     ShowNewTeacher(0, 1);
@@ -898,7 +896,7 @@ public partial class FightMgr: MonoBehaviour
                     IsWiillShowImageHand = true;
 
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     TheCanvas.Find("ImageHand").gameObject.SetActive(false);
                     NewTeacherStep = 10;
@@ -909,7 +907,7 @@ public partial class FightMgr: MonoBehaviour
                 if (NewTeacherStep > 10)
                     break;
                 
-                if (typeB == 0)
+                if (mode == 0)
                 {
                     if (PanelHuaKuaiScroll.activeSelf) // 当下处在 方块界面
                     {
@@ -931,7 +929,7 @@ public partial class FightMgr: MonoBehaviour
                         taphere9.SetActive(true); // 显示
                     }
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
                     taphere9.SetActive(false);  // 隐藏
                     NewTeacherStep = 11;
@@ -945,8 +943,8 @@ public partial class FightMgr: MonoBehaviour
 
                 // The last pointer is on the first block entry. Finishing it sets step 12, after
                 // which every case is a no-op.
-                Transform icon4 = theParentHuakuaiTransform.Find("0/ButtonUpLevel");
-                if (typeB == 0)
+                Transform huaKuai0UpLevel = theParentHuakuaiTransform.Find("0/ButtonUpLevel");
+                if (mode == 0)
                 {
                     //新手指导1-8步需隐藏
                     ShowNewTeacher(0, 1);
@@ -959,12 +957,12 @@ public partial class FightMgr: MonoBehaviour
                     ShowNewTeacher(8, 1);
                     ShowNewTeacher(9, 1);
                     ShowNewTeacher(10, 1);
-                    icon4.Find("taphere11").gameObject.SetActive(true);// 显示
+                    huaKuai0UpLevel.Find("taphere11").gameObject.SetActive(true);// 显示
 
                 }
-                else if (typeB == 1)
+                else if (mode == 1)
                 {
-                    icon4.Find("taphere11").gameObject.SetActive(false);// 隐藏
+                    huaKuai0UpLevel.Find("taphere11").gameObject.SetActive(false);// 隐藏
                     NewTeacherStep = 12;
                 }
                 break;

@@ -210,7 +210,7 @@ public partial class FightMgr : MonoBehaviour{
         }
 
         //第一次进游戏开始新手指导
-        if((int)SingleClass<Player>.Instance.IsFirst==0){
+        if(SingleClass<Player>.Instance.IsFirst==0){
             teachStep=0;
         }
         //读档后的强化倍数和DPS
@@ -218,10 +218,10 @@ public partial class FightMgr : MonoBehaviour{
         SingleClass<Player>.Instance.UpdateDps();
 
         //有存档的大球就恢复，没有就生成本关的大球
-        if((int)SingleClass<Player>.Instance.RecodeNums>0){
-            CreateRecodeBigBall((int)SingleClass<Player>.Instance.RecodeNums);
+        if(SingleClass<Player>.Instance.RecodeNums>0){
+            CreateRecodeBigBall(SingleClass<Player>.Instance.RecodeNums);
         }else{
-            GoCreateBigBall((int)SingleClass<Player>.Instance.Level);
+            GoCreateBigBall(SingleClass<Player>.Instance.Level);
         }
         //已有的小球和超级球飞出来
         for(int j=1;j<SingleClass<GameInit>.Instance.SmallNums;j++){
@@ -264,15 +264,15 @@ public partial class FightMgr : MonoBehaviour{
         //到了关卡的广告球就开始计时 (同CheckOver)
         int inAdsBallLevel=14;
         int adsBallLevel=15;
-        if((int)SingleClass<Player>.Instance.RelifeTimes!=-1){
-            inAdsBallLevel=SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2/3;
+        if(SingleClass<Player>.Instance.RelifeTimes!=-1){
+            inAdsBallLevel=SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2/3;
             adsBallLevel=inAdsBallLevel;
         }
-        if((int)SingleClass<Player>.Instance.Level>=inAdsBallLevel){
+        if(SingleClass<Player>.Instance.Level>=inAdsBallLevel){
             GoShowInAdsBallJSQ();
             GoThreeSecondJSQ();
         }
-        if((int)SingleClass<Player>.Instance.Level>=adsBallLevel){
+        if(SingleClass<Player>.Instance.Level>=adsBallLevel){
             GoShowAdsBallJSQ();
         }
     }
@@ -352,23 +352,23 @@ public partial class FightMgr : MonoBehaviour{
                 yield return new WaitForSeconds(0.1f);
             }
 
-            Vector2 pos2=Vector2.zero;
+            Vector2 brotherPos=Vector2.zero;
             //状态球兄弟全部云吞吞
             for(int i=0;i<theBrotherList.Count;i++){
                 if(BigBallList.Count==0){
-                    pos2=GetBigBallPos(1);
+                    brotherPos=GetBigBallPos(1);
                 }else{
                     var rd=Random.Range(0,BigBallList.Count);
                     if(BigBallList[rd]==null){
-                        pos2=GetBigBallPos(1);
+                        brotherPos=GetBigBallPos(1);
                     }else{
-                        pos2=BigBallList[rd].transform.position;
+                        brotherPos=BigBallList[rd].transform.position;
                     }
                 }
                 // Brother balls may already be destroyed or lack SmallBallMgr, so they are checked
                 // before use. The delay still applies for a skipped entry.
                 if(theBrotherList[i]!=null && theBrotherList[i].GetComponent<SmallBallMgr>()!=null){
-                    theBrotherList[i].GetComponent<SmallBallMgr>().GoToTeShu(null,1,pos2);
+                    theBrotherList[i].GetComponent<SmallBallMgr>().GoToTeShu(null,1,brotherPos);
                     theBrotherList[i].GetComponent<SmallBallMgr>().IsYunTunTuBuff=true;
                 }
                 yield return new WaitForSeconds(0.1f);
@@ -388,12 +388,12 @@ public partial class FightMgr : MonoBehaviour{
             // RelifeTimes of -1 means the timer always restarts. Otherwise it restarts only after
             // the player level passes two thirds of the unlock level for that relife count, using
             // integer division: an unlock level of 40 needs a level above 26.
-            if((int)SingleClass<Player>.Instance.RelifeTimes==-1){
+            if(SingleClass<Player>.Instance.RelifeTimes==-1){
                 GoYunTunTuTimer();
             }else{
                 // RelifeTimes is used as an index, so it must be within the bounds of
                 // SuperBallUnlockLevel.
-                if((int)SingleClass<Player>.Instance.Level>(SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2)/3){
+                if(SingleClass<Player>.Instance.Level>(SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2)/3){
                     GoYunTunTuTimer();
                 }
             }
@@ -432,8 +432,7 @@ public partial class FightMgr : MonoBehaviour{
             int ifSucFetch=IxlaTorGame.Tools.IAP.IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
 
             if(ifSucFetch==1){
-                string SpriteName="YesAdsDouble";
-                NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Image>().sprite=texture2d[SpriteName];
+                NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Image>().sprite=texture2d["YesAdsDouble"];
             }
         }
     }
@@ -486,24 +485,24 @@ public partial class FightMgr : MonoBehaviour{
         NoOnlinePanel.SetActive(true);
 
         //开启协同
-        string tStr=NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text;
-        if(tStr.Contains(".")){
-            IsHaveDanWeiNoOnline=tStr.Substring(tStr.Length-1,1);
+        string goldText=NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text;
+        if(goldText.Contains(".")){
+            IsHaveDanWeiNoOnline=goldText.Substring(goldText.Length-1,1);
             // Strings containing a decimal point are taken as a number followed by a one-character
             // unit, so "12.5K" gives unit "K" and a step of 1.25.
-            tPerData=float.Parse(tStr.Substring(0,tStr.Length-1),System.Globalization.CultureInfo.InvariantCulture)*0.1f;
+            tPerData=float.Parse(goldText.Substring(0,goldText.Length-1),System.Globalization.CultureInfo.InvariantCulture)*0.1f;
         }else{
             // Short plain numbers have no unit. "500" gives a step of 50, which reaches 500 on the
             // tenth tick.
-            if(tStr.Length<4){
+            if(goldText.Length<4){
                 IsHaveDanWeiNoOnline=string.Empty;
-                tPerData=float.Parse(tStr)*0.1f;                
+                tPerData=float.Parse(goldText)*0.1f;                
             }else{
                 // Four or more characters without a point are treated as three digits, one skipped
                 // character, then the unit. "123,4K" would give step 12.3 and unit "4K", so this
                 // branch depends on GoldToShowText's exact layout.
-                IsHaveDanWeiNoOnline=tStr.Substring(4);
-                tPerData=float.Parse(tStr.Substring(0,3))*0.1f;
+                IsHaveDanWeiNoOnline=goldText.Substring(4);
+                tPerData=float.Parse(goldText.Substring(0,3))*0.1f;
             }
         }
         
@@ -561,11 +560,11 @@ public partial class FightMgr : MonoBehaviour{
             case 0:
                 // The skill timer only starts after the first tile has been levelled, and it uses
                 // the same level-threshold rule as YunTuTun.
-                if((int)SingleClass<Player>.Instance.HuaKuaiLevel[0]>0){
-                    if((int)SingleClass<Player>.Instance.RelifeTimes==-1){
+                if(SingleClass<Player>.Instance.HuaKuaiLevel[0]>0){
+                    if(SingleClass<Player>.Instance.RelifeTimes==-1){
                         GoYunTunTuTimer();
                     }else{
-                        if((int)SingleClass<Player>.Instance.Level>(SingleClass<GameInit>.Instance.SuperBallUnlockLevel[(int)SingleClass<Player>.Instance.RelifeTimes]*2)/3){
+                        if(SingleClass<Player>.Instance.Level>(SingleClass<GameInit>.Instance.SuperBallUnlockLevel[SingleClass<Player>.Instance.RelifeTimes]*2)/3){
                             GoYunTunTuTimer();
                         }
                     }
@@ -632,25 +631,25 @@ public partial class FightMgr : MonoBehaviour{
             // Rows 0 to 11 are small balls. Rows after the header map to super balls: row 13 uses
             // thisj 12, which is super ball index 0.
             if(i<12){
-                thisLevel=(int)SingleClass<Player>.Instance.SmallBallLevel[i];
+                thisLevel=SingleClass<Player>.Instance.SmallBallLevel[i];
                 spriteUpLockName="SmallBallUpLock";
                 spriteNoGoldName="SmallBallNoGold";
             }else if(i>12){
                 thisj=i-1;
-                thisLevel=(int)SingleClass<Player>.Instance.SuperBallLevel[thisj-12];
+                thisLevel=SingleClass<Player>.Instance.SuperBallLevel[thisj-12];
                 spriteUpLockName="SuperBallUpLock";
                 spriteNoGoldName="SuperBallNoGold";
             }
             
-            BigDate thissbd=new BigDate();
+            BigDate thissbAtk=new BigDate();
             // At level 0 the damage stays as a fresh BigDate, so it displays whatever its default
             // value shows.
             if(thisLevel!=0){                
-                thissbd.SetBigDate(SingleClass<SmallBallJson>.Instance.curSmallBallBigsAtk[thisj].bigDate);
+                thissbAtk.SetBigDate(SingleClass<SmallBallJson>.Instance.curSmallBallBigsAtk[thisj].bigDate);
             }
 
             textBallLevelValueTsm.GetComponent<Text>().text=thisLevel.ToString();
-            textBallShangHaiValueTsm.GetComponent<Text>().text=GoldToShowText(thissbd);
+            textBallShangHaiValueTsm.GetComponent<Text>().text=GoldToShowText(thissbAtk);
 
             //最高999级时其升级距离设置为999
             if(thisLevel==999){
@@ -660,7 +659,7 @@ public partial class FightMgr : MonoBehaviour{
                 continue;
             }
 
-            int playerLevel=(int)SingleClass<Player>.Instance.Level;
+            int playerLevel=SingleClass<Player>.Instance.Level;
             // A locked ball shows its unlock level instead of a price. In this case the red-dot
             // flag and the text colours are not changed.
             if(thisLevel==0 && playerLevel<SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].UpLockLevel){
@@ -706,16 +705,16 @@ public partial class FightMgr : MonoBehaviour{
             }
 
 
-            BigDate thissbd1=new BigDate();
+            BigDate thissbAddAtk=new BigDate();
             // A row without an Atk entry shows no gain; the other rows are still filled.
             if(SingleClass<SmallBallJson>.Instance.smallBallJsonBig[thisj].Atk==null){
                   continue;
             }
-            thissbd1.SetBigDate(SingleClass<SmallBallJson>.Instance.GetNextSmallBallAtkBigData(thisj).bigDate);
+            thissbAddAtk.SetBigDate(SingleClass<SmallBallJson>.Instance.GetNextSmallBallAtkBigData(thisj).bigDate);
             // The button shows the gain in damage, which is the next level's damage minus the
             // current damage.
-            thissbd1.Jian(thissbd.bigDate);
-            ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text="+"+GoldToShowText(thissbd1);
+            thissbAddAtk.Jian(thissbAtk.bigDate);
+            ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text="+"+GoldToShowText(thissbAddAtk);
             
       }
 
@@ -727,7 +726,7 @@ public partial class FightMgr : MonoBehaviour{
       }
 
       //等级刚刚达标时，把珠子菜单滚动到超级球出来
-      if((int)SingleClass<Player>.Instance.Level>39 && (int)SingleClass<Player>.Instance.RelifeTimes==-1 && (int)SingleClass<Player>.Instance.SuperBallLevel[0]==0){
+      if(SingleClass<Player>.Instance.Level>39 && SingleClass<Player>.Instance.RelifeTimes==-1 && SingleClass<Player>.Instance.SuperBallLevel[(int)EWhichBall.EWhichBallPhyAtk]==0){
           ScrollContentTm.GetComponent<RectTransform>().localPosition=new Vector2(0,2700);
       }
     }
@@ -759,30 +758,30 @@ public partial class FightMgr : MonoBehaviour{
         float textBallShangHai_x4=465f;
         float textBallShangHaiValue_x4=520f;
 
-        float outX=0;float outX2=0;
+        float outX=0;float outValueX=0;
         int longChange=0;
         if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
             longChange=enLength;
             switch(which){
                 case 0:
                     outX=textBallShangHai_x2_en;
-                    outX2=textBallShangHaiValue_x2_en;
+                    outValueX=textBallShangHaiValue_x2_en;
                     break;
                 case 1:
                     outX=textBallShangHai_x2_en;
-                    outX2=textBallShangHai_x3_en;
+                    outValueX=textBallShangHai_x3_en;
                     break;
                 case 2:
                     outX=textBallShangHai_x2_en;
-                    outX2=textBallShangHaiValue_x2_en;
+                    outValueX=textBallShangHaiValue_x2_en;
                     break;
                 case 3:
                     outX=textBallShangHai_x2_en;
-                    outX2=textBallShangHai_x4_en;
+                    outValueX=textBallShangHai_x4_en;
                     break;
                 case 4:
                     outX=textBallShangHai_x2_en;
-                    outX2=textBallShangHaiValue_x4_en;
+                    outValueX=textBallShangHaiValue_x4_en;
                     break;
                 default:
                     break;
@@ -792,23 +791,23 @@ public partial class FightMgr : MonoBehaviour{
             switch(which){
                 case 0:
                     outX=textBallShangHai_x2;
-                    outX2=textBallShangHaiValue_x2;
+                    outValueX=textBallShangHaiValue_x2;
                     break;
                 case 1:
                     outX=textBallShangHai_x2;
-                    outX2=textBallShangHai_x3;
+                    outValueX=textBallShangHai_x3;
                     break;
                 case 2:
                     outX=textBallShangHai_x2;
-                    outX2=textBallShangHaiValue_x2;
+                    outValueX=textBallShangHaiValue_x2;
                     break;
                 case 3:
                     outX=textBallShangHai_x2;
-                    outX2=textBallShangHai_x4;
+                    outValueX=textBallShangHai_x4;
                     break;
                 case 4:
                     outX=textBallShangHai_x2;
-                    outX2=textBallShangHaiValue_x4;
+                    outValueX=textBallShangHaiValue_x4;
                     break;
                 default:
                     break;
@@ -819,7 +818,7 @@ public partial class FightMgr : MonoBehaviour{
         // Each extra digit moves both labels 10 units. The value label reuses the name label's y
         // position.
         textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition=new Vector2(outX+huakLevel*longChange,textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition.y);
-        textBallShangHaiValueTsm.GetComponent<RectTransform>().anchoredPosition=new Vector2(outX2+huakLevel*longChange,textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition.y);
+        textBallShangHaiValueTsm.GetComponent<RectTransform>().anchoredPosition=new Vector2(outValueX+huakLevel*longChange,textBallShangHaiTsm.GetComponent<RectTransform>().anchoredPosition.y);
     }
     
     /// <summary>
@@ -841,7 +840,7 @@ public partial class FightMgr : MonoBehaviour{
             ButtonUpLevelTextUpValueTsm=ButtonUpLevelTsm.Find("TextUpValue");
             textBallNameTsm.GetComponent<Text>().text=SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].Name;
 
-            int thisLevel=(int)SingleClass<Player>.Instance.HuaKuaiLevel[i];
+            int thisLevel=SingleClass<Player>.Instance.HuaKuaiLevel[i];
             ChangetextBallShangHaiTsmAndtextBallShangHaiValueTsmPos(thisLevel,i);
             //最高999级时其升级距离设置为999
             if(thisLevel==999){
@@ -916,15 +915,15 @@ public partial class FightMgr : MonoBehaviour{
             }
 
 
-            string bfff=curBuff.ToString();
-            string[] bffArr=bfff.Split(new char[]{'.'});
+            string curBuffStr=curBuff.ToString();
+            string[] bffArr=curBuffStr.Split(new char[]{'.'});
             // Values are cut, not rounded, to two decimals: 1.2389 shows as 1.23.
             if(bffArr.Length>1 && bffArr[1].Length>2){
-                bfff=bffArr[0]+"."+bffArr[1].Substring(0,2);
+                curBuffStr=bffArr[0]+"."+bffArr[1].Substring(0,2);
             }
-            textBallShangHaiValueTsm.GetComponent<Text>().text=compareSom+bfff;
+            textBallShangHaiValueTsm.GetComponent<Text>().text=compareSom+curBuffStr;
 
-            int playerLevel=(int)SingleClass<Player>.Instance.Level;
+            int playerLevel=SingleClass<Player>.Instance.Level;
             int huaKuaiNeedLevel=SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[i].UpLockLevel;
             if(thisLevel==0 && playerLevel<huaKuaiNeedLevel){
                 ButtonUpLevelTsm.GetComponent<Image>().sprite=texture2d[UpLockName];
@@ -965,14 +964,14 @@ public partial class FightMgr : MonoBehaviour{
 
             //下一级花块的buff量
             float nextBuff=SingleClass<HuaKuaiJson>.Instance.GetBuffValue(i,thisLevel+1);
-            string nbf=nextBuff.ToString();
-            string[] nextBffArr=nbf.Split(new char[]{'.'});
+            string nextBuffStr=nextBuff.ToString();
+            string[] nextBffArr=nextBuffStr.Split(new char[]{'.'});
             if(nextBffArr.Length>1 && nextBffArr[1].Length>2){
-                nbf=nextBffArr[0]+"."+nextBffArr[1].Substring(0,2);
+                nextBuffStr=nextBffArr[0]+"."+nextBffArr[1].Substring(0,2);
             }
 
             //buff加成量显示
-            ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text=compareSom+nbf;
+            ButtonUpLevelTextUpValueTsm.GetComponent<Text>().text=compareSom+nextBuffStr;
             
 
             
@@ -1008,7 +1007,7 @@ public partial class FightMgr : MonoBehaviour{
         int totleBeiShu=0;
         // The displayed multiplier is the sum of all Forever entries.
         for(int i=0;i<SingleClass<Player>.Instance.Forever.Length;i++){
-            totleBeiShu+=(int)SingleClass<Player>.Instance.Forever[i];
+            totleBeiShu+=SingleClass<Player>.Instance.Forever[i];
         }
         valueTextTm.GetComponent<Text>().text="x"+totleBeiShu;
     }
@@ -1018,10 +1017,10 @@ public partial class FightMgr : MonoBehaviour{
         // changed. The text is raised to y 14 to make room for the panel.
         if(which==-1){
             for(int i=0;i<4;i++){
-                var JNImageTm=QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel");
-                var tImageTm=JNImageTm.Find("TextUpValue");
-                tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,14);
-                JNImageTm.Find("Panel").gameObject.SetActive(true);
+                var buttonUpLevelTm=QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel");
+                var textUpValueTm=buttonUpLevelTm.Find("TextUpValue");
+                textUpValueTm.GetComponent<Text>().transform.localPosition=new Vector2(textUpValueTm.GetComponent<Text>().transform.localPosition.x,14);
+                buttonUpLevelTm.Find("Panel").gameObject.SetActive(true);
                 if(SingleClass<GameInit>.Instance.CurLange==LanguageType.En){
                     // Only in English, and only in the all-rows case, the panel is also moved to y
                     // -46.
@@ -1029,27 +1028,27 @@ public partial class FightMgr : MonoBehaviour{
                 }
             }
         }else{
-            var JNImageTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("ButtonUpLevel");
-            var tImageTm=JNImageTm.Find("TextUpValue");
-            tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,14);
-            JNImageTm.Find("Panel").gameObject.SetActive(true);
+            var buttonUpLevelTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("ButtonUpLevel");
+            var textUpValueTm=buttonUpLevelTm.Find("TextUpValue");
+            textUpValueTm.GetComponent<Text>().transform.localPosition=new Vector2(textUpValueTm.GetComponent<Text>().transform.localPosition.x,14);
+            buttonUpLevelTm.Find("Panel").gameObject.SetActive(true);
         }        
     }
 
     void StopConnectWhitePoint(int which){
         if(which==-1){
             for(int i=0;i<4;i++){
-                var JNImageTm=QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel");
-                JNImageTm.Find("Panel").gameObject.SetActive(false);
-                var tImageTm=JNImageTm.Find("TextUpValue");
+                var buttonUpLevelTm=QiangHuaScrollContentTransform.Find(i.ToString()).Find("ButtonUpLevel");
+                buttonUpLevelTm.Find("Panel").gameObject.SetActive(false);
+                var textUpValueTm=buttonUpLevelTm.Find("TextUpValue");
                 // This puts the text back at y 0 when the panel is hidden.
-                tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,0);
+                textUpValueTm.GetComponent<Text>().transform.localPosition=new Vector2(textUpValueTm.GetComponent<Text>().transform.localPosition.x,0);
             }
         }else{
-            var JNImageTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("ButtonUpLevel");
-            JNImageTm.Find("Panel").gameObject.SetActive(false);
-            var tImageTm=JNImageTm.Find("TextUpValue");
-            tImageTm.GetComponent<Text>().transform.localPosition=new Vector2(tImageTm.GetComponent<Text>().transform.localPosition.x,0);
+            var buttonUpLevelTm=QiangHuaScrollContentTransform.Find(which.ToString()).Find("ButtonUpLevel");
+            buttonUpLevelTm.Find("Panel").gameObject.SetActive(false);
+            var textUpValueTm=buttonUpLevelTm.Find("TextUpValue");
+            textUpValueTm.GetComponent<Text>().transform.localPosition=new Vector2(textUpValueTm.GetComponent<Text>().transform.localPosition.x,0);
         }
         
     }
@@ -1058,7 +1057,7 @@ public partial class FightMgr : MonoBehaviour{
     /// 生成本关的大球 (关卡血量取当前关卡的最大血量)
     /// </summary>
     void GoCreateBigBall(int level){
-        TheFaceId=(int)SingleClass<Player>.Instance.FaceId;
+        TheFaceId=SingleClass<Player>.Instance.FaceId;
         GkHp.SetBigDate(SingleClass<GkJson>.Instance.CurGkHpBig.bigDate);
         BuBianGkHp.SetBigDate(SingleClass<GkJson>.Instance.CurGkHpBig.bigDate);
         FenGeExp();
@@ -1088,9 +1087,9 @@ public partial class FightMgr : MonoBehaviour{
     public void CheckCreateSmallBall(int which,int type){
         int ballLevel=0;
         if(type==0){
-            ballLevel=(int)SingleClass<Player>.Instance.SmallBallLevel[which];
+            ballLevel=SingleClass<Player>.Instance.SmallBallLevel[which];
         }else if(type==1){
-            ballLevel=(int)SingleClass<Player>.Instance.SuperBallLevel[which-12];
+            ballLevel=SingleClass<Player>.Instance.SuperBallLevel[which-12];
         }
         if(ballLevel>0){
             CreateSmallBall(which,type);
@@ -1102,7 +1101,7 @@ public partial class FightMgr : MonoBehaviour{
     /// </summary>
     public void ShowHuaKuai(){
         for(int j=0;j<SingleClass<Player>.Instance.HuaKuaiLevel.Length;j++){
-            if((int)SingleClass<Player>.Instance.HuaKuaiLevel[j]>0){
+            if(SingleClass<Player>.Instance.HuaKuaiLevel[j]>0){
                 ShowHuaKuai(j);
             }
         }
@@ -1114,8 +1113,8 @@ public partial class FightMgr : MonoBehaviour{
     BigDate GetClickAtk(){
         BigDate clickAtk=new BigDate();
         clickAtk.SetBigDate(SingleClass<SmallBallJson>.Instance.curSmallBallBigsAtk[0].bigDate);
-        if((int)SingleClass<Player>.Instance.ClickTenBeiTime>0){
-            clickAtk.Chen((float)SingleClass<Player>.Instance.QHClickBeiShu);
+        if(SingleClass<Player>.Instance.ClickTenBeiTime>0){
+            clickAtk.Chen(SingleClass<Player>.Instance.QHClickBeiShu);
         }
         return clickAtk;
     }
@@ -1124,7 +1123,7 @@ public partial class FightMgr : MonoBehaviour{
     /// 点到大球
     /// </summary>
     void ClickBigBall(GameObject bigBallObj,Vector2 clickPos){
-        bigBallObj.GetComponent<BigBallMgr>().BeHit(GetClickAtk(),clickPos,null,false,(int)SingleClass<Player>.Instance.ClickTenBeiTime>0);
+        bigBallObj.GetComponent<BigBallMgr>().BeHit(GetClickAtk(),clickPos,null,false,SingleClass<Player>.Instance.ClickTenBeiTime>0);
 
         //新手指导: 点过大球后，等本关打完提示收金币
         if(teachStep==1){
@@ -1138,7 +1137,7 @@ public partial class FightMgr : MonoBehaviour{
         //第一次点击
         if(PlayerPrefs.GetInt("IsClickedBigBall")==0){
             PlayerPrefs.SetInt("IsClickedBigBall",1);
-            if((bool)SingleClass<GameInit>.Instance.IsOpenAnalytics){
+            if(SingleClass<GameInit>.Instance.IsOpenAnalytics){
                 MyFramework.MonoSingleton<Analytics>.Instance().SendEvent(1,11);
             }
         }
@@ -1186,7 +1185,7 @@ public partial class FightMgr : MonoBehaviour{
             return;
         }
         ChangeScrollState(type);
-        if((bool)SingleClass<GameInit>.Instance.IsOpenAnalytics){
+        if(SingleClass<GameInit>.Instance.IsOpenAnalytics){
             MyFramework.MonoSingleton<Analytics>.Instance().SendEvent(0,1,type);
         }
 
@@ -1336,7 +1335,7 @@ public partial class FightMgr : MonoBehaviour{
 
     void ClickTenBeiTimer(){
         SingleClass<Player>.Instance.ClickTenBeiTime-=1;
-        if((int)SingleClass<Player>.Instance.ClickTenBeiTime<=0){
+        if(SingleClass<Player>.Instance.ClickTenBeiTime<=0){
             SingleClass<Player>.Instance.ClickTenBeiTime=0;
             SingleClass<Player>.Instance.QHClickBeiShu=1;
             CancelInvoke("ClickTenBeiTimer");
@@ -1358,7 +1357,7 @@ public partial class FightMgr : MonoBehaviour{
 
     void AddSmallSpeedTimer(){
         SingleClass<Player>.Instance.SmallAddSpeedTime-=1;
-        if((int)SingleClass<Player>.Instance.SmallAddSpeedTime<=0){
+        if(SingleClass<Player>.Instance.SmallAddSpeedTime<=0){
             SingleClass<Player>.Instance.SmallAddSpeedTime=0;
             SingleClass<Player>.Instance.QHAddSmallSpeed=0;
             CancelInvoke("AddSmallSpeedTimer");
@@ -1380,7 +1379,7 @@ public partial class FightMgr : MonoBehaviour{
 
     void ShouRuTenBeiTimer(){
         SingleClass<Player>.Instance.SmallShouRuTenBeiTime-=1;
-        if((int)SingleClass<Player>.Instance.SmallShouRuTenBeiTime<=0){
+        if(SingleClass<Player>.Instance.SmallShouRuTenBeiTime<=0){
             SingleClass<Player>.Instance.SmallShouRuTenBeiTime=0;
             SingleClass<Player>.Instance.QHShouRuBeiShu=0;
             CancelInvoke("ShouRuTenBeiTimer");
