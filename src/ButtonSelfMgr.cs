@@ -7,7 +7,7 @@ using IxlaTorGame.Tools.IAP;
 
 public class ButtonSelfMgr : UiBase
 {
-	private string name = string.Empty;
+	private string panelName = string.Empty;
 
 	private int whichBall = 1;
 
@@ -34,7 +34,7 @@ public class ButtonSelfMgr : UiBase
 	protected override void OnStart()
 	{
 		base.OnStart();
-		name = base.gameObject.name;
+		panelName = base.gameObject.name;
 		fightMgr = GameObject.Find("MainCamera").GetComponent<FightMgr>();
 	}
 
@@ -60,7 +60,7 @@ public class ButtonSelfMgr : UiBase
 	{
 		base.OnBtnClick(go);
 		int which = int.Parse(go.transform.parent.name);
-		switch (name)
+		switch (panelName)
 		{
 		case "PanelBallScroll":
 		{
@@ -108,17 +108,17 @@ public class ButtonSelfMgr : UiBase
 	{
 		base.OnBtnUp(go);
 		int which = int.Parse(go.transform.parent.name);
-		switch (name)
+		switch (panelName)
 		{
 		case "PanelBallScroll":
 		{
-			if ((int)SingleClass<Player>.Instance.IsFirst == 1)
+			if (SingleClass<Player>.Instance.IsFirst == 1)
 			{
 				IsUpBallIng = false;
 				BallScrollButtonUp(which);
 				break;
 			}
-			if ((int)SingleClass<Player>.Instance.IsFirst == 0 && fightMgr.teachStep == 4 && which == 1)
+			if (SingleClass<Player>.Instance.IsFirst == 0 && fightMgr.teachStep == 4 && which == 1)
 			{
 				IsUpBallIng = false;
 				fightMgr.taphere4.SetActive(false);
@@ -290,11 +290,11 @@ public class ButtonSelfMgr : UiBase
 
 	private void BallScrollButtonUp(int which)
 	{
-		if ((int)SingleClass<Player>.Instance.Level < 21)
+		if (SingleClass<Player>.Instance.Level < 21)
 		{
 			fightMgr.HidNewTeacher(which, 0);
 		}
-		if ((int)SingleClass<Player>.Instance.Level > 39 && (int)SingleClass<Player>.Instance.RelifeTimes == -1 && (int)SingleClass<Player>.Instance.SuperBallLevel[0] == 0)
+		if (SingleClass<Player>.Instance.Level > 39 && SingleClass<Player>.Instance.RelifeTimes == -1 && SingleClass<Player>.Instance.SuperBallLevel[(int)EWhichBall.EWhichBallPhyAtk] == 0)
 		{
 			if (fightMgr.taphere3.activeSelf)
 			{
@@ -586,7 +586,7 @@ public class ButtonSelfMgr : UiBase
 			if (oldClickTime == 0)
 			{
 				fightMgr.GoClickTenBeiTimer(0);
-				SingleClass<Player>.Instance.QHClickBeiShu = (float)SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[0].GiveVale;
+				SingleClass<Player>.Instance.QHClickBeiShu = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[0].GiveVale;
 			}
 			else
 			{
@@ -603,7 +603,7 @@ public class ButtonSelfMgr : UiBase
 			}
 			if (oldSpeedTime <= 0)
 			{
-				SingleClass<Player>.Instance.QHAddSmallSpeed = (float)SingleClass<GameInit>.Instance.QiangHuaAddSmallMoveSpeed;
+				SingleClass<Player>.Instance.QHAddSmallSpeed = SingleClass<GameInit>.Instance.QiangHuaAddSmallMoveSpeed;
 				fightMgr.GoAddSmallSpeedTimer(0);
 			}
 			else
@@ -622,7 +622,7 @@ public class ButtonSelfMgr : UiBase
 			if (oldShouRuTime == 0)
 			{
 				fightMgr.GoShouRuTenBeiTimer(0);
-				SingleClass<Player>.Instance.QHShouRuBeiShu = (float)SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[3].GiveVale;
+				SingleClass<Player>.Instance.QHShouRuBeiShu = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[3].GiveVale;
 			}
 			else
 			{
@@ -639,8 +639,7 @@ public class ButtonSelfMgr : UiBase
 			}
 			else
 			{
-				int addTime = qiangHuaDate.TheQiangHuaDates[Which].Time;
-				fightMgr.ChiXuTime += addTime;
+				fightMgr.ChiXuTime += qiangHuaDate.TheQiangHuaDates[Which].Time;
 			}
 		}
 		SDKCallBack.Instance.OnBackVideoAdsFinish = null;
@@ -663,7 +662,7 @@ public class ButtonSelfMgr : UiBase
 		{
 		case 0:
 			Which = which;
-			if (which == 0 && PlayerPrefs.GetInt("IsClickFirstQiangHua") == 0 && (int)SingleClass<Player>.Instance.RelifeTimes == -1)
+			if (which == 0 && PlayerPrefs.GetInt("IsClickFirstQiangHua") == 0 && SingleClass<Player>.Instance.RelifeTimes == -1)
 			{
 				if (fightMgr.taphere12.activeSelf)
 				{

@@ -189,11 +189,11 @@ public class SmallBallMgr : MonoBehaviour
             {
                 // Example: move speed 0.05 plus a bonus of 0.01 with SpeedBeiShu 2 moves 0.12
                 // world units per physics step.
-                Speed = (SingleClass<GameInit>.Instance.SmallMoveSpeed + (float)SingleClass<Player>.Instance.QHAddSmallSpeed) * SpeedBeiShu;
+                Speed = (SingleClass<GameInit>.Instance.SmallMoveSpeed + SingleClass<Player>.Instance.QHAddSmallSpeed) * SpeedBeiShu;
             }
             else if (Typetype == 1)
             {
-                Speed = (SingleClass<GameInit>.Instance.SuperMoveSpeed + (float)SingleClass<Player>.Instance.QHAddSmallSpeed) * SpeedBeiShu;
+                Speed = (SingleClass<GameInit>.Instance.SuperMoveSpeed + SingleClass<Player>.Instance.QHAddSmallSpeed) * SpeedBeiShu;
             }
             // Each axis is pushed to at least 0.1 in magnitude, keeping its sign (zero counts as
             // positive), so the ball never moves exactly along an axis and gets stuck sliding
@@ -611,7 +611,7 @@ public class SmallBallMgr : MonoBehaviour
                         dp.SetBigDate(this.smallBall.atk.bigDate);
                         // Multiplier example: AllBeishu 2.7 truncated to 2, right buff 1 and
                         // YunTunTu 3 give 6; zero or less leaves base attack unchanged.
-                        float BigBallAtkJiaCheng = (int)SingleClass<Player>.Instance.AllBeishu + this.smallBall.RightKuaiAtkBeiShu + (float)SingleClass<Player>.Instance.YunTunTuAtkBeishu;
+                        float BigBallAtkJiaCheng = SingleClass<Player>.Instance.AllBeishu + this.smallBall.RightKuaiAtkBeiShu + SingleClass<Player>.Instance.YunTunTuAtkBeishu;
                         if (BigBallAtkJiaCheng > 0)
                         {
                             dp.Chen(BigBallAtkJiaCheng);
@@ -626,7 +626,7 @@ public class SmallBallMgr : MonoBehaviour
                     else
                     {
                         dp.SetBigDate(this.smallBall.atk.bigDate);
-                        float BigBallAtkJiaCheng = (int)SingleClass<Player>.Instance.AllBeishu + this.smallBall.RightKuaiAtkBeiShu;
+                        float BigBallAtkJiaCheng = SingleClass<Player>.Instance.AllBeishu + this.smallBall.RightKuaiAtkBeiShu;
                         if (BigBallAtkJiaCheng > 0)
                         {
                             dp.Chen(BigBallAtkJiaCheng);
@@ -698,14 +698,14 @@ public class SmallBallMgr : MonoBehaviour
     }
 
     //左边球球buff范围伤害
-    private void FanweiAtk(UnityEngine.Vector2 v2, GameObject obj)
+    private void FanweiAtk(UnityEngine.Vector2 hitPoint, GameObject obj)
     {
         // Only colliders on the "Game" layer within SmallAre are hit; each is assumed to carry
         // BigBallMgr.
-        Collider2D[] p = Physics2D.OverlapCircleAll(v2, SingleClass<GameInit>.Instance.SmallAre, 1 << LayerMask.NameToLayer("Game"));
+        Collider2D[] hits = Physics2D.OverlapCircleAll(hitPoint, SingleClass<GameInit>.Instance.SmallAre, 1 << LayerMask.NameToLayer("Game"));
         BigDate dp = new BigDate();
         dp.SetBigDate(this.smallBall.atk.bigDate);
-        float BigBallAtkJiaCheng = (int)SingleClass<Player>.Instance.AllBeishu;
+        float BigBallAtkJiaCheng = SingleClass<Player>.Instance.AllBeishu;
         if (BigBallAtkJiaCheng > 0)
         {
             dp.Chen(BigBallAtkJiaCheng);
@@ -713,14 +713,14 @@ public class SmallBallMgr : MonoBehaviour
         // Area damage is base attack times the truncated AllBeishu (when above 0) times
         // LeftKuaiAreAtk, without the right-side or YunTunTu bonuses.
         dp.Chen(this.smallBall.LeftKuaiAreAtk);
-        for (int i = 0; i < p.Length; i++)
+        for (int i = 0; i < hits.Length; i++)
         {
             if (obj != null)
             {
                 // Skips the ball just hit directly, so it is not damaged twice.
-                if (obj != p[i].gameObject && p[i].gameObject.name != "AdsBall")
+                if (obj != hits[i].gameObject && hits[i].gameObject.name != "AdsBall")
                 {
-                    p[i].gameObject.GetComponent<BigBallMgr>().BeHit(dp, p[i].gameObject.transform.position + new Vector3(0.89f, 0.82f, 0));
+                    hits[i].gameObject.GetComponent<BigBallMgr>().BeHit(dp, hits[i].gameObject.transform.position + new Vector3(0.89f, 0.82f, 0));
                 }
             }
         }
