@@ -302,19 +302,19 @@ public class Analytics : MonoSingleton<Analytics>
             case 1:  // MainUI
                 switch (BType)
                 {
-                    case 0:
+                    case EButtonType.EButtonBall:
                         Send(Button_MiniBall);
                         break;
-                    case 1:
+                    case EButtonType.EButtonHuaKuai:
                         Send(Button_Slider);
                         break;
-                    case 2:
+                    case EButtonType.EButtonQiangHua:
                         Send(Button_Boosters);
                         break;
-                    case 3:
+                    case EButtonType.EButtonShop:
                         Send(Button_Shop);
                         break;
-                    case 4:
+                    case EButtonType.EButtonSet:
                         Send(Button_Setting);
                         break;
                     default:
@@ -397,19 +397,19 @@ public class Analytics : MonoSingleton<Analytics>
                 string FirstInTime = PlayerPrefs.GetString("FirstInTime");//首次开机时间
                 // A GameObject named NoOnLine with a NoOnLineMgr component must be in the loaded
                 // scene. Otherwise Find returns null and this line throws.
-                string S1 = GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>().S;//当前时间
+                string NowTime = GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>().S;//当前时间
                 // With no time from NoOnLineMgr, UTC now is used, written in the same "yyyy-MM-dd
                 // HH:mm:ss" layout.
-                if (S1 == string.Empty)
+                if (NowTime == string.Empty)
                 {
-                    S1 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+                    NowTime = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 }
-                List<int> vs2 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime);
-                List<int> vs1 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(S1);
+                List<int> FirstInDate = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime);
+                List<int> NowDate = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime);
                 // Only the first three entries of each StringTimeToMin list are passed to
                 // GetDifferentYearDays, so each parse must return at least three values.
-                int DeltaDay = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(vs2[0], vs2[1], vs2[2],
-                        vs1[0], vs1[1], vs1[2]);
+                int DeltaDay = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(FirstInDate[0], FirstInDate[1], FirstInDate[2],
+                        NowDate[0], NowDate[1], NowDate[2]);
                 // The first day counts as day 1. BType 0 with DeltaDay 0 gives
                 // "Process_1:Unlock_Super:10000:Day10001".
                 string S11 = Process_Unlock_Super + (yiwan + BType) + ":Day" + (yiwan + DeltaDay + 1);
@@ -417,8 +417,7 @@ public class Analytics : MonoSingleton<Analytics>
                 break;
             case 2://Game    Unlock_Slider_Lv10011 //第一个滑块（10010）Lv10011
                 string S2 = Process_Unlock_Slider_Lv10011;
-                int a = SingleClass<Player>.Instance.HuaKuaiLevel[1];
-                if (a > 0)
+                if (SingleClass<Player>.Instance.HuaKuaiLevel[1] > 0)
                 {
                     S2 += 1.ToString();
                 }
@@ -430,8 +429,7 @@ public class Analytics : MonoSingleton<Analytics>
                 break;
             case 3://Game    Unlock_Slider_Lv10015   //水泧滑块（10010）Lv10015
                 string S3 = Process_Unlock_Slider_Lv10015;
-                int b = SingleClass<Player>.Instance.HuaKuaiLevel[1];
-                if (b > 0)
+                if (SingleClass<Player>.Instance.HuaKuaiLevel[1] > 0)
                 {
                     S3 += 1.ToString();
                 }
@@ -445,16 +443,16 @@ public class Analytics : MonoSingleton<Analytics>
                 string S40 = Process_Slider_Day;
                 // This counts days from the time stored under "UnLockDownHuakTime", not from first
                 // launch. That key must hold a time StringTimeToMin can read.
-                string S4 = PlayerPrefs.GetString("UnLockDownHuakTime");
-                string FirstInTime1 = GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>().S;//当前时间
-                if (FirstInTime1 == string.Empty)
+                string UnLockTime = PlayerPrefs.GetString("UnLockDownHuakTime");
+                string NowTime1 = GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>().S;//当前时间
+                if (NowTime1 == string.Empty)
                 {
-                    FirstInTime1 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+                    NowTime1 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 }
-                List<int> vs3 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(S4);
-                List<int> vs4 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime1);
-                int DeltaDay1 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(vs3[0], vs3[1], vs3[2],
-                        vs4[0], vs4[1], vs4[2]);
+                List<int> UnLockDate = SingleClass<DrunkerFun>.Instance.StringTimeToMin(UnLockTime);
+                List<int> NowDate1 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime1);
+                int DeltaDay1 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(UnLockDate[0], UnLockDate[1], UnLockDate[2],
+                        NowDate1[0], NowDate1[1], NowDate1[2]);
                 // No separator is added here. DeltaDay1 2 gives "Process_1:Slider:Day10003".
                 S40 += (yiwan + DeltaDay1 + 1);
                 Send(S40);
@@ -504,7 +502,7 @@ public class Analytics : MonoSingleton<Analytics>
             case 6://精灵关卡撤离次数           
                 // RelifeTimes is cast to int and counted from 1. Zero retreats at level 12 gives
                 // "Process_1:Level:Re1001:10012".
-                string S6 = Process_Level_Re + (yiqian + (int)SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + SingleClass<Player>.Instance.Level);//当前关卡
+                string S6 = Process_Level_Re + (yiqian + SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + SingleClass<Player>.Instance.Level);//当前关卡
                 Send(S6);
                 break;
             case 7://每关首次撤离统计 
@@ -512,19 +510,19 @@ public class Analytics : MonoSingleton<Analytics>
                 Send(S7);
                 break;
             case 8://首次精灵关卡撤离次数     
-                string S8 = Process_First_Play + (yiqian + (int)SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + SingleClass<Player>.Instance.Level);//当前关卡
+                string S8 = Process_First_Play + (yiqian + SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + SingleClass<Player>.Instance.Level);//当前关卡
                 Send(S8);
                 break;
             case 9://游戏重来次数
-                int p1 = PlayerPrefs.GetInt("RelifeChanelTimes");//尝试撤离次数
+                int RelifeChanelTimes = PlayerPrefs.GetInt("RelifeChanelTimes");//尝试撤离次数
                 // "RelifeChanelTimes" is only read here. A missing key gives 0, which is sent as
                 // 10000.
-                string S9 = Process_Re_Try_Re + (yiqian + (int)SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + p1);//(jq0（精灵关卡）：jq1反复等待撤离
+                string S9 = Process_Re_Try_Re + (yiqian + SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + RelifeChanelTimes);//(jq0（精灵关卡）：jq1反复等待撤离
                 Send(S9);
                 break;
             case 10://游戏放弃撤离后重来
-                int p2 = PlayerPrefs.GetInt("RelifeChanelTimes");//尝试撤离次数
-                string S10 = Process_Re_Try_Cancle_Re + (yiqian + (int)SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + p2);//(jq0（精灵关卡）：jq1反复等待撤离
+                int RelifeChanelTimes1 = PlayerPrefs.GetInt("RelifeChanelTimes");//尝试撤离次数
+                string S10 = Process_Re_Try_Cancle_Re + (yiqian + SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + RelifeChanelTimes1);//(jq0（精灵关卡）：jq1反复等待撤离
                 Send(S10);
                 break;
             case 11://用户第一次点击
@@ -596,10 +594,10 @@ public class Analytics : MonoSingleton<Analytics>
                 {
                     NowTime1 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 }
-                List<int> vs3 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime1);
-                List<int> vs4 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime1);
-                int DeltaDay1 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(vs3[0], vs3[1], vs3[2],
-                        vs4[0], vs4[1], vs4[2]);
+                List<int> FirstInDate1 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime1);
+                List<int> NowDate1 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime1);
+                int DeltaDay1 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(FirstInDate1[0], FirstInDate1[1], FirstInDate1[2],
+                        NowDate1[0], NowDate1[1], NowDate1[2]);
                 switch (Btype)//点击动画类型
                 {
                     case 0://点击成功界面广告按钮
@@ -626,10 +624,10 @@ public class Analytics : MonoSingleton<Analytics>
                 {
                     NowTime2 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 }
-                List<int> vs5 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime2);
-                List<int> vs6 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime2);
-                int DeltaDay2 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(vs5[0], vs5[1], vs5[2],
-                        vs6[0], vs6[1], vs6[2]);
+                List<int> FirstInDate2 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime2);
+                List<int> NowDate2 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime2);
+                int DeltaDay2 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(FirstInDate2[0], FirstInDate2[1], FirstInDate2[2],
+                        NowDate2[0], NowDate2[1], NowDate2[2]);
 
                 switch (Btype)//点击动画类型
                 {
@@ -673,13 +671,13 @@ public class Analytics : MonoSingleton<Analytics>
             case 10://插屏广告 Ads:User_Life:Interstitial:   
                 // The lifetime ad counters are only read here. A missing key gives 0, which is
                 // sent as 10000.
-                int p0 = PlayerPrefs.GetInt("InterstitialAdsTimes");
-                string S10 = Ads_User_Life_Interstitial + (yiwan + p0);
+                int InterstitialAdsTimes = PlayerPrefs.GetInt("InterstitialAdsTimes");
+                string S10 = Ads_User_Life_Interstitial + (yiwan + InterstitialAdsTimes);
                 Send(S10);
                 break;
             case 11://视频广告      Ads:User_Life:Video:    
-                int p1 = PlayerPrefs.GetInt("VideoAdsTimes");
-                string S11 = Ads_User_Life_Video + (yiwan + p1);
+                int VideoAdsTimes = PlayerPrefs.GetInt("VideoAdsTimes");
+                string S11 = Ads_User_Life_Video + (yiwan + VideoAdsTimes);
                 Send(S11);
                 break;
             case 12://插屏广告集锦      Ads:Show:InAdsBox
@@ -700,10 +698,10 @@ public class Analytics : MonoSingleton<Analytics>
         {
             case 0://玩家购买钻石总数
 
-                int a = PlayerPrefs.GetInt("BuyDiamWhich");
+                int BuyDiamWhich = PlayerPrefs.GetInt("BuyDiamWhich");
                 // "BuyDiamWhich" gets a four-digit offset. Value 3 with Btype 5 gives
                 // "IAP:D1003:Coins:10002".
-                string S01 = IAP_D + (yiqian + a);
+                string S01 = IAP_D + (yiqian + BuyDiamWhich);
 
 
                 // Btype 0 to 3 map to Attack items 10001 to 10004, and 4 to 7 map to Coins items
@@ -741,15 +739,15 @@ public class Analytics : MonoSingleton<Analytics>
                 break;
             case 1://第一次支付统计   
                 string FirstInTime1 = PlayerPrefs.GetString("FirstInTime");//首次开机时间
-                string S1 = GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>().S;//当前时间
-                if (S1 == string.Empty)
+                string NowTime1 = GameObject.Find("NoOnLine").GetComponent<NoOnLineMgr>().S;//当前时间
+                if (NowTime1 == string.Empty)
                 {
-                    S1 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
+                    NowTime1 = System.DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
                 }
-                List<int> vs3 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime1);
-                List<int> vs4 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(S1);
-                int DeltaDay1 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(vs3[0], vs3[1], vs3[2],
-                        vs4[0], vs4[1], vs4[2]);
+                List<int> FirstInDate1 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(FirstInTime1);
+                List<int> NowDate1 = SingleClass<DrunkerFun>.Instance.StringTimeToMin(NowTime1);
+                int DeltaDay1 = SingleClass<DrunkerFun>.Instance.GetDifferentYearDays(FirstInDate1[0], FirstInDate1[1], FirstInDate1[2],
+                        NowDate1[0], NowDate1[1], NowDate1[2]);
 
 
                 // The first-pay day uses the 1000 offset, unlike the 10000 used for ad day fields.
@@ -758,9 +756,9 @@ public class Analytics : MonoSingleton<Analytics>
                 Send(SM1);
                 break;
             case 2://第3次以上的支付统计
-                int p2 = PlayerPrefs.GetInt("PayTimes");//支付次数
+                int PayTimes = PlayerPrefs.GetInt("PayTimes");//支付次数
                 // "PayTimes" is only read here. Four payments give "IAP:Repeat_Pay:1004".
-                string S2 = IAP_Repeat_Pay + (yiqian + p2);
+                string S2 = IAP_Repeat_Pay + (yiqian + PayTimes);
                 Send(S2);
                 break;
             default:

@@ -63,9 +63,9 @@ public class BigBallMgr : MonoBehaviour
             //加载图片
             for (int i = 0; i < 6; i++)
             {
-                string sizeStr = "boss-" + (i + 1);
-                Texture2D t = Resources.Load(sizeStr, typeof(Texture2D)) as Texture2D;
-                texture2d.Add(sizeStr, t);
+                string textureName = "boss-" + (i + 1);
+                Texture2D t = Resources.Load(textureName, typeof(Texture2D)) as Texture2D;
+                texture2d.Add(textureName, t);
               
             }
         }
@@ -85,9 +85,9 @@ public class BigBallMgr : MonoBehaviour
             //加载图片
             for (int i = 0; i < 6; i++)
             {
-                string sizeStr = "boss-" + (i + 1);
-                Texture2D t = Resources.Load(sizeStr, typeof(Texture2D)) as Texture2D;
-                texture2d.Add(sizeStr, t);
+                string textureName = "boss-" + (i + 1);
+                Texture2D t = Resources.Load(textureName, typeof(Texture2D)) as Texture2D;
+                texture2d.Add(textureName, t);
 
             }
         }
@@ -275,8 +275,7 @@ public class BigBallMgr : MonoBehaviour
             BigDate dateValue = new BigDate();
             // Damage is capped at getChaZhiBigDate; an attack larger than that is counted only up
             // to that amount, both for gold and for health loss.
-            int ret1 = atk.ChaZhi(bigBall.getChaZhiBigDate().bigDate);
-            if (ret1 != 1)
+            if (atk.ChaZhi(bigBall.getChaZhiBigDate().bigDate) != 1)
             {
                 dateValue.SetBigDate(atk.bigDate);
             }
@@ -297,9 +296,8 @@ public class BigBallMgr : MonoBehaviour
                 dateValue.Chen(Beishu);
             }
             BigDate damge = new BigDate();
-            int ret2 = atk.ChaZhi(bigBall.getChaZhiBigDate().bigDate);
 
-            if (ret2 != 1)
+            if (atk.ChaZhi(bigBall.getChaZhiBigDate().bigDate) != 1)
             {
                 damge.SetBigDate(atk.bigDate);
             }
@@ -324,8 +322,7 @@ public class BigBallMgr : MonoBehaviour
             // is treated as dead: it explodes at split level 5, otherwise it splits.
             for (int i = bigBall.ColorHps.Count - 1; i > -1; i--)
             {
-                int ret3 = bigBall.Hp.ChaZhi(bigBall.ColorHps[i].bigDate);
-                if (ret3 != 1)
+                if (bigBall.Hp.ChaZhi(bigBall.ColorHps[i].bigDate) != 1)
                 {
                     if (i == bigBall.ColorHps.Count - 1)
                     {
@@ -372,25 +369,25 @@ public class BigBallMgr : MonoBehaviour
                         // colour 1 and "boss-2"; this must stay in step with the texture cache
                         // built in Start and OnEnable.
                         bigBall.CurColor = (ColorType)(i + 2 - 1);
-                        string sizeStr = "boss-" + (i + 2);
-                        Texture2D t = (Texture2D)Resources.Load(sizeStr);
+                        string textureName = "boss-" + (i + 2);
+                        Texture2D t = (Texture2D)Resources.Load(textureName);
 
                         //更换图片
                         if (ImageType == 0)
                         {
-                            if (GetComponent<SoftSprite>().Sprite.name != sizeStr)
+                            if (GetComponent<SoftSprite>().Sprite.name != textureName)
                             {
-                                GetComponent<SoftSprite>().Sprite = texture2d[sizeStr];
+                                GetComponent<SoftSprite>().Sprite = texture2d[textureName];
                                 GetComponent<SoftSprite>().ForceUpdate();
 
                             }
                         }
                         else if (ImageType == 1)
                         {
-                            Sprite apm = GetComponent<SpriteRenderer>().sprite;
-                            if (apm.texture.name != sizeStr)
+                            Sprite curSprite = GetComponent<SpriteRenderer>().sprite;
+                            if (curSprite.texture.name != textureName)
                             {
-                                GetComponent<SpriteRenderer>().sprite = Sprite.Create(t, apm.rect, new Vector2(0.5f, 0.5f));
+                                GetComponent<SpriteRenderer>().sprite = Sprite.Create(t, curSprite.rect, new Vector2(0.5f, 0.5f));
                             }
                         }
                         break;
@@ -400,15 +397,13 @@ public class BigBallMgr : MonoBehaviour
             }
             // The level value is reduced by the capped damage, not the raw attack, and is set to a
             // new BigDate when the damage equals or exceeds it.
-            int ret5 = fightMgr.GkHp.ChaZhi(damge.bigDate);
-            if (ret5 == 1)
+            if (fightMgr.GkHp.ChaZhi(damge.bigDate) == 1)
             {
                 fightMgr.GkHp.Jian(damge.bigDate);
             }
             else
             {
-                BigDate mds = new BigDate();
-                fightMgr.GkHp.SetBigDate(mds.bigDate);
+                fightMgr.GkHp.SetBigDate(new BigDate().bigDate);
             }
             fightMgr.ChangeBottomTextHpValueUi();
             fightMgr.AddNoCollectGold(dateValue);//吧伤害加入
@@ -447,12 +442,12 @@ public class BigBallMgr : MonoBehaviour
         if (collision.gameObject.name.Contains("BigBall"))
         {
             IsInOnCollisionStay2D = true;
-            Vector2 aVector2 = transform.position;
-            Vector2 bVector2 = collision.transform.position;
-            Vector2 cVector2 = aVector2 - bVector2;
+            Vector2 myPos = transform.position;
+            Vector2 otherPos = collision.transform.position;
+            Vector2 offset = myPos - otherPos;
             // Force scales with the distance between centres, so balls farther apart get a harder
             // push.
-            this.GetComponent<Rigidbody2D>().AddForce(cVector2 * 500);
+            this.GetComponent<Rigidbody2D>().AddForce(offset * 500);
         }
     }
 

@@ -54,7 +54,7 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
 
     public int ChaZhi(Dictionary<string, ObscuredInt> thebigDate) // 比较大小 
     {
-        int i = 0;
+        int result = 0;
 
         // Compares from the most significant group and stops at the first difference. Returns 1 if
         // this value is larger, -1 if smaller, 0 if equal. thebigDate must contain every unit key.
@@ -62,17 +62,17 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
         {
             if (bigDate[danWei[a]] > thebigDate[danWei[a]])
             {
-                i = 1;
+                result = 1;
                 break;
             }
             else if (bigDate[danWei[a]] < thebigDate[danWei[a]])
             {
-                i = -1;
+                result = -1;
                 break;
             }
         }
 
-        return i;
+        return result;
     }
 
     public Dictionary<string, ObscuredInt> Add(Dictionary<string, ObscuredInt> thebigDate) // 加法
@@ -221,9 +221,9 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
             // exponent.
             string Schengbei = decimal.Parse(chengbei.ToString(System.Globalization.CultureInfo.InvariantCulture), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture).ToString(System.Globalization.CultureInfo.InvariantCulture);
 
-            string[] mm = Schengbei.Split('.');
+            string[] parts = Schengbei.Split('.');
 
-            int Iadd = int.Parse(mm[0]);
+            int Iadd = int.Parse(parts[0]);
 
             // The fraction left from the group above is scaled to thousandths and added here. K=3
             // times 1.5 is 4.5, so K becomes 4 and 500 is added to the next group.
@@ -253,31 +253,31 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
 
 				int IDanWei_1 = bigDate [danWei [i - 1]];
 
-				int jj = 0;
+				int offset = 0;
 				while (IDanWei_1/ 1000 > 0)
 				{
-					bigDate [danWei [i - 2 - jj]] = bigDate [danWei [i - 2 - jj]] + IDanWei_1 / 1000;
+					bigDate [danWei [i - 2 - offset]] = bigDate [danWei [i - 2 - offset]] + IDanWei_1 / 1000;
 
 					IDanWei_1 = IDanWei_1 % 1000;
 
-					bigDate [danWei [i - 1 - jj]] = IDanWei_1;
-					jj = jj + 1;
-					IDanWei_1 = bigDate [danWei [i - 1 - jj]];
+					bigDate [danWei [i - 1 - offset]] = IDanWei_1;
+					offset = offset + 1;
+					IDanWei_1 = bigDate [danWei [i - 1 - offset]];
 				}
 			}
 
 			// Only the first three fraction digits are kept. "5", "25" and "125" become 500, 250
 			// and 125 when added to the next lower group.
-			if (mm.Length > 1) {
-				if (mm [1].Length > 3) {
-					mm [1] = mm [1].Substring (0, 3);
+			if (parts.Length > 1) {
+				if (parts [1].Length > 3) {
+					parts [1] = parts [1].Substring (0, 3);
 				}
-				if (mm [1].Length == 3) {
-					chengbeiIdeleft = int.Parse (mm [1]) / 100f;
-				} else if (mm [1].Length == 2) {
-					chengbeiIdeleft = int.Parse (mm [1]) / 10f;
+				if (parts [1].Length == 3) {
+					chengbeiIdeleft = int.Parse (parts [1]) / 100f;
+				} else if (parts [1].Length == 2) {
+					chengbeiIdeleft = int.Parse (parts [1]) / 10f;
 				} else { 
-					chengbeiIdeleft = int.Parse ((mm [1]));
+					chengbeiIdeleft = int.Parse ((parts [1]));
 				}
 
 				// The units group has no lower group to receive its fraction. A scaled leftover
@@ -353,10 +353,10 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
 	{
 		// Fields fill groups from the most significant one. A shorter string leaves the later
 		// groups as they were.
-		string[] mmd = thebigDateS.Split (',');
-		for (int i = 0; i < mmd.Length; i++) {
+		string[] groups = thebigDateS.Split (',');
+		for (int i = 0; i < groups.Length; i++) {
 			string danWeiMean = danWei [i];
-			bigDate [danWeiMean] = int.Parse (mmd [i]);
+			bigDate [danWeiMean] = int.Parse (groups [i]);
 		}
 		return bigDate;
 	}
@@ -402,17 +402,17 @@ public class BigDate // 由26个danWei类型小数拼接起来的能支持大数
                 {
                     if (danWei[i] == daWeiName)
                     {
-                      int  l = add_shu[1].Length;
+                      int  fractionLength = add_shu[1].Length;
 
-                        if (l == 1)
+                        if (fractionLength == 1)
                         {
                             bigDate[danWei[i + 1]] = int.Parse(add_shu[1]) * 100;
                         }
-                        else if (l == 2)
+                        else if (fractionLength == 2)
                         {
                             bigDate[danWei[i + 1]] = int.Parse(add_shu[1]) * 10;
                         }
-                        else if (l == 3)
+                        else if (fractionLength == 3)
                         {
                             bigDate[danWei[i + 1]] = int.Parse(add_shu[1]);
                         }

@@ -138,7 +138,6 @@ public class NoOnLineMgr : MonoBehaviour
         }
         isCheckAddGold = false;
 
-        string pp = S;
 
         string LastGK = SingleClass<PlayerPrefsMgr>.Instance.SelectStringValue(DatetTableType.User.ToString(), "LastDate", 0.ToString());
         // This sentinel means no LastDate was ever saved: record the current time and grant
@@ -151,7 +150,7 @@ public class NoOnLineMgr : MonoBehaviour
             return;
         }
         int QiDaoGK = 0;
-        System.DateTime begin = System.DateTime.Parse(pp);                                            // 定义一个DateTime变量，放置开始日期
+        System.DateTime begin = System.DateTime.Parse(S);                                            // 定义一个DateTime变量，放置开始日期
         System.DateTime after = System.DateTime.Parse(LastGK);                   // 定义一个DateTime变量，放置结束日期
         System.TimeSpan span = begin.Subtract(after);       // 计算begin与after之间的时间间隔
         int sDays = span.Days;                              // 返回begin与after之间间隔的天数
@@ -214,9 +213,9 @@ public class NoOnLineMgr : MonoBehaviour
         noOnlineGold.SetBigDate(SingleClass<GkJson>.Instance.CurGkHpBig.bigDate);
         noOnlineGold.Chen(SingleClass<GameInit>.Instance.GuaJiBiLi);
 
-        BigDate b = new BigDate();
-        b.SetBigDate(SingleClass<Player>.Instance.Dps.bigDate);
-        noOnlineGold.Add(b.Chen(SingleClass<GameInit>.Instance.GuaJiDpsBiLi));
+        BigDate dpsGold = new BigDate();
+        dpsGold.SetBigDate(SingleClass<Player>.Instance.Dps.bigDate);
+        noOnlineGold.Add(dpsGold.Chen(SingleClass<GameInit>.Instance.GuaJiDpsBiLi));
 
         noOnlineGold.Chen(Min);
 
@@ -377,10 +376,10 @@ public class NoOnLineMgr : MonoBehaviour
 	{
 		InvokeRepeating("QiTime", 0, 1);
 	}
-	int dd;
+	int SaveJiShi;
 	/// <summary>
-	/// With HowTimes and dd both starting at 0, network time is fetched at ticks 0, 60, 120 and so
-	/// on. Within each 31-tick dd cycle, levels save at step 10, timers at 25, and gold plus asset
+	/// With HowTimes and SaveJiShi both starting at 0, network time is fetched at ticks 0, 60, 120 and so
+	/// on. Within each 31-tick SaveJiShi cycle, levels save at step 10, timers at 25, and gold plus asset
 	/// unloading at 30.
 	/// </summary>
 	void QiTime()
@@ -390,8 +389,7 @@ public class NoOnLineMgr : MonoBehaviour
 			int Has = IxlatorIAPSDK.ifSucFetchIncentivizedVideoWithPlacement("VideoAdsName");
 			if (Has == 1)
 			{
-				string PrefabName = "YesAdsDouble";
-				fightMgr.NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Image>().sprite = fightMgr.texture2d[PrefabName];
+				fightMgr.NoOnlinePanel.transform.Find("ButtonYesDouble").GetComponent<Image>().sprite = fightMgr.texture2d["YesAdsDouble"];
 			}
 		}
 
@@ -415,25 +413,25 @@ public class NoOnLineMgr : MonoBehaviour
 		{
 			GetNetWorkTime();
 		}
-		if (dd == 25)
+		if (SaveJiShi == 25)
 		{
 			SaveTimer();
 		}
-		if (dd == 10)
+		if (SaveJiShi == 10)
 		{
 			System.GC.Collect();
 			SaveLevel();
 
 		}
-		if (dd == 30)
+		if (SaveJiShi == 30)
 		{
 			Resources.UnloadUnusedAssets();
 			SaveNoclloctGold();
-			dd = 0;
+			SaveJiShi = 0;
 		}
 
 		HowTimes++;
-		dd++;
+		SaveJiShi++;
 		// Runs once a minute: refreshes LastDate unless offline gold is still pending, then checks
 		// the battery.
 		if (HowTimes == 60)
@@ -528,11 +526,11 @@ public class NoOnLineMgr : MonoBehaviour
         dateTime = dateTime.Replace("-", "|");
         dateTime = dateTime.Replace(" ", "|");
         dateTime = dateTime.Replace(":", "|");
-        string[] Time_s = dateTime.Split('|');
+        string[] timeParts = dateTime.Split('|');
 
-        for (int i = 0; i < Time_s.Length; i++)
+        for (int i = 0; i < timeParts.Length; i++)
         {
-            IntT.Add(int.Parse(Time_s[i]));
+            IntT.Add(int.Parse(timeParts[i]));
         }
         return IntT;
     }
@@ -547,15 +545,15 @@ public class NoOnLineMgr : MonoBehaviour
         // Negative countdown values are clamped to 0 before they are stored.
         if (SingleClass<Player>.Instance.ClickTenBeiTime < 0)//全部又大于0
         {
-            SingleClass<Player>.Instance.ClickTenBeiTime = (ObscuredInt)0;
+            SingleClass<Player>.Instance.ClickTenBeiTime = 0;
         }
         if (SingleClass<Player>.Instance.SmallAddSpeedTime < 0)//全部又大于0
         {
-            SingleClass<Player>.Instance.SmallAddSpeedTime = (ObscuredInt)0;
+            SingleClass<Player>.Instance.SmallAddSpeedTime = 0;
         }
         if (SingleClass<Player>.Instance.SmallShouRuTenBeiTime < 0)//全部又大于0
         {
-            SingleClass<Player>.Instance.SmallShouRuTenBeiTime = (ObscuredInt)0;
+            SingleClass<Player>.Instance.SmallShouRuTenBeiTime = 0;
         }
         SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString
                             (DatetTableType.User.ToString(), "ClickTenBeiTime", 0.ToString(), SingleClass<Player>.Instance.ClickTenBeiTime.ToString());
@@ -603,8 +601,7 @@ public class NoOnLineMgr : MonoBehaviour
         string BatteryLevel = SystemInfo.batteryLevel.ToString();
         // The float is converted to a string and back before scaling; the result is truncated
         // toward zero.
-        int un = (int)(100 * float.Parse(BatteryLevel));
-        return un;
+        return (int)(100 * float.Parse(BatteryLevel));
     }
 
 }
