@@ -109,23 +109,23 @@ public class BigBall
         FenlieHp.Chen(SingleClass<GameInit>.Instance.BigBallFenlieHpBeishu);
 
         // 计算每段颜色血条的差值
-        BigDate BomHp = new BigDate();
-        BomHp.SetBigDate(Hp.bigDate);
-        BomHp.Jian(FenlieHp.bigDate);
+        BigDate gapStep = new BigDate();
+        gapStep.SetBigDate(Hp.bigDate);
+        gapStep.Jian(FenlieHp.bigDate);
         // The step is 0.17 of the gap between Hp and FenlieHp. For example, Hp 1000 and FenlieHp
         // 400 give a step of 102 and entries 898, 796, 694, 592 and 490, then FenlieHp.
-        BomHp.Chen(0.17f);
+        gapStep.Chen(0.17f);
 
         //! 初始化颜色血条
-        BigDate sam = new BigDate();
-        sam.SetBigDate(Hp.bigDate);
+        BigDate lastHp = new BigDate();
+        lastHp.SetBigDate(Hp.bigDate);
 
         // Stage 5 steps down by 0.17 of Hp itself and ends on a fresh BigDate instead of FenlieHp.
         if(whichFenlie == 5)
         {
-            BigDate st1 = new BigDate();
-            st1.SetBigDate(sam.bigDate);
-            st1.Chen(0.17f);
+            BigDate hpStep = new BigDate();
+            hpStep.SetBigDate(lastHp.bigDate);
+            hpStep.Chen(0.17f);
             for (int i = 0; i < 6; i++)
             {
                 if (i == 5)
@@ -134,12 +134,12 @@ public class BigBall
                     // This return ends the whole method once the sixth entry is added.
                     return;
                 }
-                BigDate saa = new BigDate();
-                saa.SetBigDate(sam.bigDate);
-                saa.Jian(st1.bigDate);
-                ColorHps.Add(saa);
+                BigDate colorHp = new BigDate();
+                colorHp.SetBigDate(lastHp.bigDate);
+                colorHp.Jian(hpStep.bigDate);
+                ColorHps.Add(colorHp);
                 // Each entry is built from the one before it, so the values step down in order.
-                sam = ColorHps[i];
+                lastHp = ColorHps[i];
             }
         }
         else
@@ -152,11 +152,11 @@ public class BigBall
                     ColorHps.Add(FenlieHp);
                     return;
                 }
-                BigDate saa = new BigDate();
-                saa.SetBigDate(sam.bigDate);
-                saa.Jian(BomHp.bigDate);
-                ColorHps.Add(saa);
-                sam = ColorHps[i];
+                BigDate colorHp = new BigDate();
+                colorHp.SetBigDate(lastHp.bigDate);
+                colorHp.Jian(gapStep.bigDate);
+                ColorHps.Add(colorHp);
+                lastHp = ColorHps[i];
             }
         }
 

@@ -70,12 +70,12 @@ public class DrunkerFun : SingleClass<DrunkerFun>
     public float[] StringToFloatArray(string S)
     {
         string[] strArray = S.Split(',');
-        float[] intArray = new float[strArray.Length];
+        float[] floatArray = new float[strArray.Length];
         for (int i = 0; i < strArray.Length; i++)
         {
-            intArray[i] = float.Parse(strArray[i]);
+            floatArray[i] = float.Parse(strArray[i]);
         }
-        return intArray;
+        return floatArray;
     }
 
 

@@ -58,9 +58,9 @@ public class HuaKuaiJson : SingleClass<HuaKuaiJson>
             // The table writes "1.5" with a point whatever the device's culture.
             huaKuaiJsonBig[i].BuffValue = float.Parse(buffValue, System.Globalization.CultureInfo.InvariantCulture);
             string needGold = dateHuaKuaiJson.TheHuaKuaiDates[i].NeedGold;
-            BigDate bigJob = new BigDate();
+            BigDate newNeedGold = new BigDate();
             huaKuaiJsonBig[i].NeedGold = new BigDate();
-            huaKuaiJsonBig[i].NeedGold.SetBigDate( bigJob.SetBigDate(needGold));
+            huaKuaiJsonBig[i].NeedGold.SetBigDate( newNeedGold.SetBigDate(needGold));
             string lockGold = dateHuaKuaiJson.TheHuaKuaiDates[i].UpLockGold;
             // UpLockGold keeps its own instance from the field initializer, unlike NeedGold, which
             // is recreated here.
@@ -73,7 +73,7 @@ public class HuaKuaiJson : SingleClass<HuaKuaiJson>
         for (int i = 0; i < huaKuaiJsonBig.Length; i++)
         {
             // Player.HuaKuaiLevel must hold at least HuaKuaiNums entries, or this index throws.
-            int level = (int)SingleClass<Player>.Instance.HuaKuaiLevel[i];
+            int level = SingleClass<Player>.Instance.HuaKuaiLevel[i];
             //设置升级所需金币倍数
             switch (i)
             {
@@ -185,7 +185,7 @@ public class HuaKuaiJson : SingleClass<HuaKuaiJson>
     /// </summary>
     public void UpdateCurHuaKuaiNeedGolds(int which)
     {
-        int level = (int)SingleClass<Player>.Instance.HuaKuaiLevel[which];
+        int level = SingleClass<Player>.Instance.HuaKuaiLevel[which];
         // Level 1 keeps the base cost set in InitHuaKuaiJson. Call this only after the level was
         // incremented, so each upgrade multiplies the cost once.
         if (level == 1)

@@ -15,8 +15,8 @@ public class LodingMgr : MonoBehaviour
     private int currPropress;//资源加载进度
     string connectionString1 = string.Empty;
 
-    string[] s = { "加载场景中...", "初始化数据中..." };
-    string[] s_en = { "Scene Loading...", "Data Initing..." };
+    string[] loadingTexts = { "加载场景中...", "初始化数据中..." };
+    string[] loadingTexts_en = { "Scene Loading...", "Data Initing..." };
 
 
     private bool IsCheckm_AsyncOperation;
@@ -56,11 +56,11 @@ public class LodingMgr : MonoBehaviour
     IEnumerator LoadNowFaceId()//加载此次进入游戏时玩家所拥有的最最新的头像
     {
         string path = Application.streamingAssetsPath + "/Face/";
-        string name = "face-" + SingleClass<Player>.Instance.FaceId.ToString() + ".png";
-        WWW www = new WWW(path + name);
+        string fileName = "face-" + SingleClass<Player>.Instance.FaceId.ToString() + ".png";
+        WWW www = new WWW(path + fileName);
         yield return www;
         // Dictionary.Add throws if the key already exists, so this runs once per launch.
-        SingleClass<GameInit>.Instance.FaceDictionary.Add(name, www.texture);//生成缓存的Dictionary数据
+        SingleClass<GameInit>.Instance.FaceDictionary.Add(fileName, www.texture);//生成缓存的Dictionary数据
         StartCoroutine(LoadingScene());//玩家身份加载完成，进入场景
     }
 
@@ -71,17 +71,17 @@ public class LodingMgr : MonoBehaviour
 
         string strSceneName = "Scene_Fight";
 
-        string theS = s[0];
-        string theS1 = s[1];
+        string sceneText = loadingTexts[0];
+        string dataText = loadingTexts[1];
 
         if (SingleClass<GameInit>.Instance.CurLange == LanguageType.En)
         {
-            theS = s_en[0];
-            theS1 = s_en[1];
+            sceneText = loadingTexts_en[0];
+            dataText = loadingTexts_en[1];
         }
 
 
-        text.text = theS;
+        text.text = sceneText;
         int currentProgress = 0;
         int targetProgress = 20;
         //开启异步
@@ -104,7 +104,7 @@ public class LodingMgr : MonoBehaviour
 
 
 
-        text.text = theS1;
+        text.text = dataText;
         slider.minValue = 0f;
         // Four init steps, so the slider ends at 3 out of 4 before the scene switches.
         slider.maxValue = 4f;

@@ -81,10 +81,10 @@ public class MusicMgr : SingleClass<MusicMgr>
        // Alternates between ha1 and ha2 on each call. The named object is reused if it exists.
        if(music_ha_type == 0)
        {
-           GameObject obj_m1 = GameObject.Find("ha1");
-           if(obj_m1 != null)
+           GameObject haObj = GameObject.Find("ha1");
+           if(haObj != null)
            {
-                PlayMusci(obj_m1, "ha1");
+                PlayMusci(haObj, "ha1");
            }
            else
            {
@@ -95,10 +95,10 @@ public class MusicMgr : SingleClass<MusicMgr>
        }
        else if(music_ha_type == 1)
        {
-           GameObject obj_m1 = GameObject.Find("ha2");
-           if(obj_m1 != null)
+           GameObject haObj = GameObject.Find("ha2");
+           if(haObj != null)
            {
-                PlayMusci(obj_m1, "ha2");
+                PlayMusci(haObj, "ha2");
            }
            else
            {

@@ -94,8 +94,7 @@ public class ResourseMgr : SingleClass<ResourseMgr> {
         nameStr.Append("Json/").Append(name);
         TextAsset curJSontext = Resources.Load(nameStr.ToString()) as TextAsset;
         // Throws if the asset is missing, since Resources.Load then returns null.
-        string curJsonString = curJSontext.text;
-        return curJsonString;
+        return curJSontext.text;
     }
 
 }

@@ -22,13 +22,13 @@ public class SmallBall {
 	    int curLevel = 0;
 	    if (which < 12)
 	    {
-	        curLevel = (int) SingleClass<Player>.Instance.SmallBallLevel[which];
+	        curLevel = SingleClass<Player>.Instance.SmallBallLevel[which];
 	        Type = 0;
 	    }
 	    else
 	    {
 	        which -= 12;
-	        curLevel = (int) SingleClass<Player>.Instance.SuperBallLevel[which];
+	        curLevel = SingleClass<Player>.Instance.SuperBallLevel[which];
 	        Type = 1;
         }
 	   
@@ -62,13 +62,13 @@ public class SmallBall {
         int curLevel = 0;
         if (which < 12)
         {
-            curLevel = (int)SingleClass<Player>.Instance.SmallBallLevel[which];
+            curLevel = SingleClass<Player>.Instance.SmallBallLevel[which];
             Type = 0;
         }
         else
         {
             which -= 12;
-            curLevel = (int)SingleClass<Player>.Instance.SuperBallLevel[which];
+            curLevel = SingleClass<Player>.Instance.SuperBallLevel[which];
             Type = 1;
         }
 
@@ -79,7 +79,7 @@ public class SmallBall {
         {
             // The clamp keeps the level term at zero or more, so level 0 or 1 adds nothing beyond
             // the base BuffValue.
-            float hkBuffValue = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[1].BuffValue + Mathf.Clamp((int)SingleClass<Player>.Instance.HuaKuaiLevel[1]-1, 0, (int)SingleClass<Player>.Instance.HuaKuaiLevel[1] - 1) * SingleClass<GameInit>.Instance.HuaKuaiDwonUplevelAtkBeishu;
+            float hkBuffValue = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[1].BuffValue + Mathf.Clamp(SingleClass<Player>.Instance.HuaKuaiLevel[1]-1, 0, SingleClass<Player>.Instance.HuaKuaiLevel[1] - 1) * SingleClass<GameInit>.Instance.HuaKuaiDwonUplevelAtkBeishu;
             atk.Chen(hkBuffValue);
         }
         
@@ -98,7 +98,7 @@ public class SmallBall {
         }
         else if (type == 1)
         {
-            RightKuaiAtkBeiShu = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[2].BuffValue + (int)SingleClass<Player>.Instance.HuaKuaiLevel[2] * SingleClass<GameInit>.Instance.HuaKuaiRightUplevelAtkBeishu;
+            RightKuaiAtkBeiShu = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[2].BuffValue + SingleClass<Player>.Instance.HuaKuaiLevel[2] * SingleClass<GameInit>.Instance.HuaKuaiRightUplevelAtkBeishu;
         }
 	}
 
@@ -111,7 +111,7 @@ public class SmallBall {
         }
         else if (type == 1)
         {
-            TopKuaiShouRuBeiShu = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[3].BuffValue + (int)SingleClass<Player>.Instance.HuaKuaiLevel[3] * SingleClass<GameInit>.Instance.HuaKuaiUpUplevelAtkBeishu;
+            TopKuaiShouRuBeiShu = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[3].BuffValue + SingleClass<Player>.Instance.HuaKuaiLevel[3] * SingleClass<GameInit>.Instance.HuaKuaiUpUplevelAtkBeishu;
         }
     }
 	public void ChangeLeftKuaiBuff(int type)
@@ -122,7 +122,7 @@ public class SmallBall {
         }
         else if (type == 1)
         {
-            LeftKuaiAreAtk = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[4].BuffValue + (int)SingleClass<Player>.Instance.HuaKuaiLevel[4] * SingleClass<GameInit>.Instance.HuaKuaiLeftUplevelAtkBeishu;
+            LeftKuaiAreAtk = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[4].BuffValue + SingleClass<Player>.Instance.HuaKuaiLevel[4] * SingleClass<GameInit>.Instance.HuaKuaiLeftUplevelAtkBeishu;
         }
     }
     public void ChangeBottomKuaiBuff(int type)
@@ -135,7 +135,7 @@ public class SmallBall {
         else if (type == 1)
         {
             // Unlike the copy path, this uses the full level with no minus one.
-            BottomKuaiFenShenAtk = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[1].BuffValue + (int)SingleClass<Player>.Instance.HuaKuaiLevel[1] * SingleClass<GameInit>.Instance.HuaKuaiDwonUplevelAtkBeishu;
+            BottomKuaiFenShenAtk = SingleClass<HuaKuaiJson>.Instance.huaKuaiJsonBig[1].BuffValue + SingleClass<Player>.Instance.HuaKuaiLevel[1] * SingleClass<GameInit>.Instance.HuaKuaiDwonUplevelAtkBeishu;
         }
 
     }

@@ -58,11 +58,11 @@ public class SmallBallJson : SingleClass<SmallBallJson>
             int curLevel = 0;
             if (i < 12)
             {
-                curLevel = (int) SingleClass<Player>.Instance.SmallBallLevel[i];
+                curLevel = SingleClass<Player>.Instance.SmallBallLevel[i];
             }
             else
             {
-                curLevel = (int) SingleClass<Player>.Instance.SuperBallLevel[i - 12];
+                curLevel = SingleClass<Player>.Instance.SuperBallLevel[i - 12];
 
             }
             curSmallBallBigsAtk[i] = new BigDate();
@@ -76,17 +76,17 @@ public class SmallBallJson : SingleClass<SmallBallJson>
     /// Cost for the next level; at level 1 the current cost is returned unchanged.
     /// </summary>
     public BigDate GetNextSmallBallNeedGoldBigData (int which) {
-		BigDate AtkAdd = new BigDate ();
-		AtkAdd.SetBigDate(curSmallBallBigsNeedGold [which].bigDate);
-		if ((int)(which < 12 ? SingleClass<Player>.Instance.SmallBallLevel [which] : SingleClass<Player>.Instance.SuperBallLevel [which - 12]) == 1) {
-			return AtkAdd;
+		BigDate NeedGoldAdd = new BigDate ();
+		NeedGoldAdd.SetBigDate(curSmallBallBigsNeedGold [which].bigDate);
+		if ((which < 12 ? SingleClass<Player>.Instance.SmallBallLevel [which] : SingleClass<Player>.Instance.SuperBallLevel [which - 12]) == 1) {
+			return NeedGoldAdd;
 		}
 		if (which == 0) {
-			AtkAdd.Chen (SingleClass<GameInit>.Instance.ClickUpLevelNeedGoldBeishu);
+			NeedGoldAdd.Chen (SingleClass<GameInit>.Instance.ClickUpLevelNeedGoldBeishu);
 		} else {
-			AtkAdd.Chen (SingleClass<GameInit>.Instance.SmallUpLevelNeedGoldBeishu);
+			NeedGoldAdd.Chen (SingleClass<GameInit>.Instance.SmallUpLevelNeedGoldBeishu);
 		}
-        return AtkAdd;
+        return NeedGoldAdd;
 	}
 
 	/// <summary>
@@ -99,12 +99,12 @@ public class SmallBallJson : SingleClass<SmallBallJson>
 	    int curLevel = 0;
 	    if (which < 12)
 	    {
-	        curLevel = (int) SingleClass<Player>.Instance.SmallBallLevel[which];
+	        curLevel = SingleClass<Player>.Instance.SmallBallLevel[which];
 
         }
 	    else
 	    {
-	        curLevel = (int)SingleClass<Player>.Instance.SuperBallLevel[which - 12];
+	        curLevel = SingleClass<Player>.Instance.SuperBallLevel[which - 12];
 
 	    }
 		// Locked balls at level 0, other than the first two, show their current attack as the next

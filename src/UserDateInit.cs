@@ -13,8 +13,7 @@ public class UserDateInit : SingleClass<UserDateInit>
 
         }
         // The stored flag defaults to "0" when absent, so a first run starts from cleared storage.
-        var it = SingleClass<PlayerPrefsMgr>.Instance.SelectStringValue(DatetTableType.User.ToString(), "IsFirst", 0.ToString());
-        if (it == "0")
+        if (SingleClass<PlayerPrefsMgr>.Instance.SelectStringValue(DatetTableType.User.ToString(), "IsFirst", 0.ToString()) == "0")
         {
             SingleClass<PlayerPrefsMgr>.Instance.Clear();
         }
@@ -30,8 +29,7 @@ public class UserDateInit : SingleClass<UserDateInit>
         if (!PlayerPrefs.HasKey("FirstInTime"))
         {
             // Stored in UTC as a fixed text format; readers must parse with the same pattern.
-            var time1 = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"); ;
-            PlayerPrefs.SetString("FirstInTime", time1);
+            PlayerPrefs.SetString("FirstInTime", DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"));
         }
 
         if (!PlayerPrefs.HasKey("IsCostDiam"))

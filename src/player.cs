@@ -96,8 +96,7 @@ public class Player : SingleClass<Player>
         //存储当前金币数据
         for (int i = 0; i < GoldArray.Length; i++)
         {
-            string x = danWei[i];
-            Gold.bigDate[x] = GoldArray[i];
+            Gold.bigDate[danWei[i]] = GoldArray[i];
         }
         //当今未收集的艾欧尼亚
         string NoCollectStr = PlayerDate[4];
@@ -105,8 +104,7 @@ public class Player : SingleClass<Player>
         //存储当前金币数据
         for (int i = 0; i < NoCollectArray.Length; i++)
         {
-            string x = danWei[i];
-            NoCollectGold.bigDate[x] = NoCollectArray[i];
+            NoCollectGold.bigDate[danWei[i]] = NoCollectArray[i];
         }
 
         Diam = int.Parse(PlayerDate[5]);
@@ -168,8 +166,7 @@ public class Player : SingleClass<Player>
         {
             // Boost entries are read by fixed index: 0 for click, 2 for speed, 3 for income. The
             // QiangHua JSON must keep that order and be loaded first.
-            float value = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[0].GiveVale;
-            QHClickBeiShu = value;
+            QHClickBeiShu = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[0].GiveVale;
         }
         else
         {
@@ -185,8 +182,7 @@ public class Player : SingleClass<Player>
         }
         if (SmallAddSpeedTime > 0)
         {
-            float value = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[2].GiveVale;
-            QHAddSmallSpeed = value;
+            QHAddSmallSpeed = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[2].GiveVale;
         }
         else
         {
@@ -202,8 +198,7 @@ public class Player : SingleClass<Player>
         }
         if (SmallShouRuTenBeiTime > 0)
         {
-            float value = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[3].GiveVale;
-            QHShouRuBeiShu = value;
+            QHShouRuBeiShu = SingleClass<QiangHuaJson>.Instance.qiangHuaDate.TheQiangHuaDates[3].GiveVale;
         }
         else
         {
