@@ -500,7 +500,7 @@ public class Analytics : MonoSingleton<Analytics>
                 }
                 break;
             case 6://精灵关卡撤离次数           
-                // RelifeTimes is cast to int and counted from 1. Zero retreats at level 12 gives
+                // RelifeTimes is counted from 1. Zero retreats at level 12 gives
                 // "Process_1:Level:Re1001:10012".
                 string S6 = Process_Level_Re + (yiqian + SingleClass<Player>.Instance.RelifeTimes + 1) + ":" + (yiwan + SingleClass<Player>.Instance.Level);//当前关卡
                 Send(S6);

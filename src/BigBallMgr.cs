@@ -284,7 +284,6 @@ public class BigBallMgr : MonoBehaviour
                 dateValue.SetBigDate(bigBall.getChaZhiBigDate().bigDate);
             }
 
-            BigDate bigDate = new BigDate();
             //暴击
             int Beishu = (int)(float)SingleClass<Player>.Instance.QHShouRuBeiShu;
             if (smallball != null)

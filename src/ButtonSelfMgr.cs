@@ -947,7 +947,7 @@ public class ButtonSelfMgr : UiBase
 			SingleClass<Player>.Instance.IsHvaeMusic = 1 - SingleClass<Player>.Instance.IsHvaeMusic;
 			SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(), "IsHaveMusic", 0.ToString(), SingleClass<Player>.Instance.IsHvaeMusic.ToString());
 			SingleClass<MusicMgr>.Instance.OnOff();
-			fightMgr.ChangeSetMiscButton(SingleClass<Player>.Instance.IsHvaeMusic);
+			fightMgr.ChangeSetMusicButton(SingleClass<Player>.Instance.IsHvaeMusic);
 		}
 	}
 

@@ -97,7 +97,7 @@ public class DrunkerFun : SingleClass<DrunkerFun>
         return result;
     }
 
-    public string ObIntArrayToString(int[] array)
+    public string IntArrayToString(int[] array)
     {
         string result = string.Empty;
         for (int i = 0; i < array.Length; i++)

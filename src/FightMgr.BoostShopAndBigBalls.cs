@@ -510,7 +510,7 @@ public partial class FightMgr : MonoBehaviour
     /// </summary>
     GameObject CreateBigBall(BigDate hp, int type, int whichFenLie, int dir, Vector2 pos,int FenLieingtype = 0)
     {
-        i++;
+        bigBallNum++;
         //dir指的是大数分块的方向 0最左边 1最右边
         //FenLieingType 是否分裂 0不是 1是
         // ImageType 0 表示 big系列  1 表示Boss系列
@@ -603,7 +603,7 @@ public partial class FightMgr : MonoBehaviour
             TempFace.GetComponent<SpriteRenderer>().color = new Color(tempColor.r, tempColor.g, tempColor.b, 0f);
             TempFace.gameObject.SetActive(false);
         }
-        BigBallSelfObj.name = "BigBall" + i.ToString();
+        BigBallSelfObj.name = "BigBall" + bigBallNum.ToString();
         BigBall TheBigballCs = new BigBall();
         TheBigballCs.InitBigBall(hp, whichFenLie);
 

@@ -706,17 +706,17 @@ public partial class FightMgr : MonoBehaviour
 
     public void ChangeBottomDpsValueUi()
     {
-        ddd.SetBigDate(SingleClass<Player>.Instance.Dps.bigDate);
+        shownDps.SetBigDate(SingleClass<Player>.Instance.Dps.bigDate);
         // The multiplier is applied only when it is positive, so a multiplier of 0 does not
-        // display zero DPS. ddd is a reused field, reset from Dps on each call.
+        // display zero DPS. shownDps is a reused field, reset from Dps on each call.
         if (SingleClass<Player>.Instance.AllBeishu > 0)
         {
-            ddd.Chen((int)SingleClass<Player>.Instance.AllBeishu);
+            shownDps.Chen((int)SingleClass<Player>.Instance.AllBeishu);
         }
-        BottomTextDpsValue.GetComponent<Text>().text = GoldToShowText(ddd, -1, false);
+        BottomTextDpsValue.GetComponent<Text>().text = GoldToShowText(shownDps, -1, false);
     }
 
-    public void ChangeSetMiscButton(int type)
+    public void ChangeSetMusicButton(int type)
     {
 
         Transform theButton = PanelSetScroll.transform.Find("ScrollView").GetComponent<ScrollRect>().content.GetChild(0);

@@ -84,7 +84,7 @@ public partial class FightMgr : MonoBehaviour{
     //分裂0~5次的大小 (同BigBallMgr)
     float[] BigBallScale=new float[]{1.1f,0.95f,0.83f,0.7f,0.58f,0.45f};
     //大球编号
-    int i;
+    int bigBallNum;
     int TheFaceId;
     List<string> recodeList=new List<string>();
     bool IsCheckOver=true;
@@ -103,15 +103,15 @@ public partial class FightMgr : MonoBehaviour{
     //经验条每0.02的分界
     BigDate[] Exp=new BigDate[51];
     float ChangeExpSliderBecauseMiaoShaPer;
-    BigDate ddd=new BigDate();
+    BigDate shownDps=new BigDate();
     //要存的数据类型 (NoOnLineMgr.SaveLevel)
     public List<int> sqlTypeList=new List<int>();
 
     //离线金币
     BigDate NoOnLineGold=new BigDate();
     BigDate WillAddNoOnlineGold=new BigDate();
-    string IsHaveDanWeiNoOnline=string.Empty;
-    float tPerData;
+    string DanWeiNoOnline=string.Empty;
+    float NoOnlineGoldPerTick;
     int InNoOnlineNumAnimationTimess;
     bool IsFinishNoOnlineAds;
 
@@ -242,7 +242,7 @@ public partial class FightMgr : MonoBehaviour{
         ChangeBottomTextHpValueUi();
         ChangeNoCollectUi();
         ChangeNoCollectButtonState();
-        ChangeSetMiscButton(SingleClass<Player>.Instance.IsHvaeMusic);
+        ChangeSetMusicButton(SingleClass<Player>.Instance.IsHvaeMusic);
         SingleClass<MusicMgr>.Instance.ChangeMainMusic(0);
         ShowShopScroll();
 
@@ -487,22 +487,22 @@ public partial class FightMgr : MonoBehaviour{
         //开启协同
         string goldText=NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text;
         if(goldText.Contains(".")){
-            IsHaveDanWeiNoOnline=goldText.Substring(goldText.Length-1,1);
+            DanWeiNoOnline=goldText.Substring(goldText.Length-1,1);
             // Strings containing a decimal point are taken as a number followed by a one-character
             // unit, so "12.5K" gives unit "K" and a step of 1.25.
-            tPerData=float.Parse(goldText.Substring(0,goldText.Length-1),System.Globalization.CultureInfo.InvariantCulture)*0.1f;
+            NoOnlineGoldPerTick=float.Parse(goldText.Substring(0,goldText.Length-1),System.Globalization.CultureInfo.InvariantCulture)*0.1f;
         }else{
             // Short plain numbers have no unit. "500" gives a step of 50, which reaches 500 on the
             // tenth tick.
             if(goldText.Length<4){
-                IsHaveDanWeiNoOnline=string.Empty;
-                tPerData=float.Parse(goldText)*0.1f;                
+                DanWeiNoOnline=string.Empty;
+                NoOnlineGoldPerTick=float.Parse(goldText)*0.1f;                
             }else{
                 // Four or more characters without a point are treated as three digits, one skipped
                 // character, then the unit. "123,4K" would give step 12.3 and unit "4K", so this
                 // branch depends on GoldToShowText's exact layout.
-                IsHaveDanWeiNoOnline=goldText.Substring(4);
-                tPerData=float.Parse(goldText.Substring(0,3))*0.1f;
+                DanWeiNoOnline=goldText.Substring(4);
+                NoOnlineGoldPerTick=float.Parse(goldText.Substring(0,3))*0.1f;
             }
         }
         
@@ -540,10 +540,10 @@ public partial class FightMgr : MonoBehaviour{
             CancelInvoke("NoOnlineNumAnimation");
             NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=GoldToShowText(WillAddNoOnlineGold);
         }else{
-            if(IsHaveDanWeiNoOnline==string.Empty){
-                 NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=(InNoOnlineNumAnimationTimess*tPerData).ToString();
+            if(DanWeiNoOnline==string.Empty){
+                 NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=(InNoOnlineNumAnimationTimess*NoOnlineGoldPerTick).ToString();
             }else{
-                 NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=(InNoOnlineNumAnimationTimess*tPerData).ToString()+IsHaveDanWeiNoOnline;
+                 NoOnlinePanel.transform.Find("TextGold").GetComponent<Text>().text=(InNoOnlineNumAnimationTimess*NoOnlineGoldPerTick).ToString()+DanWeiNoOnline;
             }
         }
     }

@@ -39,8 +39,6 @@ public class HuaKuaiJson : SingleClass<HuaKuaiJson>
     {
         string date = SingleClass<ResourseMgr>.Instance.LoadJson("HuaKuai");
         HuaKuaiDate dateHuaKuaiJson = JsonUtility.FromJson<HuaKuaiDate>(date);
-        //数据去取
-        ObscuredInt[] curLevel = SingleClass<Player>.Instance.HuaKuaiLevel;
         // 取数据
         for (int i = 0; i < dateHuaKuaiJson.TheHuaKuaiDates.Length; i++)
         {

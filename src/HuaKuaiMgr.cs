@@ -6,7 +6,7 @@ public class HuaKuaiMgr : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
 
     private RectTransform Wall;
     private GameObject img;
-    private Vector2 globalMousePos;
+    private Vector2 localMousePos;
     private Vector2 PointerDownPos;
     private Vector3 imgLPos;
 
@@ -237,21 +237,21 @@ public class HuaKuaiMgr : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
 
         // The new position is the position at press plus how far the pointer has moved since the
         // press, clamped to the track.
-        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(Wall, eventData.position, eventData.pressEventCamera, out globalMousePos))
+        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(Wall, eventData.position, eventData.pressEventCamera, out localMousePos))
         {
             // Matches exact object names. Any other name is ignored, so the paddle does not follow
             // the drag.
             switch (gameObject.name)
             {
                 case "HuaKuaiLeft":
-                    img.GetComponent<RectTransform>().localPosition = new Vector3(imgLPos.x, Mathf.Clamp(imgLPos.y + globalMousePos.y - PointerDownPos.y, LeftRightMinY, LeftRightMaxY), imgLPos.z);
+                    img.GetComponent<RectTransform>().localPosition = new Vector3(imgLPos.x, Mathf.Clamp(imgLPos.y + localMousePos.y - PointerDownPos.y, LeftRightMinY, LeftRightMaxY), imgLPos.z);
                     if (IsInvoking("ControlHuakuaiJiShiQi") == false)
                     {
                         GoControlHuakuaiJiShiQi();
                     }
                     break;
                 case "HuaKuaiRight":
-                    img.GetComponent<RectTransform>().localPosition = new Vector3(imgLPos.x, Mathf.Clamp(imgLPos.y + globalMousePos.y - PointerDownPos.y, LeftRightMinY, LeftRightMaxY), imgLPos.z);
+                    img.GetComponent<RectTransform>().localPosition = new Vector3(imgLPos.x, Mathf.Clamp(imgLPos.y + localMousePos.y - PointerDownPos.y, LeftRightMinY, LeftRightMaxY), imgLPos.z);
                     if (IsInvoking("ControlHuakuaiJiShiQi") == false)
                     {
                         GoControlHuakuaiJiShiQi();
@@ -262,14 +262,14 @@ public class HuaKuaiMgr : MonoBehaviour, IDragHandler, IPointerDownHandler, IPoi
                     // step.
                     GameObject.Find("MainCamera").GetComponent<FightMgr>().IsWiillShowImageHand = false;
                     GameObject.Find("MainCamera").GetComponent<FightMgr>().ShowNewTeacher(9, 1);
-                    img.GetComponent<RectTransform>().localPosition = new Vector3(Mathf.Clamp(imgLPos.x + globalMousePos.x - PointerDownPos.x, UpDownMinX, UpDownMaxX), imgLPos.y, imgLPos.z);
+                    img.GetComponent<RectTransform>().localPosition = new Vector3(Mathf.Clamp(imgLPos.x + localMousePos.x - PointerDownPos.x, UpDownMinX, UpDownMaxX), imgLPos.y, imgLPos.z);
                     if (IsInvoking("ControlHuakuaiJiShiQi") == false)
                     {
                         GoControlHuakuaiJiShiQi();
                     }
                     break;
                 case "HuaKuaiUp":
-                    img.GetComponent<RectTransform>().localPosition = new Vector3(Mathf.Clamp(imgLPos.x + globalMousePos.x - PointerDownPos.x, UpDownMinX, UpDownMaxX), imgLPos.y, imgLPos.z);
+                    img.GetComponent<RectTransform>().localPosition = new Vector3(Mathf.Clamp(imgLPos.x + localMousePos.x - PointerDownPos.x, UpDownMinX, UpDownMaxX), imgLPos.y, imgLPos.z);
                     if (IsInvoking("ControlHuakuaiJiShiQi") == false)
                     {
                         GoControlHuakuaiJiShiQi();

@@ -243,21 +243,21 @@ public class NoOnLineMgr : MonoBehaviour
     public void SaveRecode()
     {
         // At most 32 balls are written; RecodeNums holds the count actually capped.
-        const int purpuleArrayNum = 32;
-        GameObject[] purpuleArray = new GameObject[fightMgr.BigBallList.Count];
+        const int bigBallArrayNum = 32;
+        GameObject[] bigBallArray = new GameObject[fightMgr.BigBallList.Count];
         // A snapshot copy, so changes to BigBallList during saving do not affect the loop.
-        fightMgr.BigBallList.CopyTo(purpuleArray);
-        if (purpuleArray.Length > 0)
+        fightMgr.BigBallList.CopyTo(bigBallArray);
+        if (bigBallArray.Length > 0)
         {
-            int GS = purpuleArray.Length;
-            if (GS > purpuleArrayNum)
+            int GS = bigBallArray.Length;
+            if (GS > bigBallArrayNum)
             {
-                GS = purpuleArrayNum;
+                GS = bigBallArrayNum;
             }
             SingleClass<PlayerPrefsMgr>.Instance.UpdateWhichString(DatetTableType.User.ToString(), "RecodeNums", 0.ToString(), GS.ToString());
             for (int i = 0; i < GS; i++)
             {
-                if (purpuleArray[i] == null)
+                if (bigBallArray[i] == null)
                 {
                     // Stops at the first destroyed ball, so RecodeNums can exceed the number of
                     // rows written in this pass.
@@ -266,19 +266,19 @@ public class NoOnLineMgr : MonoBehaviour
                 List<string> RecodeListS = new List<string>();
                 RecodeListS.Clear();
                 RecodeListS.Add(i.ToString());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.Hp.getbigDateS());
-                RecodeListS.Add(purpuleArray[i].transform.localPosition.x.ToString());
-                RecodeListS.Add(purpuleArray[i].transform.localPosition.y.ToString());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.WhichFenLie.ToString());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.FenlieHp.getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ChaZhiHp.getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[0].getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[1].getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[2].getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[3].getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[4].getbigDateS());
-                RecodeListS.Add(purpuleArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[5].getbigDateS());
-                RecodeListS.Add(((int)purpuleArray[i].GetComponent<BigBallMgr>().bigBall.CurColor).ToString());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.Hp.getbigDateS());
+                RecodeListS.Add(bigBallArray[i].transform.localPosition.x.ToString());
+                RecodeListS.Add(bigBallArray[i].transform.localPosition.y.ToString());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.WhichFenLie.ToString());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.FenlieHp.getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ChaZhiHp.getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[0].getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[1].getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[2].getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[3].getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[4].getbigDateS());
+                RecodeListS.Add(bigBallArray[i].GetComponent<BigBallMgr>().bigBall.ColorHps[5].getbigDateS());
+                RecodeListS.Add(((int)bigBallArray[i].GetComponent<BigBallMgr>().bigBall.CurColor).ToString());
 
                 // Each value's index selects its column name from RecodeKeyS, so the Add order
                 // above must match that key list.

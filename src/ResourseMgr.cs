@@ -64,7 +64,7 @@ public class ResourseMgr : SingleClass<ResourseMgr> {
 
 
 
-        GameObject backObj = GameObject.Instantiate(LoadObj) as GameObject;
+        GameObject backObj = GameObject.Instantiate(LoadObj);
         // The clone takes the text after the first "/" in name, or the whole name if there is
         // none.
         if (type != ResourseType.Json)

@@ -609,7 +609,7 @@ public class SmallBallMgr : MonoBehaviour
                     if (IsYunTunTuBuff)
                     {
                         dp.SetBigDate(this.smallBall.atk.bigDate);
-                        // Multiplier example: AllBeishu 2.7 truncated to 2, right buff 1 and
+                        // Multiplier example: AllBeishu 2, right buff 1 and
                         // YunTunTu 3 give 6; zero or less leaves base attack unchanged.
                         float BigBallAtkJiaCheng = SingleClass<Player>.Instance.AllBeishu + this.smallBall.RightKuaiAtkBeiShu + SingleClass<Player>.Instance.YunTunTuAtkBeishu;
                         if (BigBallAtkJiaCheng > 0)
@@ -710,7 +710,7 @@ public class SmallBallMgr : MonoBehaviour
         {
             dp.Chen(BigBallAtkJiaCheng);
         }
-        // Area damage is base attack times the truncated AllBeishu (when above 0) times
+        // Area damage is base attack times AllBeishu (when above 0) times
         // LeftKuaiAreAtk, without the right-side or YunTunTu bonuses.
         dp.Chen(this.smallBall.LeftKuaiAreAtk);
         for (int i = 0; i < hits.Length; i++)
