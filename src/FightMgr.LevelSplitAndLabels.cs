@@ -601,7 +601,7 @@ public partial class FightMgr : MonoBehaviour
                     if (IsTeacher)
                     {
                         GameObject teacher = null;
-                        if ((int)SingleClass<GameInit>.Instance.CurLange == (int)LanguageType.Ch)
+                        if (SingleClass<GameInit>.Instance.CurLange == LanguageType.Cn)
                         {
                             teacher = ButtonGold.transform.Find("teachercn").gameObject;
                         }
@@ -618,7 +618,7 @@ public partial class FightMgr : MonoBehaviour
                     else
                     {
                         GameObject teacher = null;
-                        if ((int)SingleClass<GameInit>.Instance.CurLange == (int)LanguageType.Ch)
+                        if (SingleClass<GameInit>.Instance.CurLange == LanguageType.Cn)
                         {
                             teacher = ButtonGold.transform.Find("teachercn").gameObject;
                         }

@@ -775,7 +775,7 @@ public partial class FightMgr: MonoBehaviour
                 {
                     // Only the CN and En languages have a teacher panel; other languages show
                     // nothing at this step.
-                    if ((int)SingleClass<GameInit>.Instance.CurLange == (int)LanguageType.CN)
+                    if (SingleClass<GameInit>.Instance.CurLange == LanguageType.Cn)
                     {
                         if (!teachercn.activeSelf)
                         {
@@ -792,7 +792,7 @@ public partial class FightMgr: MonoBehaviour
                 }
                 else if (mode == 1)
                 {
-                    if ((int)SingleClass<GameInit>.Instance.CurLange == (int)LanguageType.CN)
+                    if (SingleClass<GameInit>.Instance.CurLange == LanguageType.Cn)
                     {
                         if (teachercn.activeSelf)
                         {
