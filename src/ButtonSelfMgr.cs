@@ -34,7 +34,7 @@ public class ButtonSelfMgr : UiBase
 	protected override void OnStart()
 	{
 		base.OnStart();
-		panelName = base.gameObject.name;
+		panelName = gameObject.name;
 		fightMgr = GameObject.Find("MainCamera").GetComponent<FightMgr>();
 	}
 
